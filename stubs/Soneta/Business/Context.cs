@@ -1,0 +1,114 @@
+// Stand-in for the host ERP's SDK: the context that the host hands to workers, dialogs and pages,
+// and the attributes that register them.
+using System;
+using System.Collections.Generic;
+
+namespace Soneta.Business
+{
+    /// <summary>Objects keyed by their type, plus the session they belong to.</summary>
+    public class Context
+    {
+        private readonly Dictionary<Type, object> items = new Dictionary<Type, object>();
+
+        public static Context Empty => new Context();
+
+        public Session Session { get; private set; }
+
+        public Login Login => Session?.Login;
+
+        public Context Clone(Session session)
+        {
+            Context clone = new Context { Session = session };
+            foreach (var item in items)
+                clone.items[item.Key] = item.Value;
+            return clone;
+        }
+
+        public Context Clone() => Clone(Session);
+
+        public Context Set(object value)
+        {
+            if (value != null)
+                items[value.GetType()] = value;
+            return this;
+        }
+
+        public Context Set(Type type, object value)
+        {
+            items[type] = value;
+            return this;
+        }
+
+        /// <summary>The object of the given type, or null when the context has none.</summary>
+        public object this[Type type] => items.TryGetValue(type, out object value) ? value : null;
+
+        public bool Contains(Type type) => items.ContainsKey(type);
+
+        public void Remove(Type type) => items.Remove(type);
+    }
+
+    /// <summary>Base of workers, dialogs (params) and pages: an object bound to a context.</summary>
+    public class ContextBase : ISessionable
+    {
+        public ContextBase(Context context) { Context = context; }
+
+        public Context Context { get; }
+
+        public Session Session => Context?.Session;
+
+        public event EventHandler Changed;
+
+        public virtual void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>A property that the host fills from the context (e.g. the selected rows of a list).</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ContextAttribute : Attribute
+    {
+        public bool Required { get; set; } = true;
+    }
+
+    /// <summary>Registers a worker class; with a data type, its actions are shown on that list.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public class WorkerAttribute : Attribute
+    {
+        public WorkerAttribute(Type workerType) { WorkerType = workerType; }
+        public WorkerAttribute(Type workerType, Type dataType) { WorkerType = workerType; DataType = dataType; }
+        public Type WorkerType { get; }
+        public Type DataType { get; }
+    }
+
+    [Flags]
+    public enum ActionMode
+    {
+        None = 0,
+        ReadOnlySession = 1,
+        SingleSession = 2,
+        ConfirmSave = 4,
+        Progress = 8,
+        Silent = 16
+    }
+
+    /// <summary>A worker method shown as an action under the given menu path.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ActionAttribute : Attribute
+    {
+        public ActionAttribute(string path) { Path = path; }
+        public string Path { get; }
+        public ActionMode Mode { get; set; }
+        public UI.ActionIcon Icon { get; set; }
+        public int Priority { get; set; }
+        public Soneta.Commands.CommandShortcut CommandShortcut { get; set; }
+    }
+}
+
+namespace Soneta.Commands
+{
+    public enum CommandShortcut
+    {
+        None,
+        CtrlShiftC,
+        CtrlShiftS,
+        CtrlShiftZ
+    }
+}

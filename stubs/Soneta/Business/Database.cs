@@ -1,0 +1,127 @@
+// Stand-in for the host ERP's SDK: an in-memory database shared by the sessions of one Login.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Soneta.Business
+{
+    /// <summary>All rows and the configuration store of one company database, kept in memory.</summary>
+    public class Database
+    {
+        private readonly List<Row> rows = new List<Row>();
+        private int lastId;
+
+        public Database(string name = "Demo") { Name = name; }
+
+        public string Name { get; }
+
+        /// <summary>The configuration store: named values, keyed "node/name".</summary>
+        public Dictionary<string, string> Config { get; } = new Dictionary<string, string>();
+
+        /// <summary>The operator that logs in; the service operator is "Administrator".</summary>
+        public string Operator { get; set; } = "Administrator";
+
+        internal IEnumerable<T> Rows<T>() where T : Row => rows.OfType<T>().Where(r => !r.IsDeleted).ToList();
+
+        internal void Add(Row row)
+        {
+            if (row.ID == 0)
+                row.ID = ++lastId;
+            if (!rows.Contains(row))
+                rows.Add(row);
+        }
+
+        internal void Remove(Row row) => rows.Remove(row);
+
+        public Login Login() => new Login(this);
+    }
+
+    public class Login
+    {
+        public Login(Database database) { Database = database; }
+
+        public Database Database { get; }
+
+        public string Operator => Database.Operator;
+
+        public Session CreateSession(bool readOnly, bool config) => CreateSession(readOnly, config, null);
+
+        public Session CreateSession(bool readOnly, bool config, string name) => new Session(this, readOnly, name);
+    }
+
+    public interface ITransaction : IDisposable
+    {
+        void Commit();
+    }
+
+    public interface ISessionable
+    {
+        Session Session { get; }
+    }
+
+    public class Session : IDisposable, IServiceProvider
+    {
+        private readonly Dictionary<Type, object> modules = new Dictionary<Type, object>();
+        private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+
+        internal Session(Login login, bool readOnly, string name)
+        {
+            Login = login;
+            ReadOnly = readOnly;
+            Name = name;
+        }
+
+        public Login Login { get; }
+        public bool ReadOnly { get; }
+        public string Name { get; }
+        public bool IsDisposed { get; private set; }
+        public Database Database => Login.Database;
+
+        /// <summary>Number of Save() calls; the stand-in keeps rows in the shared database at once.</summary>
+        public int SaveCount { get; private set; }
+
+        public event EventHandler Changed;
+
+        public ITransaction Logout(bool editable)
+        {
+            if (editable && ReadOnly)
+                throw new InvalidOperationException("Sesja tylko do odczytu nie może być edytowana.");
+            return new Transaction();
+        }
+
+        public void Save()
+        {
+            if (ReadOnly)
+                throw new InvalidOperationException("Nie można zapisać sesji tylko do odczytu.");
+            SaveCount++;
+        }
+
+        public void InvokeChanged() => Changed?.Invoke(this, EventArgs.Empty);
+
+        internal void CheckWritable()
+        {
+            if (ReadOnly)
+                throw new InvalidOperationException("Nie można dodawać ani usuwać wierszy w sesji tylko do odczytu.");
+        }
+
+        /// <summary>Module singleton of this session.</summary>
+        public T GetModule<T>(Func<Session, T> create) where T : class
+        {
+            if (!modules.TryGetValue(typeof(T), out object module))
+                modules[typeof(T)] = module = create(this);
+            return (T)module;
+        }
+
+        public void AddService(Type type, object service) => services[type] = service;
+
+        public object GetService(Type serviceType) => services.TryGetValue(serviceType, out object s) ? s : null;
+
+        public void Dispose() => IsDisposed = true;
+
+        private class Transaction : ITransaction
+        {
+            public void Commit() { }
+            public void Dispose() { }
+        }
+    }
+}

@@ -1,0 +1,177 @@
+// Stand-in for the host ERP's SDK: rows, their features, tables and keys.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Soneta.Types;
+
+namespace Soneta.Business
+{
+    public abstract class Row : ISessionable
+    {
+        protected Row()
+        {
+            Features = new FeatureCollection(this);
+        }
+
+        public int ID { get; internal set; }
+        public Guid Guid { get; set; } = Guid.NewGuid();
+        public Session Session { get; internal set; }
+        public FeatureCollection Features { get; }
+        public bool IsDeleted { get; private set; }
+
+        /// <summary>Attaches the row to the session's database (used by Table.AddRow).</summary>
+        internal void Attach(Session session)
+        {
+            session.CheckWritable();
+            Session = session;
+            session.Database.Add(this);
+        }
+
+        public virtual void Delete()
+        {
+            Session?.CheckWritable();
+            IsDeleted = true;
+            Session?.Database.Remove(this);
+        }
+
+        public override string ToString() => GetType().Name + ":" + ID;
+    }
+
+    /// <summary>Features (user-defined fields) of a row, by name.</summary>
+    public class FeatureCollection : IEnumerable<KeyValuePair<string, object>>
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        internal FeatureCollection(Row row) { Row = row; }
+
+        public Row Row { get; }
+
+        public object this[string name]
+        {
+            get
+            {
+                CheckName(name);
+                return values.TryGetValue(name, out object value) ? value : null;
+            }
+            set
+            {
+                CheckName(name);
+                values[name] = value;
+            }
+        }
+
+        public bool Contains(string name) => name != null && values.ContainsKey(name);
+
+        public string GetString(string name) => Convert.ToString(this[name], CultureInfo.InvariantCulture) ?? "";
+
+        public bool GetBool(string name)
+        {
+            object value = this[name];
+            return value is bool b ? b : value is string s && (s == "1" || bool.TryParse(s, out bool p) && p);
+        }
+
+        public double GetDouble(string name) => (double)GetDecimal(name);
+
+        public int GetInt(string name) => (int)GetDecimal(name);
+
+        public decimal GetDecimal(string name)
+        {
+            object value = this[name];
+            if (value == null || value is string s && s.Length == 0)
+                return 0m;
+            if (value is string text)
+                return decimal.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture);
+            return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+        }
+
+        public Date GetDate(string name) => this[name] is Date d ? d : this[name] is DateTime dt ? new Date(dt) : Date.Empty;
+
+        private static void CheckName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                throw new ArgumentException("Nie podano nazwy cechy.");
+        }
+
+        public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => values.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>A table of one row type, seen through a session.</summary>
+    public class Table<T> : IEnumerable<T> where T : Row
+    {
+        public Table(Session session) { Session = session; }
+
+        public Session Session { get; }
+
+        protected IEnumerable<T> Rows => Session.Database.Rows<T>();
+
+        public T this[int id] => Rows.FirstOrDefault(r => r.ID == id);
+
+        public T this[Guid guid] => Rows.FirstOrDefault(r => r.Guid == guid);
+
+        public IEnumerable<T> this[RowCondition condition] => Rows.Where(r => condition == null || condition.Match(r)).ToList();
+
+        public int Count => Rows.Count();
+
+        public T AddRow(T row)
+        {
+            row.Attach(Session);
+            return row;
+        }
+
+        public IEnumerator<T> GetEnumerator() => Rows.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>An index of a table: rows ordered by a key, found by the key or filtered by a condition.</summary>
+    public class Key<T> : IEnumerable<T> where T : Row
+    {
+        private readonly Func<IEnumerable<T>> rows;
+        private readonly Func<T, object> keyOf;
+
+        public Key(Func<IEnumerable<T>> rows, Func<T, object> keyOf)
+        {
+            this.rows = rows;
+            this.keyOf = keyOf;
+        }
+
+        private IEnumerable<T> Ordered => rows().OrderBy(r => keyOf(r)?.ToString() ?? "", StringComparer.Ordinal).ThenBy(r => r.ID);
+
+        /// <summary>The first row whose key equals the given value, or null.</summary>
+        public T this[object key] => Ordered.FirstOrDefault(r => Equals(keyOf(r)?.ToString(), key?.ToString()));
+
+        public IEnumerable<T> this[RowCondition condition] => Ordered.Where(r => condition == null || condition.Match(r)).ToList();
+
+        public IEnumerable<T> this[object key, RowCondition condition] => Ordered.Where(r => Equals(keyOf(r)?.ToString(), key?.ToString()) && (condition == null || condition.Match(r))).ToList();
+
+        /// <summary>All rows whose key equals the given value.</summary>
+        public IEnumerable<T> Find(object key) => Ordered.Where(r => Equals(keyOf(r)?.ToString(), key?.ToString())).ToList();
+
+        public IEnumerator<T> GetEnumerator() => Ordered.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>A relation index: the rows that point at a given parent row, ordered by ID.</summary>
+    public class Relation<T, TParent> : IEnumerable<T> where T : Row where TParent : Row
+    {
+        private readonly Func<IEnumerable<T>> rows;
+        private readonly Func<T, TParent> parentOf;
+
+        public Relation(Func<IEnumerable<T>> rows, Func<T, TParent> parentOf)
+        {
+            this.rows = rows;
+            this.parentOf = parentOf;
+        }
+
+        public IEnumerable<T> this[TParent parent] => rows().Where(r => parentOf(r) == parent).OrderBy(r => r.ID).ToList();
+
+        public IEnumerable<T> this[RowCondition condition] => rows().Where(r => condition == null || condition.Match(r)).OrderBy(r => r.ID).ToList();
+
+        public IEnumerable<T> this[TParent parent, RowCondition condition] => this[parent].Where(r => condition == null || condition.Match(r)).ToList();
+
+        public IEnumerator<T> GetEnumerator() => rows().OrderBy(r => r.ID).GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
