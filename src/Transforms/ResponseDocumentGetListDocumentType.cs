@@ -8,6 +8,8 @@ namespace telverio.EcommerceSync.UI.Models.Transforms
         Order,
         Invoice,
         Receipt,
-        Return
+        Return,
+        Normal,
+        Offer
     }
 }

@@ -112,3 +112,20 @@ namespace Soneta.Commands
         CtrlShiftZ
     }
 }
+
+namespace Soneta.Business
+{
+    /// <summary>Registers a service implementation (e.g. a web API) that the host creates with its session.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public class ServiceAttribute : Attribute
+    {
+        public ServiceAttribute(Type serviceType, Type implementationType)
+        {
+            ServiceType = serviceType;
+            ImplementationType = implementationType;
+        }
+
+        public Type ServiceType { get; }
+        public Type ImplementationType { get; }
+    }
+}

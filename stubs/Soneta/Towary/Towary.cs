@@ -29,7 +29,7 @@ namespace Soneta.Towary
         /// <summary>Prices of the good by price definition.</summary>
         public CenyTowaru Ceny { get; }
 
-        public IEnumerable<Attachment> Attachments => BusinessModule.GetInstance(Session).Attachments.WgParent(this);
+        public List<Attachment> Attachments => BusinessModule.GetInstance(Session).Attachments.WgParent(this).ToList();
 
         public Towar() { Ceny = new CenyTowaru(); }
 

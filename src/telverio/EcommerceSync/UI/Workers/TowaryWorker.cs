@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+[assembly: Worker(typeof(telverio.EcommerceSync.UI.Workers.TowaryWorker), typeof(Towary))]
 namespace telverio.EcommerceSync.UI.Workers
 {
     public class TowaryWorker : ContextBase

@@ -1,0 +1,44 @@
+using Newtonsoft.Json;
+using System.Xml;
+using telverio.EcommerceSync.UI.Models.Tellatro;
+
+namespace telverio.EcommerceSync.UI.Models.Responses.Allegro
+{
+    /// <summary>
+    /// Allegro OAuth token (the body of the token request), kept as JSON in the account's
+    /// ApiAccessTokenOAuthAllegro element.
+    /// </summary>
+    public class ResponseAllegroAccessToken
+    {
+        public const string XmlNodeName = "ApiAccessTokenOAuthAllegro";
+
+        public string access_token { get; set; }
+        public string token_type { get; set; }
+        public string refresh_token { get; set; }
+        /// <summary>
+        /// Seconds of validity of the access token.
+        /// </summary>
+        public int expires_in { get; set; }
+        public string scope { get; set; }
+
+        /// <summary>
+        /// The stored token, or null when the element is missing, empty or not a token JSON.
+        /// </summary>
+        public static ResponseAllegroAccessToken GetFromXmlFile(XmlNode accountNode)
+        {
+            string json = XmlTools.GetNodeText(accountNode, XmlNodeName);
+            if (string.IsNullOrWhiteSpace(json))
+            {
+                return null;
+            }
+            try
+            {
+                return JsonConvert.DeserializeObject<ResponseAllegroAccessToken>(json);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+    }
+}

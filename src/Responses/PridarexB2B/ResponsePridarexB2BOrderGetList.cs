@@ -1,0 +1,10 @@
+namespace telverio.EcommerceSync.UI.Models.Responses.PridarexB2B
+{
+    /// <summary>
+    /// Order of the Pridarex B2B shop (an item of the order list, or one order).
+    /// </summary>
+    public class ResponsePridarexB2BOrderGetList
+    {
+        public string id { get; set; }
+    }
+}

@@ -1,0 +1,43 @@
+using Soneta.Business;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
+{
+    /// <summary>
+    /// Shop return status whose returns are imported.
+    /// </summary>
+    public class ConfigReturnStatus : ISessionable
+    {
+        public ConfigReturnStatus(Session session)
+        {
+            this.Session = session;
+        }
+
+        public Session Session { get; }
+
+        public ConfigAccount ConfigAccount { get; set; }
+
+        public string StatusId { get; set; }
+        public string StatusName { get; set; }
+
+        /// <summary>
+        /// Reads one status per child element of ConfigReturnStatuses. An account without that
+        /// element yields an empty list.
+        /// </summary>
+        public static List<ConfigReturnStatus> GetFromXmlFile(Session session, XmlNode accountNode)
+        {
+            XmlNodeList configReturnStatusesNodesList = accountNode.SelectNodes("ConfigReturnStatuses/*");
+            List<ConfigReturnStatus> configReturnStatuses = new List<ConfigReturnStatus>();
+            foreach (XmlNode configReturnStatusNode in configReturnStatusesNodesList)
+            {
+                ConfigReturnStatus configReturnStatus = new ConfigReturnStatus(session);
+                configReturnStatus.StatusId = XmlTools.GetNodeText(configReturnStatusNode, "StatusId");
+                configReturnStatus.StatusName = XmlTools.GetNodeText(configReturnStatusNode, "StatusName");
+
+                configReturnStatuses.Add(configReturnStatus);
+            }
+            return configReturnStatuses;
+        }
+    }
+}

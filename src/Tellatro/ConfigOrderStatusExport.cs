@@ -1,0 +1,45 @@
+using Soneta.Business;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace telverio.EcommerceSync.UI.Models.Tellatro
+{
+    /// <summary>
+    /// Shop status that an order exported from a document of the given definition gets.
+    /// </summary>
+    public class ConfigOrderStatusExport : ISessionable
+    {
+        public ConfigOrderStatusExport(Session session)
+        {
+            this.Session = session;
+        }
+
+        public Session Session { get; }
+
+        public ConfigAccount ConfigAccount { get; set; }
+
+        public string SymbolDokumentu { get; set; }
+        public string StatusId { get; set; }
+        public string StatusName { get; set; }
+
+        /// <summary>
+        /// Reads one status per child element of ConfigOrderStatusesExport. An account without
+        /// that element yields an empty list.
+        /// </summary>
+        public static List<ConfigOrderStatusExport> GetFromXmlFile(Session session, XmlNode accountNode)
+        {
+            XmlNodeList configOrderStatusesExportNodesList = accountNode.SelectNodes("ConfigOrderStatusesExport/*");
+            List<ConfigOrderStatusExport> configOrderStatusesExport = new List<ConfigOrderStatusExport>();
+            foreach (XmlNode configOrderStatusExportNode in configOrderStatusesExportNodesList)
+            {
+                ConfigOrderStatusExport configOrderStatusExport = new ConfigOrderStatusExport(session);
+                configOrderStatusExport.SymbolDokumentu = XmlTools.GetNodeText(configOrderStatusExportNode, "SymbolDokumentu");
+                configOrderStatusExport.StatusId = XmlTools.GetNodeText(configOrderStatusExportNode, "StatusId");
+                configOrderStatusExport.StatusName = XmlTools.GetNodeText(configOrderStatusExportNode, "StatusName");
+
+                configOrderStatusesExport.Add(configOrderStatusExport);
+            }
+            return configOrderStatusesExport;
+        }
+    }
+}

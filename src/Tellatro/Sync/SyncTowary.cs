@@ -1,0 +1,43 @@
+using Soneta.Business;
+using Soneta.Business.UI;
+using telverio.EcommerceSync.UI.Models.Params;
+
+namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
+{
+    /// <summary>
+    /// Goods sync started from the goods list: export of goods, quantities, prices and photos, import, and
+    /// deactivation of shop products. Each platform's part is in its own file.
+    /// </summary>
+    public static partial class SyncTowary
+    {
+        public static MessageBoxInformation Export(Session session, ConfigAccount configAccount, ExportMode exportMode, bool withoutExportFeatureCheck, string logsDir)
+        {
+            configAccount.Session = session;
+            switch (configAccount.Type)
+            {
+                case EcommerceType.Apilo:
+                    return exportApilo(configAccount, exportMode, withoutExportFeatureCheck, logsDir);
+                case EcommerceType.PridarexB2B when exportMode is ExportMode.Ilosci or ExportMode.Ceny:
+                    return exportPridarexB2B(configAccount, exportMode, withoutExportFeatureCheck, logsDir);
+                default:
+                    return SyncTools.GetNotAvailableMbox(configAccount);
+            }
+        }
+
+        public static MessageBoxInformation Import(Session session, ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir)
+        {
+            configAccount.Session = session;
+            return configAccount.Type == EcommerceType.Sellasist
+                ? importSellasist(configAccount, importType, productId, insertMode, logsDir)
+                : SyncTools.GetNotAvailableMbox(configAccount);
+        }
+
+        public static MessageBoxInformation Deactivate(Session session, ConfigAccount configAccount, string logsDir)
+        {
+            configAccount.Session = session;
+            return configAccount.Type == EcommerceType.Shoper
+                ? deactivateShoper(configAccount, logsDir)
+                : SyncTools.GetNotAvailableMbox(configAccount);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Soneta.Business.UI;
+using Soneta.Handel;
+using telverio.EcommerceSync.UI.Models.Params;
+
+namespace telverio.EcommerceSync.UI.Models.Tellatro
+{
+    public static partial class SyncDokHandlowe
+    {
+        // PLACEHOLDER: written in the documents issue.
+        private static MessageBoxInformation importOrdersSellasist(ConfigAccount configAccount, ImportDocumentType importDocumentType, string documentId) => SyncTools.GetNotAvailableMbox(configAccount);
+
+        private static MessageBoxInformation importInvoicesSellasist(ConfigAccount configAccount, ImportDocumentType importDocumentType, string documentId) => SyncTools.GetNotAvailableMbox(configAccount);
+
+    }
+}

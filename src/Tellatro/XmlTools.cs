@@ -1,0 +1,57 @@
+using Soneta.Business;
+using Soneta.Business.App;
+using Soneta.Types;
+using System;
+using System.Globalization;
+using System.Xml;
+
+namespace telverio.EcommerceSync.UI.Models.Tellatro
+{
+    public static class XmlTools
+    {
+        /// <summary>Name of the configuration value that keeps the accounts XML.</summary>
+        public const string ConfigAccountsName = "ConfigAccounts";
+
+        /// <summary>The accounts XML stored in the host's configuration store, or "" when none is stored.</summary>
+        public static string GetConfigAccountsXmlFromTellatro(Session session)
+        {
+            return Configuration.GetValue(session, Tools.TellatroConfig.Node, ConfigAccountsName);
+        }
+
+        /// <summary>The parsed document, or null for empty or invalid XML.</summary>
+        public static XmlDocument Parse(string xml)
+        {
+            if (string.IsNullOrWhiteSpace(xml))
+                return null;
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(xml);
+                return doc;
+            }
+            catch (XmlException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>Inner text of the named child element, or null when there is none.</summary>
+        public static string GetNodeText(XmlNode parent, string childName)
+        {
+            return parent?.SelectSingleNode(childName)?.InnerText;
+        }
+
+        public static Date GetNodeDate(XmlNode parent, string childName, Date defaultValue)
+        {
+            string text = GetNodeText(parent, childName);
+            return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime value) ? new Date(value) : defaultValue;
+        }
+
+        public static void AddXmlNode(ref XmlElement parent, XmlDocument doc, string name, string value)
+        {
+            XmlElement element = doc.CreateElement(name);
+            element.InnerText = value ?? "";
+            parent.AppendChild(element);
+        }
+    }
+}
