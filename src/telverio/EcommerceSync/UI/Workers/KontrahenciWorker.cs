@@ -47,7 +47,7 @@ namespace telverio.EcommerceSync.UI.Workers
             return getExportCennikiIndywidualneQci(B2BExportCenaConfigAccounts);
         }
 
-        public bool IsVisibleExportTowary()
+        public bool IsVisibleExportCennikiIndywidualne()
         {
             return B2BExportCenaConfigAccounts.Count > 0;
         }
