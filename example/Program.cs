@@ -1,7 +1,7 @@
 // The start: does the host's part and no more. It builds an in-memory company database, stores the
 // accounts from accounts.xml in the configuration store, finds the add-on's registrations and
 // creates each registered worker on its list with a few selected rows, as the host does when it
-// shows that list, then prints what comes back.
+// shows that list, and the registered web API with its session, then prints what comes back.
 using System;
 using System.IO;
 using System.Linq;
@@ -49,6 +49,22 @@ namespace Example
                 catch (TargetInvocationException ex)
                 {
                     Console.WriteLine("  " + ex.InnerException.Message);
+                }
+            }
+
+            // The web API: the host creates the registered class with its session and calls the published methods.
+            foreach (ServiceAttribute registration in addOn.GetCustomAttributes<ServiceAttribute>())
+            {
+                Console.WriteLine($"{registration.ImplementationType.Name} as {registration.ServiceType.Name}:");
+                using Session session = login.CreateSession(false, false);
+                var api = (telverio.EcommerceSync.UI.Api.IEcommerceSyncApi)Activator.CreateInstance(registration.ImplementationType, session);
+                try
+                {
+                    Console.WriteLine("  " + api.ImportOrders("Sellasist", null));
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("  " + ex.Message);
                 }
             }
         }

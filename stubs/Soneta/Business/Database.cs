@@ -59,7 +59,7 @@ namespace Soneta.Business
         Session Session { get; }
     }
 
-    public class Session : IDisposable, IServiceProvider
+    public partial class Session : IDisposable, IServiceProvider
     {
         private readonly Dictionary<Type, object> modules = new Dictionary<Type, object>();
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();

@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Soneta.Business;
+using Soneta.Core;
+using Soneta.CRM;
+using Soneta.Handel;
+using Soneta.Types;
+using telverio.EcommerceSync.UI.Api;
+using telverio.EcommerceSync.UI.Models.Tellatro;
+using Xunit;
+
+namespace EcommerceSync.Tests
+{
+    /// <summary>Stands in for the user's compiled code file (class "EcommerceSync.Tests.InvoiceCodeFile").</summary>
+    public static class InvoiceCodeFile
+    {
+        public static string Wystaw(DokumentHandlowy zamowienie) => "FV-KOD/" + zamowienie.Features.GetString("SHOP ID");
+    }
+
+    public class WebApiTests
+    {
+        private static DokumentHandlowy zamowienie(TestHost host, string orderId)
+        {
+            host.SetAccounts(new[] { ("Name", "Sklep"), ("Type", "Sellasist"), ("IsActive", "1"), ("ApiEntryPoint", host.Url("sellasist")), ("ApiToken", "sellasist-token"),
+                ("ZoSymbol", "ZO"), ("FvSymbol", "FV"), ("DokHandloweFeatureId", "SHOP ID"), ("ZoCzySync", "1") });
+            host.Definicja("FV");
+            DokumentHandlowy zo = host.AddDokument("ZO", host.AddKontrahent("ABC"), (host.AddTowar("KUBEK"), 2), (host.AddTowar("TALERZ"), 1));
+            zo.Features["SHOP ID"] = orderId;
+            zo.Suma = new SumaDokumentu { Netto = 100m, Brutto = 123m };
+            return zo;
+        }
+
+        [Fact]
+        public void InvoiceStore_IssuesTheInvoiceRelatedToTheOrder_OnceOnly()
+        {
+            using var host = new TestHost();
+            DokumentHandlowy zo = zamowienie(host, "500");
+
+            string numer = EcommerceSyncApiTools.InvoiceStore(host.Session, "Sklep", "500");
+
+            DokumentHandlowy fv = Assert.Single(zo.Podrzedne);
+            Assert.Equal(fv.Numer.NumerPelny, numer);
+            Assert.Equal(("FV", zo.Kontrahent, 123m), (fv.Definicja.Symbol, fv.Kontrahent, fv.Suma.Brutto));
+            Assert.Equal(zo.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)), fv.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)));
+            Assert.Equal(numer, EcommerceSyncApiTools.InvoiceStore(host.Session, "Sklep", "500"));
+            Assert.Single(zo.Podrzedne);
+        }
+
+        [Theory]
+        [InlineData("Inny", "500", "Nie znaleziono aktywnego konta e-commerce o nazwie 'Inny'.")]
+        [InlineData("Sklep", "501", "Nie znaleziono zamówienia o ID '501' z konta e-commerce 'Sklep'.")]
+        public void InvoiceStore_UnknownAccountOrOrder_AnswersWithTheError(string accountName, string orderId, string error)
+        {
+            using var host = new TestHost();
+            zamowienie(host, "500");
+
+            Assert.Equal(error, Assert.ThrowsAny<Exception>(() => EcommerceSyncApiTools.InvoiceStore(host.Session, accountName, orderId)).Message);
+        }
+
+        [Theory]
+        [InlineData("Wystaw", 0, "FV-KOD/500")]
+        [InlineData("Brak", 0, "Nie znaleziono żadnej statycznej metody w klasie 'InvoiceCodeFile' o nazwie 'Brak'")]
+        [InlineData("Wystaw", 99, "Nie znaleziono dodatkowego kodu do kompilacji  o ID '99'.")]
+        public void InvoiceStoreByCodeFile_ReturnsWhatTheCodeFileMethodReturns_OrItsError(string method, int codeFileId, string expected)
+        {
+            using var host = new TestHost();
+            zamowienie(host, "500");
+            CodeFile codeFile = CoreModule.GetInstance(host.Session).CodeFiles.AddRow(new CodeFile { Name = "Faktury", Namespace = "EcommerceSync.Tests", Identifier = "InvoiceCodeFile" });
+
+            string result;
+            try { result = EcommerceSyncApiTools.InvoiceStoreByCodeFile(host.Session, codeFileId == 0 ? codeFile.ID : codeFileId, method, "Sklep", "500"); }
+            catch (Exception ex) { result = ex.Message; }
+
+            Assert.Contains(expected, result);
+        }
+
+        [Fact]
+        public void InvoiceGetList_FiltersBySymbolsAndDates_WithFeaturesOnRequest()
+        {
+            using var host = new TestHost();
+            Kontrahent abc = host.AddKontrahent("ABC");
+            foreach (var (symbol, data) in new[] { ("FV", "2024-05-01"), ("FV", "2024-06-01"), ("PAR", "2024-05-31"), ("ZO", "2024-05-10") })
+            {
+                DokumentHandlowy d = host.AddDokument(symbol, abc);
+                d.Data = Date.Parse(data);
+                d.Suma = new SumaDokumentu { Netto = 10m, Brutto = 12.3m };
+                d.Features["SHOP ID"] = symbol;
+            }
+
+            var lista = EcommerceSyncApiTools.InvoiceGetList(host.Session, "FV, PAR", "2024-05-01", "2024-05-31", "true").Cast<EcommerceSyncApiDokument>().ToList();
+
+            Assert.Equal(new[] { ("2024-05-01", "FV"), ("2024-05-31", "PAR") }, lista.Select(d => (d.Data, (string)d.Cechy["SHOP ID"])));
+            Assert.All(lista, d => Assert.Equal(("ABC", 10m, 12.3m), (d.Kontrahent, d.Netto, d.Brutto)));
+            Assert.Null(EcommerceSyncApiTools.InvoiceGetList(host.Session, "FV", null, null, null).Cast<EcommerceSyncApiDokument>().First().Cechy);
+        }
+
+        [Fact]
+        public void RegisteredApi_ChecksTheLicenceBeforeAnyWork()
+        {
+            using var host = new TestHost();
+            ServiceAttribute registration = typeof(ConfigAccount).Assembly.GetCustomAttributes<ServiceAttribute>().Single(s => s.ServiceType == typeof(IEcommerceSyncApi));
+            var api = (IEcommerceSyncApi)Activator.CreateInstance(registration.ImplementationType, host.Session);
+
+            Assert.StartsWith("Brak licencji", Assert.ThrowsAny<Exception>(() => api.InvoiceGetList()).Message);
+        }
+    }
+}
