@@ -2,7 +2,7 @@ using System;
 using Soneta.Business;
 using Soneta.Business.UI;
 using Soneta.Handel;
-using Soneta.Handel.Reports.SprzedazSnippet;
+using static Soneta.Handel.Reports.SprzedazSnippet;
 using Microsoft.Extensions.DependencyInjection;
 using System.IO;
 using Soneta.Tools;

@@ -1,13 +1,10 @@
 using telverio.EcommerceSync.UI.Models.Api;
-using telverio.EcommerceSync.UI.Models.Db;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using telverio.EcommerceSync.UI.Models.Tellatro.Config;
 using telverio.EcommerceSync.UI.Models.Exceptions;
 using telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo;
-using telverio.EcommerceSync.UI.Models.InsertUpdate.BaseLinker;
 using telverio.EcommerceSync.UI.Models.InsertUpdate.PrestaShop;
 using telverio.EcommerceSync.UI.Models.Responses.Apilo;
-using telverio.EcommerceSync.UI.Models.Responses.BaseLinker;
 using telverio.EcommerceSync.UI.Models.Responses.PridarexB2B;
 using telverio.EcommerceSync.UI.Models.Responses.Magento;
 using telverio.EcommerceSync.UI.Models.Responses.WooCommerce;

@@ -1,5 +1,5 @@
 using Soneta.Business;
-using Soneta.Business.Db.BusinessModule;
+using static Soneta.Business.Db.BusinessModule;
 using Soneta.Handel;
 using Soneta.Towary;
 using telverio.EcommerceSync.UI.Models.Tellatro;

@@ -1,11 +1,11 @@
 using Soneta.Business;
-using Soneta.Business.Db.BusinessModule;
-using Soneta.Core.CoreModule;
-using Soneta.CRM.CRMModule;
+using static Soneta.Business.Db.BusinessModule;
+using static Soneta.Core.CoreModule;
+using static Soneta.CRM.CRMModule;
 using Soneta.Handel;
-using Soneta.Handel.HandelModule;
+using static Soneta.Handel.HandelModule;
 using Soneta.Towary;
-using Soneta.Towary.TowaryModule;
+using static Soneta.Towary.TowaryModule;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using telverio.EcommerceSync.UI.Models.Exceptions;
 using System;
@@ -150,8 +150,9 @@ public class InsertApiloOrder : IInsertUpdate
             orderItems.Add(InsertApiloOrderItem.GetByPozycja(pozycja, configAccount));
         }
 
-        // The customer address defaults to the recipient data; when a delivery location exists and
-        // the setting prefers it, its address and name replace both.
+        // The customer address is the buyer's data (DaneKontrahenta). The delivery address defaults to
+        // the recipient data; when a delivery location exists and the setting prefers it, its address
+        // and name replace both, and the parcel point goes with the delivery address.
         Soneta.Core.Adres adres = (dokument.DaneOdbiorcy as DaneKontrahentaRow)?.Adres;
         string nazwa = dokument.DaneOdbiorcy?.Nazwa;
         if (configAccount.ZoExportIsFromLokalizacjaFirst)
@@ -174,21 +175,21 @@ public class InsertApiloOrder : IInsertUpdate
             originalAmountTotalWithTax = dokument.BruttoCy.Value,
             addressCustomer = new InsertApiloOrderAddress
             {
-                city = adres?.Poczta,
-                country = adres?.KodKraju,
-                name = nazwa,
-                streetName = adres?.Ulica,
-                streetNumber = adres?.NrDomu,
-                zipCode = adres?.KodPocztowyS
-            },
-            addressDelivery = new InsertApiloOrderAddress
-            {
                 city = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.Poczta,
                 country = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.KodKraju,
                 name = dokument.DaneKontrahenta?.Nazwa,
                 streetName = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.Ulica,
                 streetNumber = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.NrDomu,
-                zipCode = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.KodPocztowyS,
+                zipCode = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.KodPocztowyS
+            },
+            addressDelivery = new InsertApiloOrderAddress
+            {
+                city = adres?.Poczta,
+                country = adres?.KodKraju,
+                name = nazwa,
+                streetName = adres?.Ulica,
+                streetNumber = adres?.NrDomu,
+                zipCode = adres?.KodPocztowyS,
                 parcelIdExternal = dokument.Features.GetString(configAccount.ZoFeatureDeliveryPointId),
                 parcelName = dokument.Features.GetString(configAccount.ZoFeatureDeliveryPointInfo)
             },

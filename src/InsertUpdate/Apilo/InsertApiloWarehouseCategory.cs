@@ -1,6 +1,6 @@
 using Soneta.Business;
 using Soneta.Business.Db;
-using Soneta.Business.Db.BusinessModule;
+using static Soneta.Business.Db.BusinessModule;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 
 namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo;

@@ -106,7 +106,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                     ?? throw new System.Exception($"Nie znaleziono definicji ceny o nazwie: '{nazwaDefinicji}'.");
                 var ceny = towar.Ceny[definicja];
                 // The null-forgiving Value throws when the chosen gross or net price is null.
-                cenaTowaru = (decimal?)((configAccount.TowaryRodzajCeny == RodzajCen.Brutto ? ceny.Brutto : ceny.Netto)!.Value);
+                cenaTowaru = (decimal?)((configAccount.TowaryRodzajCeny == TowaryRodzajCeny.Brutto ? ceny.Brutto : ceny.Netto)!.Value);
             }
 
             // vatRate (StVat)

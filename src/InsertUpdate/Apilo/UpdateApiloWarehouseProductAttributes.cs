@@ -69,4 +69,14 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
         public string type { get; set; }
         public UpdateApiloWarehouseProductAttributesAttributeValue[] values { get; set; }
     }
+
+    /// <summary>
+    /// One value of a product attribute: the id of a predefined value (attributeFeatures), or 0 with
+    /// the free text in value.
+    /// </summary>
+    public class UpdateApiloWarehouseProductAttributesAttributeValue
+    {
+        public int id { get; set; }
+        public string value { get; set; }
+    }
 }

@@ -69,6 +69,7 @@ namespace Soneta.Business
             Login = login;
             ReadOnly = readOnly;
             Name = name;
+            AddService(typeof(UI.IReportService), new UI.ReportService());
         }
 
         public Login Login { get; }

@@ -10,7 +10,9 @@ namespace Soneta.Towary
     public enum TypTowaru
     {
         Towar,
-        Usługa
+        Usługa,
+        /// <summary>A subordinate card of another good.</summary>
+        KartaPodrzedna
     }
 
     public partial class Towar : TowaryModule.TowarRow
@@ -121,12 +123,12 @@ namespace Soneta.Towary
             {
                 WgKodu = new Key<Towar>(() => Rows, t => t.Kod);
                 WgNazwy = new Key<Towar>(() => Rows, t => t.Nazwa);
-                WgEAN = new Key<Towar>(() => Rows, t => t.EAN);
+                WgEAN = new NonUniqueKey<Towar>(() => Rows, t => t.EAN);
             }
 
             public Key<Towar> WgKodu { get; }
             public Key<Towar> WgNazwy { get; }
-            public Key<Towar> WgEAN { get; }
+            public NonUniqueKey<Towar> WgEAN { get; }
         }
 
         public class DefinicjaCenyTable : Table<DefinicjaCeny>

@@ -4,6 +4,7 @@ using System.Globalization;
 
 namespace Soneta.Types
 {
+    [System.ComponentModel.TypeConverter(typeof(DateConverter))]
     public readonly struct Date : IComparable<Date>, IComparable, IEquatable<Date>, IFormattable
     {
         private readonly DateTime value;
