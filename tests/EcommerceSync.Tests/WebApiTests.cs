@@ -27,7 +27,8 @@ namespace EcommerceSync.Tests
             host.Definicja("FV");
             DokumentHandlowy zo = host.AddDokument("ZO", host.AddKontrahent("ABC"), (host.AddTowar("KUBEK"), 2), (host.AddTowar("TALERZ"), 1));
             zo.Features["SHOP ID"] = orderId;
-            zo.Suma = new SumaDokumentu { Netto = 100m, Brutto = 123m };
+            foreach (PozycjaDokHandlowego p in zo.Pozycje)
+                p.Cena = new DoubleCy(12.3);
             return zo;
         }
 
@@ -41,7 +42,7 @@ namespace EcommerceSync.Tests
 
             DokumentHandlowy fv = Assert.Single(zo.Podrzedne);
             Assert.Equal(fv.Numer.NumerPelny, numer);
-            Assert.Equal(("FV", zo.Kontrahent, 123m), (fv.Definicja.Symbol, fv.Kontrahent, fv.Suma.Brutto));
+            Assert.Equal(("FV", zo.Kontrahent, 36.9m), (fv.Definicja.Symbol, fv.Kontrahent, fv.Suma.Brutto));
             Assert.Equal(zo.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)), fv.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)));
             Assert.Equal(numer, EcommerceSyncApiTools.InvoiceStore(host.Session, "Sklep", "500"));
             Assert.Single(zo.Podrzedne);
@@ -82,9 +83,9 @@ namespace EcommerceSync.Tests
             Kontrahent abc = host.AddKontrahent("ABC");
             foreach (var (symbol, data) in new[] { ("FV", "2024-05-01"), ("FV", "2024-06-01"), ("PAR", "2024-05-31"), ("ZO", "2024-05-10") })
             {
-                DokumentHandlowy d = host.AddDokument(symbol, abc);
+                DokumentHandlowy d = host.AddDokument(symbol, abc, (host.AddTowar("KUBEK"), 1));
                 d.Data = Date.Parse(data);
-                d.Suma = new SumaDokumentu { Netto = 10m, Brutto = 12.3m };
+                d.Pozycje.Single().Cena = new DoubleCy(12.3);
                 d.Features["SHOP ID"] = symbol;
             }
 

@@ -1,5 +1,7 @@
-// Stand-in for the host ERP's SDK: the totals of a trade document and the relations between documents
-// (e.g. the invoice issued to an order), with a plain conversion that issues the related document.
+// Stand-in for the host ERP's SDK: the net and gross totals of a trade document (from its lines) and the
+// relations between documents (e.g. the invoice issued to an order), with a plain conversion that issues
+// the related document.
+using System;
 using System.Linq;
 using System.Collections.Generic;
 using Soneta.Business;
@@ -21,7 +23,12 @@ namespace Soneta.Handel
 
     public partial class DokumentHandlowy
     {
-        public SumaDokumentu Suma { get; set; } = new SumaDokumentu();
+        /// <summary>Gross: the lines' gross values; net: each line's gross value less its VAT, rounded to grosze.</summary>
+        public SumaDokumentu Suma => new SumaDokumentu
+        {
+            Brutto = BruttoCy.Value,
+            Netto = Pozycje.Sum(p => Math.Round(p.BruttoCy.Value / (1m + (p.DefinicjaStawki?.Stawka.Procent.Value ?? 0m)), 2))
+        };
 
         public IEnumerable<DokumentHandlowy> Nadrzedne => HandelModule.GetInstance(Session).RelacjeHandlowe.WgPodrzedny[this].Select(r => r.Nadrzedny).ToList();
 
@@ -35,7 +42,7 @@ namespace Soneta.Handel
         public RelacjaHandlowaTable RelacjeHandlowe => relacjeHandlowe ??= new RelacjaHandlowaTable(Session);
 
         /// <summary>
-        /// Issues a document of the given definition from the parent: its contractor, warehouse, totals and
+        /// Issues a document of the given definition from the parent: its contractor, warehouse and
         /// lines (every public field copied), numbered "symbol/ID/year" and related to the parent.
         /// </summary>
         public DokumentHandlowy NowyPodrzedny(DokumentHandlowy nadrzedny, DefDokHandlowego definicja)
@@ -44,8 +51,7 @@ namespace Soneta.Handel
             {
                 Definicja = definicja,
                 Kontrahent = nadrzedny.Kontrahent,
-                Magazyn = nadrzedny.Magazyn,
-                Suma = new SumaDokumentu { Netto = nadrzedny.Suma.Netto, Brutto = nadrzedny.Suma.Brutto }
+                Magazyn = nadrzedny.Magazyn
             });
             dokument.Numer.NumerPelny = $"{definicja.Symbol}/{dokument.ID}/{dokument.Data.Year}";
             var pola = typeof(PozycjaDokHandlowego).GetProperties().Where(p => p.GetSetMethod() != null && p.Name != nameof(Row.Guid) && p.Name != nameof(PozycjaDokHandlowego.Dokument)).ToList();
