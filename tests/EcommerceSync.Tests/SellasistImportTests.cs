@@ -1,0 +1,167 @@
+using System.Collections.Generic;
+using System.Linq;
+using Soneta.Business;
+using Soneta.Business.UI;
+using Soneta.CRM;
+using Soneta.Handel;
+using telverio.EcommerceSync.UI.Models.Params;
+using telverio.EcommerceSync.UI.Models.Tellatro;
+using Xunit;
+
+namespace EcommerceSync.Tests
+{
+    /// <summary>Import of orders, invoices and receipts (and goods) from Sellasist, through the Sync methods the workers call.</summary>
+    public class SellasistImportTests
+    {
+        private static ConfigAccount account(TestHost host, params (string Name, string Value)[] extra)
+        {
+            host.SetConfig("DokFeatureAccountType", "KontoTyp");
+            host.SetConfig("DokFeatureAccountName", "KontoNazwa");
+            var settings = new Dictionary<string, string>
+            {
+                ["Name"] = "Sellasist", ["Type"] = "Sellasist", ["IsActive"] = "1", ["ApiEntryPoint"] = host.Url("sellasist"), ["ApiToken"] = host.Server.Sellasist.Token,
+                ["ZoCzySync"] = "1", ["ZoSymbol"] = "ZO", ["ZoMagazyn"] = "MAG", ["FvCzySync"] = "1", ["ParCzySync"] = "1", ["FvSymbol"] = "FV", ["ParSymbol"] = "PAR",
+                ["DokHandloweFeatureId"] = "SklepId", ["DokHandloweDostawaKod"] = "DOSTAWA", ["TowaryFeatureId"] = "ProduktId", ["TowaryFeatureSku"] = "SKU",
+                ["KontrahenciFeatureId"] = "KlientId", ["KontrahenciFeatureExternalId"] = "KlientExt", ["TowaryDefinicjaCeny"] = "Detaliczna",
+            };
+            foreach (var (name, value) in extra)
+                settings[name] = value;
+            host.SetAccounts(settings.Select(s => (s.Key, s.Value)).ToArray());
+            foreach (string symbol in new[] { "ZO", "FV", "PAR" })
+                host.Definicja(symbol);
+            host.Magazyn("MAG");
+            host.AddTowar("DOSTAWA");
+            ConfigAccount configAccount = host.LoadAccount("Sellasist");
+            configAccount.ConfigOrderStatuses.Add(new ConfigOrderStatus(null) { StatusId = "1" });
+            return configAccount;
+        }
+
+        private static object order(string productId = "101", string nip = null, string symbol = "S-1", string ean = "590") => new
+        {
+            status = new { id = "1", name = "Nowe" },
+            email = "jan@example.com",
+            bill_address = new { name = "Jan", surname = "Kowalski", company_name = nip == null ? null : "Firma", company_nip = nip, street = "Polna", home_number = "1", postcode = "00-001", city = "Warszawa", country = new { code = "PL" } },
+            carts = new[] { new { product_id = productId, name = "Kubek", quantity = 2, price = 12.30m, tax_rate = 8, symbol, ean } },
+            shipment = new { name = "Kurier", total = 15m },
+        };
+
+        private static MessageBoxInformation importOrders(TestHost host, ConfigAccount configAccount, ImportDocumentType type = ImportDocumentType.All, string id = null)
+        {
+            using Session session = host.Login.CreateSession(true, false);
+            return SyncDokHandlowe.ImportOrders(session, configAccount, type, id, null, false);
+        }
+
+        private static DokumentHandlowy dokument(TestHost host, string symbol) => host.Handel.DokHandlowe.Single(d => d.Definicja.Symbol == symbol);
+
+        [Fact]
+        public void ImportOrdersAddsOrderWithLinesDeliveryAndContractorOnceOnly()
+        {
+            using var host = new TestHost();
+            ConfigAccount configAccount = account(host);
+            host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
+            string id = (string)host.Server.Sellasist.AddOrder(order())["id"];
+
+            Assert.Contains("wszystkich: 1, dodanych: 1, zaktualizowanych: 0, pominiętych: 0, błędów: 0", importOrders(host, configAccount).Text);
+
+            DokumentHandlowy zo = dokument(host, "ZO");
+            Assert.Equal("MAG", zo.Magazyn.Symbol);
+            Assert.Equal(new object[] { id, "Sellasist", "Sellasist" }, new[] { "SklepId", "KontoTyp", "KontoNazwa" }.Select(f => zo.Features[f]));
+            Assert.Equal(("Jan Kowalski", "jan@example.com", "Polna", "jan@example.com"), (zo.Kontrahent.Nazwa, zo.Kontrahent.EMAIL, zo.Kontrahent.Adres.Ulica, zo.Kontrahent.Features["KlientId"]));
+            var pozycje = zo.Pozycje.ToList();
+            Assert.Equal(new[] { "KUBEK", "DOSTAWA" }, pozycje.Select(p => p.Towar.Kod));
+            Assert.Equal((2d, 12.3d, 0.08m, 24.60m, 22.78m), (pozycje[0].Ilosc.Value, pozycje[0].Cena.Value, pozycje[0].DefinicjaStawki.Stawka.Procent.Value, pozycje[0].Suma.Brutto, pozycje[0].Suma.Netto));
+            Assert.Equal(39.60m, zo.Suma.Brutto);
+
+            // The same order again is skipped.
+            Assert.Contains("dodanych: 0, zaktualizowanych: 0, pominiętych: 1", importOrders(host, configAccount).Text);
+            Assert.Single(host.Handel.DokHandlowe);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ImportInvoicesAddsInvoiceForBuyerWithNipAndReceiptOtherwise(bool parCzySync)
+        {
+            using var host = new TestHost();
+            ConfigAccount configAccount = account(host, ("ParCzySync", parCzySync ? "1" : "0"));
+            host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
+            var line = new { product_id = "101", name = "Kubek", quantity = 1, price_net = 10m, price_gross = 12.30m, vat = 23 };
+            host.Server.Sellasist.AddInvoice(new { number = "FV/1", buyer = new { name = "Firma", nip = "526-025-02-74", email = "biuro@firma.pl" }, lines = new[] { line } });
+            host.Server.Sellasist.AddInvoice(new { number = "PAR/1", buyer = new { name = "Anna" }, lines = new[] { line, line } });
+
+            MessageBoxInformation result;
+            using (Session session = host.Login.CreateSession(true, false))
+                result = SyncDokHandlowe.ImportInvoices(session, configAccount, ImportDocumentType.All, null, null, false);
+
+            Assert.Contains($"wszystkich: 2, dodanych: {(parCzySync ? 2 : 1)}, zaktualizowanych: 0, pominiętych: {(parCzySync ? 0 : 1)}", result.Text);
+            DokumentHandlowy fv = dokument(host, "FV");
+            Assert.Equal(("Firma", "5260250274", "KUBEK", 10m), (fv.Kontrahent.Nazwa, fv.Kontrahent.NIP, fv.Pozycje.Single().Towar.Kod, fv.Suma.Netto));
+            Assert.Equal(parCzySync ? 2 : 0, host.Handel.DokHandlowe.Where(d => d.Definicja.Symbol == "PAR").SelectMany(d => d.Pozycje).Count());
+        }
+
+        [Theory]
+        [InlineData("ID", "101", "KUBEK")]
+        [InlineData("Sku", "101", "KUBEK-SKU")]
+        [InlineData("SkuKod", "101", "S-1")]
+        [InlineData("Ean", "101", "KUBEK-EAN")]
+        [InlineData("IdEan", "999", "KUBEK-EAN")]
+        [InlineData("ID", "999", "BRAK")]
+        public void ImportOrdersPairsLinesByTheAccountsGoodsPairingMode(string mode, string productId, string kod)
+        {
+            using var host = new TestHost();
+            ConfigAccount configAccount = account(host, ("DokHandloweSposobParowaniaTowarow", mode), ("DokHandloweBrakTowaruKod", "BRAK"));
+            host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
+            host.AddTowar("KUBEK-SKU", fill: t => t.Features["SKU"] = "S-1");
+            host.AddTowar("S-1");
+            host.AddTowar("KUBEK-EAN", fill: t => t.EAN = "590");
+            host.AddTowar("BRAK");
+            host.Server.Sellasist.AddOrder(order(productId));
+
+            importOrders(host, configAccount);
+
+            PozycjaDokHandlowego pozycja = dokument(host, "ZO").Pozycje.First();
+            Assert.Equal(kod, pozycja.Towar.Kod);
+            Assert.Equal(kod == "BRAK" ? "Kubek" : null, pozycja.Opis);
+        }
+
+        [Theory]
+        [InlineData("NIP", "526-025-02-74", "K-NIP")]
+        [InlineData("ID", null, "K-ID")]
+        [InlineData("ExternalId", null, "K-EXT")]
+        [InlineData("NIP", "7740001454", "7740001454")]
+        public void ImportOrdersFindsContractorByPairingModeOrAddsIt(string mode, string nip, string kod)
+        {
+            using var host = new TestHost();
+            ConfigAccount configAccount = account(host, ("KontrahenciImportSposobParowania", mode));
+            host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
+            host.AddKontrahent("K-NIP", fill: k => k.NIP = "5260250274");
+            host.AddKontrahent("K-ID", fill: k => k.Features["KlientId"] = "jan@example.com");
+            host.AddKontrahent("K-EXT", fill: k => k.Features["KlientExt"] = "jan@example.com");
+            host.Server.Sellasist.AddOrder(order(nip: nip));
+
+            importOrders(host, configAccount);
+
+            Kontrahent kontrahent = dokument(host, "ZO").Kontrahent;
+            Assert.Equal(kod, kontrahent.Kod);
+            Assert.Equal(kod.StartsWith("K-") ? 3 : 4, CRMModule.GetInstance(host.Session).Kontrahenci.Count);
+        }
+
+        [Fact]
+        public void ImportOrdersCountsAFailingOrderAndGoesOnAndReportsShopErrors()
+        {
+            using var host = new TestHost();
+            ConfigAccount configAccount = account(host);
+            host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
+            host.Server.Sellasist.AddOrder(order("999"));
+            host.Server.Sellasist.AddOrder(order());
+
+            Assert.Contains("wszystkich: 2, dodanych: 1, zaktualizowanych: 0, pominiętych: 0, błędów: 1", importOrders(host, configAccount).Text);
+            Assert.Single(host.Handel.DokHandlowe);
+            Assert.Single(CRMModule.GetInstance(host.Session).Kontrahenci);
+
+            MessageBoxInformation error = importOrders(host, configAccount, ImportDocumentType.One, "77");
+            Assert.Equal(MessageBoxInformationType.Error, error.Type);
+            Assert.Contains("not_found Order '77' not found.", error.Text);
+        }
+    }
+}
