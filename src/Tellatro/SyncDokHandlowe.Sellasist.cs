@@ -170,7 +170,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                             Data = dokument.Data == Date.Empty ? Date.Today : dokument.Data,
                             Kontrahent = findOrAddSellasistKontrahent(configAccount, session, dokument),
                             Magazyn = string.IsNullOrEmpty(dokument.Magazyn) ? null : hm.Magazyny.Magazyny.WgSymbol[dokument.Magazyn],
-                            LiczonaOd = SposobLiczeniaVAT.OdBrutto,
                         });
                         dok.Features[configAccount.DokHandloweFeatureId] = dokument.Id;
                         if (!string.IsNullOrEmpty(featureType))
@@ -237,7 +236,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             // The stand-in host has no barcode table, so EanKodyWlasne pairs by the good's EAN as well.
             if (towar == null && (sposob == SposobParowaniaTowarow.Ean || sposob == SposobParowaniaTowarow.IdEan || sposob == SposobParowaniaTowarow.EanKodyWlasne) && !string.IsNullOrEmpty(p.Ean))
             {
-                towar = towary.WgEAN[p.Ean];
+                towar = towary.WgEAN[p.Ean].FirstOrDefault();
             }
             if (towar == null && !string.IsNullOrEmpty(configAccount.DokHandloweBrakTowaruKod))
             {
