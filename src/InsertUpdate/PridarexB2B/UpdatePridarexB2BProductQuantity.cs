@@ -1,6 +1,4 @@
-using telverio.EcommerceSync.UI.Extensions;
 using telverio.EcommerceSync.UI.Models.Tellatro;
-using telverio.EcommerceSync.UI.Models.Erp;
 using Newtonsoft.Json;
 using Soneta.Business;
 using Soneta.Magazyny;

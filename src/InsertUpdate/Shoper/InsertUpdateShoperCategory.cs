@@ -1,5 +1,6 @@
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using Newtonsoft.Json;
+using System.Collections.Generic;
 using Soneta.Business.Db;
 using Soneta.Kasa;
 using System.Data;
