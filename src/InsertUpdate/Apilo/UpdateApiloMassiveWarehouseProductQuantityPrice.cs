@@ -45,10 +45,10 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                     if (id == 0)
                         continue;
 
-                    var quantity = towar.Features.GetDouble(configAccount.TowaryFeatureIloscExport);
-                    // Price and quantity are read even when exportMode leaves them out of the
-                    // body.
-                    var price = TowaryTools.GetCenaTowaruByNazwaDefinicjiAndRodzajCeny(
+                    // Quantity and price are read only when exportMode sends them, so a quantity
+                    // export needs no price definition and a price export no quantity feature.
+                    double? quantity = exportMode == ExportMode.Ceny ? null : towar.Features.GetDouble(configAccount.TowaryFeatureIloscExport);
+                    decimal? price = exportMode == ExportMode.Ilosci ? null : TowaryTools.GetCenaTowaruByNazwaDefinicjiAndRodzajCeny(
                         handelModule,
                         towar,
                         configAccount.TowaryDefinicjaCeny,
