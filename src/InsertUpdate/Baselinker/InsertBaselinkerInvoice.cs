@@ -1,6 +1,5 @@
 using Soneta.Handel;
 using telverio.EcommerceSync.UI.Models.Tellatro;
-using telverio.EcommerceSync.UI.Models.Pridarex;
 using telverio.EcommerceSync.UI.Models.Tools;
 using System;
 using System.Linq;

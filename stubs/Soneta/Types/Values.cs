@@ -49,7 +49,7 @@ namespace Soneta.Types
         private readonly string text;
         public MemoText(string text) { this.text = text; }
         public static explicit operator string(MemoText memo) => memo.text ?? "";
-        public static explicit operator MemoText(string text) => new MemoText(text);
+        public static implicit operator MemoText(string text) => new MemoText(text);
         public override string ToString() => text ?? "";
     }
 

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
+[assembly: Worker(typeof(telverio.EcommerceSync.UI.Workers.DokHandloweWorker), typeof(DokHandlowe))]
 namespace telverio.EcommerceSync.UI.Workers
 {
     public class DokHandloweWorker : ContextBase
@@ -202,15 +203,15 @@ namespace telverio.EcommerceSync.UI.Workers
                     {
                         // Process.Start with a URL opens it in the default browser on the machine
                         // running the add-in.
-                        System.Diagnostics.Process.Start(url + "orders.php#order:" + externalDocId);
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url + "orders.php#order:" + externalDocId) { UseShellExecute = true });
                     }
                     else if (fakturaBkSymbole.Contains(firstDokument.Definicja.Symbol))
                     {
-                        System.Diagnostics.Process.Start(url + "orders_invoices_edit.php?id=" + externalDocId);
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url + "orders_invoices_edit.php?id=" + externalDocId) { UseShellExecute = true });
                     }
                     else if (paragonBkSymbole.Contains(firstDokument.Definicja.Symbol))
                     {
-                        System.Diagnostics.Process.Start(url + "orders_receipt_edit.php?id=" + externalDocId);
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url + "orders_receipt_edit.php?id=" + externalDocId) { UseShellExecute = true });
                     }
                     else
                     {
@@ -221,19 +222,19 @@ namespace telverio.EcommerceSync.UI.Workers
                     Uri uriShoper = new Uri(configAccountFromXml.ApiEntryPoint);
                     var shoperUrl = uriShoper.AbsoluteUri.Replace(uriShoper.AbsolutePath, "/");
 
-                    System.Diagnostics.Process.Start(shoperUrl + configAccountFromXml.ApiAdminDirectory + "/orders/view/id/" + externalDocId);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(shoperUrl + configAccountFromXml.ApiAdminDirectory + "/orders/view/id/" + externalDocId) { UseShellExecute = true });
                     break;
                 case EcommerceType.PrestaShop:
                     Uri uriPrestaShop = new Uri(configAccountFromXml.ApiEntryPoint);
                     var prestaShopUrl = uriPrestaShop.AbsoluteUri.Replace(uriPrestaShop.AbsolutePath, "/");
 
-                    System.Diagnostics.Process.Start(prestaShopUrl + configAccountFromXml.ApiAdminDirectory + "/index.php/sell/orders/" + externalDocId + "/view");
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(prestaShopUrl + configAccountFromXml.ApiAdminDirectory + "/index.php/sell/orders/" + externalDocId + "/view") { UseShellExecute = true });
                     break;
                 case EcommerceType.WooCommerce:
                     Uri uriWooCommerce = new Uri(configAccountFromXml.ApiEntryPoint);
                     var wooCommerceUrl = uriWooCommerce.AbsoluteUri.Replace(uriWooCommerce.AbsolutePath, "/");
 
-                    System.Diagnostics.Process.Start(wooCommerceUrl + configAccountFromXml.ApiAdminDirectory + "/post.php?post=" + externalDocId + "&action=edit");
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(wooCommerceUrl + configAccountFromXml.ApiAdminDirectory + "/post.php?post=" + externalDocId + "&action=edit") { UseShellExecute = true });
                     break;
                 default:
                     return ToolsModel.GetMbox("Błąd", $"Funkcja nie jest dostępna dla typu '{configAccountFromXml.Type}' i dokumentu '{firstDokument.Definicja.Symbol}'.", MessageBoxInformationType.Error);
