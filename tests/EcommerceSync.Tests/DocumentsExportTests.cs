@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Soneta.Business;
+using Soneta.Handel;
+using Soneta.Types;
+using telverio.EcommerceSync.UI.Models.Params;
+using telverio.EcommerceSync.UI.Models.Tellatro;
+using Xunit;
+
+namespace EcommerceSync.Tests
+{
+    /// <summary>Sales document exports (PLAN jobs 12–15) through the SyncDokHandlowe calls that DokHandloweWorker makes.</summary>
+    public class DocumentsExportTests : IDisposable
+    {
+        private readonly TestHost host = new TestHost();
+
+        public void Dispose() => host.Dispose();
+
+        private ConfigAccount account(string type, params (string, string)[] settings)
+        {
+            var all = new List<(string, string)>
+            {
+                ("Name", type), ("Type", type), ("IsActive", "1"), ("ApiEntryPoint", host.Url(type == "PridarexB2B" ? "pridarex" : type.ToLower())),
+                ("ApiToken", type == "Apilo" ? host.Server.Apilo.Token : host.Server.Baselinker.Token),
+                ("ApiClientId", host.Server.PridarexB2B.ClientId), ("ApiClientSecret", host.Server.PridarexB2B.ClientSecret),
+                ("DokHandloweFeatureId", "SHOP ID"), ("ZoEksportFvFeatureId", "SHOP FV ID"), ("DefaultExportStatusId", "1"),
+                ("ZoFeatureDeliveryMethod", "DOSTAWA"), ("ZoFeaturePaymentMethod", "PLATNOSC"), ("ZoFeaturePaymentIsCod", "POBRANIE"),
+                ("TowaryFeatureIloscDostepna", "DOSTEPNE"),
+            };
+            host.SetAccounts(all.Concat(settings).ToArray());
+            return host.LoadAccount(type);
+        }
+
+        /// <summary>An order of two pieces of T1 at 12.30 gross, with the given shop id.</summary>
+        private DokumentHandlowy order(string shopId = null)
+        {
+            DokumentHandlowy dokument = host.AddDokument("ZO", host.AddKontrahent("K" + host.Handel.DokHandlowe.Count), (host.Handel.Towary.Towary.WgKodu["T1"] ?? host.AddTowar("T1", "Towar 1"), 2));
+            PozycjaDokHandlowego pozycja = dokument.Pozycje.Single();
+            pozycja.CenaBruttoPoRabacie = new DoubleCy(12.30);
+            pozycja.BruttoCy = new Currency(24.60m);
+            dokument.Features["DOSTAWA"] = "Kurier";
+            if (shopId != null) dokument.Features["SHOP ID"] = shopId;
+            return dokument;
+        }
+
+        [Fact]
+        public void ExportOrders_Baselinker_AddsOrderAndStoresItsId()
+        {
+            ConfigAccount ca = account("Baselinker");
+            DokumentHandlowy dokument = order();
+
+            var result = SyncDokHandlowe.ExportOrders(host.Session, ca, true, new[] { dokument });
+
+            JObject sent = host.Server.Baselinker.Orders.Values.Single();
+            Assert.Equal((string)sent["order_id"], dokument.Features.GetString("SHOP ID"));
+            Assert.Equal("Towar 1", (string)sent["products"][0]["name"]);
+            Assert.Equal(2, (double)sent["products"][0]["quantity"]);
+            Assert.Contains("dodanych: 1", result.Text);
+        }
+
+        [Fact]
+        public void ExportOrders_DocumentAlreadySent_IsNotSentAgain()
+        {
+            var result = SyncDokHandlowe.ExportOrders(host.Session, account("Baselinker"), true, new[] { order("555") });
+
+            Assert.Empty(host.Server.Baselinker.Orders);
+            Assert.Contains("pominiętych: 1", result.Text);
+        }
+
+        [Fact]
+        public void ExportOrders_ShopErrorForOneDocument_IsCountedAndTheNextIsSent()
+        {
+            host.Server.Baselinker.AddOrderStatus(1, "Nowe");
+            ConfigAccount ca = account("Baselinker", ("ZoFeatureExportStatus", "STATUS"));
+            DokumentHandlowy wrong = order(), right = order();
+            wrong.Features["STATUS"] = "99";
+
+            var result = SyncDokHandlowe.ExportOrders(host.Session, ca, true, new[] { wrong, right });
+
+            Assert.Equal("", wrong.Features.GetString("SHOP ID"));
+            Assert.NotEqual("", right.Features.GetString("SHOP ID"));
+            Assert.Contains("dodanych: 1, zaktualizowanych: 0, pominiętych: 0, błędów: 1", result.Text);
+        }
+
+        [Fact]
+        public void ExportInvoices_Baselinker_AddsInvoiceInTheDialogsSeries()
+        {
+            host.Server.Baselinker.AddSeries(3, "Paragony", "RECEIPT");
+            host.Server.Baselinker.AddSeries(7, "Faktury");
+            int orderId = (int)host.Server.Baselinker.AddOrder(new { order_status_id = 1 })["order_id"];
+            ConfigAccount ca = account("Baselinker");
+            DokumentHandlowy dokument = order(orderId.ToString());
+            var dialog = new ChooseConfigAccountExportInvoicesParams(Context.Empty.Clone(host.Session).Set(new List<ConfigAccount> { ca }));
+
+            SyncDokHandlowe.ExportInvoices(host.Session, ca, true, new[] { dokument }, dialog.BaselinkerSerie.id);
+
+            JObject invoice = host.Server.Baselinker.Invoices.Values.Single();
+            Assert.Equal((string)invoice["invoice_id"], dokument.Features.GetString("SHOP FV ID"));
+            Assert.Equal(7, (int)invoice["series_id"]);
+        }
+
+        [Fact]
+        public void ExportOrdersExtraFields_Baselinker_SetsTheGivenFields()
+        {
+            int orderId = (int)host.Server.Baselinker.AddOrder(new { order_status_id = 1, extra_field_2 = "stare" })["order_id"];
+
+            SyncDokHandlowe.ExportOrdersExtraFields(account("Baselinker"), new[] { order(orderId.ToString()) }, "pole 1", null, "uwaga");
+
+            JObject sent = host.Server.Baselinker.Orders[orderId];
+            Assert.Equal(("pole 1", "stare", "uwaga"), ((string)sent["extra_field_1"], (string)sent["extra_field_2"], (string)sent["admin_comments"]));
+        }
+
+        [Fact]
+        public void ChangeOrdersStatus_PridarexB2B_SetsTheStatusChosenFromTheDialogsList()
+        {
+            host.Server.PridarexB2B.AddOrderStatus("5", "Wysłane");
+            host.Server.PridarexB2B.AddOrder("101", "1");
+            ConfigAccount ca = account("PridarexB2B");
+
+            string statusId = ConfigOrderStatus.GetStatusesListByType(ca).Single(s => s.name == "Wysłane").id;
+            SyncDokHandlowe.ChangeOrdersStatus(host.Session, ca, new[] { order("101") }, statusId, false);
+
+            Assert.Equal("5", (string)host.Server.PridarexB2B.Orders["101"]["status_id"]);
+        }
+
+        [Theory]
+        [InlineData(2, "5")]
+        [InlineData(1, "1")]
+        public void ChangeOrdersStatus_CheckingAvailability_LeavesOutOrdersOfGoodsNotAvailable(int dostepne, string expectedStatus)
+        {
+            host.Server.PridarexB2B.AddOrderStatus("5", "Wysłane");
+            host.Server.PridarexB2B.AddOrder("101", "1");
+            DokumentHandlowy dokument = order("101");
+            dokument.Pozycje.Single().Towar.Features["DOSTEPNE"] = dostepne;
+
+            SyncDokHandlowe.ChangeOrdersStatus(host.Session, account("PridarexB2B"), new[] { dokument }, "5", true);
+
+            Assert.Equal(expectedStatus, (string)host.Server.PridarexB2B.Orders["101"]["status_id"]);
+        }
+    }
+}
