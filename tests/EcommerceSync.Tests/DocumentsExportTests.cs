@@ -37,9 +37,7 @@ namespace EcommerceSync.Tests
         private DokumentHandlowy order(string shopId = null)
         {
             DokumentHandlowy dokument = host.AddDokument("ZO", host.AddKontrahent("K" + host.Handel.DokHandlowe.Count), (host.Handel.Towary.Towary.WgKodu["T1"] ?? host.AddTowar("T1", "Towar 1"), 2));
-            PozycjaDokHandlowego pozycja = dokument.Pozycje.Single();
-            pozycja.CenaBruttoPoRabacie = new DoubleCy(12.30);
-            pozycja.BruttoCy = new Currency(24.60m);
+            dokument.Pozycje.Single().Cena = new DoubleCy(12.30);
             dokument.Features["DOSTAWA"] = "Kurier";
             if (shopId != null) dokument.Features["SHOP ID"] = shopId;
             return dokument;
