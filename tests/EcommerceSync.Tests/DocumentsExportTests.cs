@@ -23,20 +23,21 @@ namespace EcommerceSync.Tests
             var all = new List<(string, string)>
             {
                 ("Name", type), ("Type", type), ("IsActive", "1"), ("ApiEntryPoint", host.Url(type == "PridarexB2B" ? "pridarex" : type.ToLower())),
-                ("ApiToken", type == "Apilo" ? host.Server.Apilo.Token : host.Server.Baselinker.Token),
+                ("ApiToken", host.Server.Baselinker.Token), ("ApiAccessTokenOAuth2", $"{{\"accessToken\":\"{host.Server.Apilo.Token}\"}}"),
                 ("ApiClientId", host.Server.PridarexB2B.ClientId), ("ApiClientSecret", host.Server.PridarexB2B.ClientSecret),
                 ("DokHandloweFeatureId", "SHOP ID"), ("ZoEksportFvFeatureId", "SHOP FV ID"), ("DefaultExportStatusId", "1"),
                 ("ZoFeatureDeliveryMethod", "DOSTAWA"), ("ZoFeaturePaymentMethod", "PLATNOSC"), ("ZoFeaturePaymentIsCod", "POBRANIE"),
-                ("TowaryFeatureIloscDostepna", "DOSTEPNE"),
+                ("TowaryFeatureIloscDostepna", "DOSTEPNE"), ("TowaryFeatureId", "TOWAR ID"), ("TowaryFeatureSku", "SKU"), ("PozycjeDokHanFeatureId", "POZYCJA ID"),
+                ("ZoFeatureDeliveryPointId", "PUNKT"), ("ZoFeatureDeliveryPointInfo", "PUNKT INFO"),
             };
             host.SetAccounts(all.Concat(settings).ToArray());
             return host.LoadAccount(type);
         }
 
-        /// <summary>An order of two pieces of T1 at 12.30 gross, with the given shop id.</summary>
-        private DokumentHandlowy order(string shopId = null)
+        /// <summary>A document (an order by default) of two pieces of T1 at 12.30 gross, with the given shop id.</summary>
+        private DokumentHandlowy order(string shopId = null, string symbol = "ZO")
         {
-            DokumentHandlowy dokument = host.AddDokument("ZO", host.AddKontrahent("K" + host.Handel.DokHandlowe.Count), (host.Handel.Towary.Towary.WgKodu["T1"] ?? host.AddTowar("T1", "Towar 1"), 2));
+            DokumentHandlowy dokument = host.AddDokument(symbol, host.AddKontrahent("K" + host.Handel.DokHandlowe.Count), (host.Handel.Towary.Towary.WgKodu["T1"] ?? host.AddTowar("T1", "Towar 1"), 2));
             dokument.Pozycje.Single().Cena = new DoubleCy(12.30);
             dokument.Features["DOSTAWA"] = "Kurier";
             if (shopId != null) dokument.Features["SHOP ID"] = shopId;
@@ -97,6 +98,36 @@ namespace EcommerceSync.Tests
             JObject invoice = host.Server.Baselinker.Invoices.Values.Single();
             Assert.Equal((string)invoice["invoice_id"], dokument.Features.GetString("SHOP FV ID"));
             Assert.Equal(7, (int)invoice["series_id"]);
+        }
+
+        [Fact]
+        public void ExportOrders_Apilo_CreatesOrderAndStoresItsId()
+        {
+            ConfigAccount ca = account("Apilo");
+            ca.ConfigOrderSources.Add(new ConfigOrderSource(host.Session) { SymbolDokumentu = "ZO", SourceId = "3" });
+            DokumentHandlowy dokument = order();
+
+            SyncDokHandlowe.ExportOrders(host.Session, ca, true, new[] { dokument });
+
+            JObject sent = host.Server.Apilo.Orders[dokument.Features.GetString("SHOP ID")];
+            Assert.Equal(("3", "Kurier", 24.60m), ((string)sent["platformId"], (string)sent["carrierAccount"], (decimal)sent["originalAmountTotalWithTax"]));
+            Assert.Equal("Towar 1", (string)sent["orderItems"][0]["originalName"]);
+        }
+
+        [Fact]
+        public void ExportInvoices_Apilo_AttachesThePrintedPdfToTheOrder()
+        {
+            host.Server.Apilo.Orders["AL0000001"] = new JObject { ["id"] = "AL0000001", ["documents"] = new JArray() };
+            ConfigAccount ca = account("Apilo");
+            ca.ConfigExportFvTemplates.Add(new ConfigExportFvTemplate(host.Session) { SymbolDokumentu = "FV", AspxPath = "Sprzedaz.repx" });
+            DokumentHandlowy faktura = order("AL0000001", "FV");
+
+            SyncDokHandlowe.ExportInvoices(host.Session, ca, true, new[] { faktura });
+
+            JObject document = (JObject)host.Server.Apilo.Orders["AL0000001"]["documents"].Single();
+            Assert.Equal((string)document["id"], faktura.Features.GetString("SHOP FV ID"));
+            Assert.Equal(faktura.Numer.NumerPelny, (string)document["number"]);
+            Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(host.Server.Apilo.Media[(string)document["media"]].Data));
         }
 
         [Fact]
