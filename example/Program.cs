@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.CRM;
@@ -45,6 +46,27 @@ namespace Example
                         property.SetValue(worker, selectedRows(session, property.PropertyType));
                     foreach (MethodInfo action in registration.WorkerType.GetMethods().Where(m => m.GetCustomAttribute<ActionAttribute>() != null))
                         Console.WriteLine($"  {action.GetCustomAttribute<ActionAttribute>().Path}");
+                }
+                catch (TargetInvocationException ex)
+                {
+                    Console.WriteLine("  " + ex.InnerException.Message);
+                }
+            }
+
+            // The goods card: each page form of the add-on for Towar is opened on a good, its data context
+            // ("{new Type}") created on the card's context, as the host does when it shows the card.
+            foreach (string resource in addOn.GetManifestResourceNames().Where(n => n.StartsWith("Towar.") && n.EndsWith(".pageform.xml")))
+            {
+                using Session session = login.CreateSession(false, false);
+                Towar towar = TowaryModule.GetInstance(session).Towary.First();
+                string dataContext = XDocument.Load(addOn.GetManifestResourceStream(resource)).Descendants("Page").First().Attribute("DataContext").Value;
+                Type pageType = addOn.GetTypes().Single(t => t.Name == dataContext.Trim('{', '}').Substring("new ".Length));
+                Console.WriteLine($"{resource} ({pageType.Name}) on {towar.Kod}:");
+                try
+                {
+                    object page = Activator.CreateInstance(pageType, Context.Empty.Clone(session).Set(towar));
+                    pageType.GetProperty("Towar").SetValue(page, towar);
+                    Console.WriteLine("  visible: " + pageType.GetMethod("IsVisible").Invoke(page, null));
                 }
                 catch (TargetInvocationException ex)
                 {
