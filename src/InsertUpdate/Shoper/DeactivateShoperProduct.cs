@@ -1,5 +1,6 @@
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using Newtonsoft.Json;
+using System.Collections.Generic;
 
 namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
 {
