@@ -124,7 +124,7 @@ namespace EcommerceSync.Tests
             Assert.Equal(("Koszula rozmiar XL", "KOSZ-XL"), (wariant.Nazwa, wariant.Features.GetString("SKU")));
             if (native)
             {
-                Assert.Same(glowny, tm.WariantyTowaru.WgWariant[wariant.ID].Towar);
+                Assert.Same(glowny, Assert.Single(tm.WariantyTowaru.WgWariant[wariant]).Towar);
                 Assert.True(glowny.Wariantowy);
             }
             else

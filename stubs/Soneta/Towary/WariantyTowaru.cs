@@ -1,10 +1,10 @@
-// Stand-in for the host ERP's SDK: the host's own variants of goods (a main good and its variant goods).
+// Stand-in for the host ERP's SDK: variants of goods (Soneta.Towary): a good attached to a main good.
 using Soneta.Business;
 
 namespace Soneta.Towary
 {
-    /// <summary>Links a variant good to its main good.</summary>
-    public class WariantTowaru : Row
+    /// <summary>The good Wariant is a variant of the main good Towar.</summary>
+    public partial class WariantTowaru : Row
     {
         public Towar Towar { get; set; }
         public Towar Wariant { get; set; }
@@ -20,12 +20,10 @@ namespace Soneta.Towary
         {
             public WariantTowaruTable(Session session) : base(session)
             {
-                WgWariant = new Key<WariantTowaru>(() => Rows, w => w.Wariant?.ID);
-                WgTowar = new Relation<WariantTowaru, Towar>(() => Rows, w => w.Towar);
+                WgWariant = new Relation<WariantTowaru, Towar>(() => Rows, w => w.Wariant);
             }
 
-            public Key<WariantTowaru> WgWariant { get; }
-            public Relation<WariantTowaru, Towar> WgTowar { get; }
+            public Relation<WariantTowaru, Towar> WgWariant { get; }
         }
     }
 }
