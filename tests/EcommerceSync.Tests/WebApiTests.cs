@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Soneta.Business;
+using Soneta.Business.App;
 using Soneta.Core;
 using Soneta.CRM;
 using Soneta.Handel;
@@ -20,16 +21,39 @@ namespace EcommerceSync.Tests
 
     public class WebApiTests
     {
+        private static void konto(TestHost host)
+        {
+            Configuration.SetValue(host.Session, "EcommerceSync", XmlTools.ConfigAccountsName, $@"<Accounts><Account><Name>Sklep</Name><Type>Sellasist</Type><IsActive>1</IsActive>
+                <ApiEntryPoint>{host.Url("sellasist")}</ApiEntryPoint><ApiToken>sellasist-token</ApiToken><ZoCzySync>1</ZoCzySync><ZoSymbol>ZO</ZoSymbol><FvSymbol>FV</FvSymbol>
+                <DokHandloweFeatureId>SHOP ID</DokHandloweFeatureId><TowaryFeatureId>SHOP ID</TowaryFeatureId><ConfigOrderStatuses><S><StatusId>1</StatusId></S></ConfigOrderStatuses></Account></Accounts>");
+            host.Definicja("ZO");
+            host.Definicja("FV");
+        }
+
         private static DokumentHandlowy zamowienie(TestHost host, string orderId)
         {
-            host.SetAccounts(new[] { ("Name", "Sklep"), ("Type", "Sellasist"), ("IsActive", "1"), ("ApiEntryPoint", host.Url("sellasist")), ("ApiToken", "sellasist-token"),
-                ("ZoSymbol", "ZO"), ("FvSymbol", "FV"), ("DokHandloweFeatureId", "SHOP ID"), ("ZoCzySync", "1") });
-            host.Definicja("FV");
+            konto(host);
             DokumentHandlowy zo = host.AddDokument("ZO", host.AddKontrahent("ABC"), (host.AddTowar("KUBEK"), 2), (host.AddTowar("TALERZ"), 1));
             zo.Features["SHOP ID"] = orderId;
             foreach (PozycjaDokHandlowego p in zo.Pozycje)
                 p.Cena = new DoubleCy(12.3);
             return zo;
+        }
+
+        [Fact]
+        public void ImportOrders_ImportsTheOrderAsked_ElseAllFromTheStartDate()
+        {
+            using var host = new TestHost();
+            konto(host);
+            host.AddTowar("KUBEK", fill: t => t.Features["SHOP ID"] = "101");
+            string[] ids = Enumerable.Range(0, 2).Select(_ => (string)host.Server.Sellasist.AddOrder(new
+            {
+                status = new { id = "1" }, bill_address = new { name = "Jan" }, carts = new[] { new { product_id = "101", name = "Kubek", quantity = 1, price = 12.3m } }
+            })["id"]).ToArray();
+
+            Assert.Contains("wszystkich: 1, dodanych: 1,", EcommerceSyncApiTools.ImportOrders(host.Session, "Sklep", ids[1]));
+            Assert.Equal(new object[] { ids[1] }, host.Handel.DokHandlowe.Select(d => d.Features["SHOP ID"]));
+            Assert.Contains("wszystkich: 2, dodanych: 1, zaktualizowanych: 0, pominiętych: 1,", EcommerceSyncApiTools.ImportOrders(host.Session, "Sklep", null));
         }
 
         [Fact]

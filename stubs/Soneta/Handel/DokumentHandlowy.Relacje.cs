@@ -1,19 +1,11 @@
-// Stand-in for the host ERP's SDK: the net and gross totals of a trade document (from its lines) and the
-// relations between documents (e.g. the invoice issued to an order), with a plain conversion that issues
-// the related document.
-using System;
+// Stand-in for the host ERP's SDK: relations between trade documents (e.g. the invoice issued to an order),
+// with a plain conversion that issues the related document.
 using System.Linq;
 using System.Collections.Generic;
 using Soneta.Business;
 
 namespace Soneta.Handel
 {
-    public class SumaDokumentu
-    {
-        public decimal Netto { get; set; }
-        public decimal Brutto { get; set; }
-    }
-
     /// <summary>A parent document (e.g. an order) and a document issued from it (e.g. its invoice).</summary>
     public class RelacjaHandlowa : Row
     {
@@ -23,13 +15,6 @@ namespace Soneta.Handel
 
     public partial class DokumentHandlowy
     {
-        /// <summary>Gross: the lines' gross values; net: each line's gross value less its VAT, rounded to grosze.</summary>
-        public SumaDokumentu Suma => new SumaDokumentu
-        {
-            Brutto = BruttoCy.Value,
-            Netto = Pozycje.Sum(p => Math.Round(p.BruttoCy.Value / (1m + (p.DefinicjaStawki?.Stawka.Procent.Value ?? 0m)), 2))
-        };
-
         public IEnumerable<DokumentHandlowy> Nadrzedne => HandelModule.GetInstance(Session).RelacjeHandlowe.WgPodrzedny[this].Select(r => r.Nadrzedny).ToList();
 
         public IEnumerable<DokumentHandlowy> Podrzedne => HandelModule.GetInstance(Session).RelacjeHandlowe.WgNadrzedny[this].Select(r => r.Podrzedny).ToList();
