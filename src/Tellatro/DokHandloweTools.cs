@@ -18,7 +18,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             if (string.IsNullOrEmpty(statusId) && !string.IsNullOrEmpty(configAccount.DefaultExportStatusId))
             {
                 statusId = configAccount.DefaultExportStatusId;
-                dokument.Features[configAccount.ZoFeatureExportStatus] = statusId;
+                SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).DokHandlowe[dokument.ID].Features[configAccount.ZoFeatureExportStatus] = statusId);
             }
             return statusId;
         }

@@ -36,7 +36,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public static string InvoiceStore(Session session, string accountName, string orderId)
         {
             var configAccount = getConfigAccount(session, accountName);
-            return inEditSession(session, editSession =>
+            return SyncTools.SaveInEditSession(session, editSession =>
             {
                 var handelModule = HandelModule.GetInstance(editSession);
                 var zamowienie = getZamowienie(editSession, configAccount, orderId);
@@ -55,7 +55,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public static string InvoiceStoreByCodeFile(Session session, int codeFileId, string codeFileMethodName, string accountName, string orderId)
         {
             var configAccount = getConfigAccount(session, accountName);
-            return inEditSession(session, editSession =>
+            return SyncTools.SaveInEditSession(session, editSession =>
             {
                 var zamowienie = getZamowienie(editSession, configAccount, orderId);
                 return CodeFilesTools.InvokeMethod<object>(editSession, codeFileId, codeFileMethodName, new object[] { zamowienie }, true)?.ToString();
@@ -118,21 +118,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             return string.IsNullOrEmpty(featureName) || string.IsNullOrEmpty(dokument.Features.GetString(featureName)) || dokument.Features.GetString(featureName) == value;
         }
 
-        /// <summary>Writes go through a separate editable session, saved on its own.</summary>
-        private static string inEditSession(Session session, Func<Session, string> work)
-        {
-            using (Session editSession = session.Login.CreateSession(false, false, "EcommerceSync"))
-            {
-                string result;
-                using (ITransaction transaction = editSession.Logout(true))
-                {
-                    result = work(editSession);
-                    transaction.Commit();
-                }
-                editSession.Save();
-                return result;
-            }
-        }
     }
 
     /// <summary>A sales document as InvoiceGetList returns it.</summary>

@@ -58,18 +58,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         /// </summary>
         private static void setDokumentFeature(ConfigAccount configAccount, DokumentHandlowy dokument, string featureName, string value)
         {
-            using (Session serviceSession = configAccount.Session.Login.CreateSession(false, false, "EcommerceSync"))
-            {
-                HandelModule sHm = HandelModule.GetInstance(serviceSession);
-                using (ITransaction t = serviceSession.Logout(true))
-                {
-                    DokumentHandlowy sDokument = sHm.DokHandlowe[dokument.ID];
-                    sDokument.Features[featureName] = value;
-                    t.Commit();
-                }
-
-                serviceSession.Save();
-            }
+            SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).DokHandlowe[dokument.ID].Features[featureName] = value);
         }
     }
 }

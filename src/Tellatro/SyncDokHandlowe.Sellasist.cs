@@ -233,10 +233,14 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             {
                 towar = towary.WgKodu[p.Sku];
             }
-            // The stand-in host has no barcode table, so EanKodyWlasne pairs by the good's EAN as well.
-            if (towar == null && (sposob == SposobParowaniaTowarow.Ean || sposob == SposobParowaniaTowarow.IdEan || sposob == SposobParowaniaTowarow.EanKodyWlasne) && !string.IsNullOrEmpty(p.Ean))
+            if (towar == null && (sposob == SposobParowaniaTowarow.Ean || sposob == SposobParowaniaTowarow.IdEan) && !string.IsNullOrEmpty(p.Ean))
             {
                 towar = towary.WgEAN[p.Ean].FirstOrDefault();
+            }
+            else if (sposob == SposobParowaniaTowarow.EanKodyWlasne && !string.IsNullOrEmpty(p.Ean))
+            {
+                RowCondition rc = new FieldCondition.Equal("Kod", p.Ean) & new FieldCondition.Equal("PodTypKodu", PodTypKodu.Towary);
+                towar = CoreModule.GetInstance(hm.Session).KodyKreskowe.WgKodu[rc].FirstOrDefault()?.Zapis as Towar;
             }
             if (towar == null && !string.IsNullOrEmpty(configAccount.DokHandloweBrakTowaruKod))
             {

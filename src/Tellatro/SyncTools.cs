@@ -1,4 +1,6 @@
+using Soneta.Business;
 using Soneta.Business.UI;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using telverio.EcommerceSync.UI.Models.Tools;
@@ -17,6 +19,27 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         {
             string text = $"{operation} - konto '{configAccount.Name}': wszystkich: {counters[SyncCounters.Total]}, dodanych: {counters[SyncCounters.Added]}, zaktualizowanych: {counters[SyncCounters.Updated]}, pominiętych: {counters[SyncCounters.Skipped]}, błędów: {counters[SyncCounters.Errors]}.";
             return ToolsModel.GetMbox("Synchronizacja e-commerce...", text, counters[SyncCounters.Errors] > 0 ? MessageBoxInformationType.Warning : MessageBoxInformationType.Information);
+        }
+
+        /// <summary>Runs the writes in a separate editable session that is saved on its own, and returns their result.</summary>
+        public static T SaveInEditSession<T>(Session session, Func<Session, T> write)
+        {
+            using (Session editSession = session.Login.CreateSession(false, false, "EcommerceSync"))
+            {
+                T result;
+                using (ITransaction transaction = editSession.Logout(true))
+                {
+                    result = write(editSession);
+                    transaction.Commit();
+                }
+                editSession.Save();
+                return result;
+            }
+        }
+
+        public static void SaveInEditSession(Session session, Action<Session> write)
+        {
+            SaveInEditSession(session, s => { write(s); return true; });
         }
 
         public static MessageBoxInformation GetNotAvailableMbox(ConfigAccount configAccount)

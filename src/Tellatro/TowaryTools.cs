@@ -80,6 +80,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             {
                 kody.Add(configAccount.DokHandloweDostawaKod);
             }
+            kody.AddRange(configAccount.ConfigDeliveryVatUslugi.Select(u => u.UslugaKod).Where(k => !string.IsNullOrEmpty(k)));
             return kody;
         }
     }

@@ -12,9 +12,6 @@ namespace telverio.EcommerceSync.UI.Models.Tools
     {
         private static readonly object logLock = new object();
 
-        /// <summary>Directory of the logs: the one set in the add-on's settings, else the temp directory.</summary>
-        public static string LogsDir { get; set; }
-
         public static MessageBoxInformation GetMbox(string caption, string text, MessageBoxInformationType type)
         {
             return new MessageBoxInformation(caption) { Text = text, Type = type };
@@ -30,17 +27,20 @@ namespace telverio.EcommerceSync.UI.Models.Tools
             appendLog("EcommerceSync.log", message);
         }
 
-        /// <summary>Appends the message (or the error) to the log of the given type.</summary>
-        public static void SaveLog(string message, string fileName, Session session, int logType, string methodName, Exception ex)
+        /// <summary>
+        /// Appends the message (or the error) to the log in the given logs directory, else in the one the
+        /// add-on's settings give when logging is on, else in the temp directory.
+        /// </summary>
+        public static void SaveLog(string message, string logsPath, Session session, int logType, string methodName, Exception ex)
         {
-            string dir = session != null && TellatroConfig.GetLogiEnable(session) ? TellatroConfig.GetLogiDirPath(session) : null;
+            string dir = !string.IsNullOrEmpty(logsPath) ? logsPath : session != null && TellatroConfig.GetLogiEnable(session) ? TellatroConfig.GetLogiDirPath(session) : null;
             string text = $"[{logType}] {methodName}: {message}{(ex != null ? " " + ex : "")}";
-            appendLog(string.IsNullOrEmpty(fileName) ? "EcommerceSync.log" : fileName, text, dir);
+            appendLog("EcommerceSync.log", text, dir);
         }
 
         private static void appendLog(string fileName, string message, string dir = null)
         {
-            dir = string.IsNullOrEmpty(dir) ? (string.IsNullOrEmpty(LogsDir) ? Path.GetTempPath() : LogsDir) : dir;
+            dir = string.IsNullOrEmpty(dir) ? Path.GetTempPath() : dir;
             lock (logLock)
             {
                 Directory.CreateDirectory(dir);
@@ -58,10 +58,6 @@ namespace telverio.EcommerceSync.UI.Models.Tools
             return decimal.TryParse(text?.Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal value) ? value : 0m;
         }
 
-        public static double ParseStringToDouble(string text)
-        {
-            return double.TryParse(text?.Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0d;
-        }
 
         /// <summary>Reads a date such as "2024-05-01" or "2024-05-01 12:30:00"; empty or bad text gives Date.Empty.</summary>
         public static Date ParseStringToDate(string text)
@@ -90,14 +86,6 @@ namespace telverio.EcommerceSync.UI.Models.Tools
             return sb.ToString();
         }
 
-        public static string GenerateRandomString(int length)
-        {
-            const string chars = "ABCDEFGHJKLMNPQRSTUVWXYZabcdefghijkmnopqrstuvwxyz23456789";
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < length; i++)
-                sb.Append(chars[Random.Shared.Next(chars.Length)]);
-            return sb.ToString();
-        }
 
         public static string GetBasicAuthBase64(Tellatro.ConfigAccount configAccount)
         {

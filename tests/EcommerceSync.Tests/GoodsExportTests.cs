@@ -60,7 +60,7 @@ namespace EcommerceSync.Tests
 
             var box = Export(host, "A", ExportMode.Towary);
 
-            Assert.Contains("wszystkich: 2, dodanych: 1, zaktualizowanych: 1, pominiętych: 0, błędów: 0", box.Text);
+            Assert.Contains("wszystkich: 4, dodanych: 3, zaktualizowanych: 1, pominiętych: 0, błędów: 0", box.Text);
             var apilo = host.Server.Apilo;
             string parentId = parent.Features.GetString("ID"), childId = child.Features.GetString("ID");
             Assert.Equal(parentId, (string)apilo.Categories[int.Parse(childId)]["parentId"]);

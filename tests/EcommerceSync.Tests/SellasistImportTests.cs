@@ -174,7 +174,7 @@ namespace EcommerceSync.Tests
         private static MessageBoxInformation importGoods(TestHost host, ConfigAccount ca, ImportType type = ImportType.All, bool insertMode = true)
         {
             using Session session = host.Login.CreateSession(true, false);
-            return SyncTowary.Import(session, ca, type, null, insertMode, null);
+            return SyncTowary.Import(session, ca, type, null, insertMode, null, host.Handel.Towary.Towary.ToArray());
         }
 
         private static Towar towar(TestHost host, string id) => host.Handel.Towary.Towary.Single(t => (string)t.Features["ProduktId"] == id);
@@ -201,6 +201,7 @@ namespace EcommerceSync.Tests
         [InlineData(ImportType.OnlyActive, true, 2, 1, 1, 0)]
         [InlineData(ImportType.OnlyNotExists, true, 2, 2, 0, 0)]
         [InlineData(ImportType.All, false, 3, 0, 1, 2)]
+        [InlineData(ImportType.Selected, true, 1, 0, 1, 0)]
         public void ImportGoodsTakesActiveOrMissingProductsAndAddsOnlyInInsertMode(ImportType type, bool insertMode, int total, int added, int updated, int skipped)
         {
             using var host = new TestHost();

@@ -16,13 +16,9 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
         public StawkaVatOss(Session session, bool isNew)
         {
             Session = session;
-            IsNew = isNew;
         }
 
         public Session Session { get; }
-
-        /// <summary>True for a rate added in the grid and not yet saved.</summary>
-        public bool IsNew { get; }
 
         public string StawkaZrodlowaKod { get; set; }
 

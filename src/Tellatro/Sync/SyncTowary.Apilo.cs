@@ -105,6 +105,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                             continue;
                         }
 
+                        counters[SyncCounters.Total]++;
                         string id = ApiRequestSenderApilo.CategoryStore(configAccount, body);
                         using (ITransaction t = session.Logout(true))
                         {
@@ -112,6 +113,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                             t.Commit();
                         }
                         session.Save();
+                        counters[SyncCounters.Added]++;
                     }
                     catch (Exception ex)
                     {
@@ -148,7 +150,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                     bool added = body.ecommerce_id == null;
                     if (added)
                     {
-                        saveApiloShopIds(configAccount, s => HandelModule.GetInstance(s).Towary.Towary[towar.ID].Features[configAccount.TowaryFeatureId] = id);
+                        SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).Towary.Towary[towar.ID].Features[configAccount.TowaryFeatureId] = id);
                     }
 
                     if (attributes != null)
@@ -208,7 +210,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                         string ext = Path.GetExtension(media.url ?? "").TrimStart('.').ToLowerInvariant();
                         string uuid = ApiRequestSenderApilo.MediaStore(configAccount, media, "image/" + (ext is "" or "jpg" ? "jpeg" : ext));
                         string id = ApiRequestSenderApilo.ProductMediaStore(configAccount, media, uuid);
-                        saveApiloShopIds(configAccount, s => savePhotoId(s, configAccount, towar, media, id));
+                        SyncTools.SaveInEditSession(configAccount.Session, s => savePhotoId(s, configAccount, towar, media, id));
                         counters[SyncCounters.Added]++;
                     }
                     catch (Exception ex)
@@ -237,19 +239,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
             ZdjeciaTowaruUrl.SaveToXmlFile(sTowar, configAccount, zdjecia, true);
         }
 
-        /// <summary>Writes in a separate editable session that is saved on its own.</summary>
-        private static void saveApiloShopIds(ConfigAccount configAccount, Action<Session> write)
-        {
-            using (Session session = configAccount.Session.Login.CreateSession(false, false, "EcommerceSync"))
-            {
-                using (ITransaction t = session.Logout(true))
-                {
-                    write(session);
-                    t.Commit();
-                }
-                session.Save();
-            }
-        }
 
         private static void logApiloError(ConfigAccount configAccount, string message, Exception ex)
         {

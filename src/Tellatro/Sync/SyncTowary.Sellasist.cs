@@ -14,15 +14,19 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
     public static partial class SyncTowary
     {
         /// <summary>
-        /// Sellasist products (all, the active ones, those no good carries yet, or one) are paired with goods
-        /// or added (insertMode); the fields whose import flag is on are written, the shop id always.
+        /// Sellasist products (all, the active ones, those no good carries yet, one, or those of the selected
+        /// goods) are paired with goods or added (insertMode); the fields whose import flag is on are written,
+        /// the shop id always.
         /// </summary>
-        private static MessageBoxInformation importSellasist(ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir)
+        private static MessageBoxInformation importSellasist(ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir, Towar[] towary)
         {
             List<ResponseSellasistProductGet> products;
             try
             {
-                products = ResponseSellasistProductGet.GetAllProducts(configAccount, importType, productId);
+                products = importType == ImportType.Selected
+                    ? (towary ?? new Towar[0]).Select(t => t.Features.GetString(configAccount.TowaryFeatureId)).Where(id => !id.IsNullOrEmptyOrZero()).Distinct()
+                        .SelectMany(id => ResponseSellasistProductGet.GetAllProducts(configAccount, ImportType.One, id)).ToList()
+                    : ResponseSellasistProductGet.GetAllProducts(configAccount, importType, productId);
             }
             catch (Exception ex)
             {

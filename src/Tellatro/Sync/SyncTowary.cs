@@ -1,5 +1,6 @@
 using Soneta.Business;
 using Soneta.Business.UI;
+using Soneta.Towary;
 using telverio.EcommerceSync.UI.Models.Params;
 
 namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
@@ -24,11 +25,12 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
             }
         }
 
-        public static MessageBoxInformation Import(Session session, ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir)
+        /// <summary>Imports goods; for ImportType.Selected only the products of the selected goods (towary).</summary>
+        public static MessageBoxInformation Import(Session session, ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir, Towar[] towary = null)
         {
             configAccount.Session = session;
             return configAccount.Type == EcommerceType.Sellasist
-                ? importSellasist(configAccount, importType, productId, insertMode, logsDir)
+                ? importSellasist(configAccount, importType, productId, insertMode, logsDir, towary)
                 : SyncTools.GetNotAvailableMbox(configAccount);
         }
 

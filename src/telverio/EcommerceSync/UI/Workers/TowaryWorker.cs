@@ -544,7 +544,7 @@ namespace telverio.EcommerceSync.UI.Workers
                             // The result texts are joined with CRLF into a single summary message.
                             using (Session session1 = base.Session.Login.CreateSession(true, false))
                             {
-                                mess += SyncTowary.Import(session1, ca, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir).Text + "\r\n";
+                                mess += SyncTowary.Import(session1, ca, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir, Towary).Text + "\r\n";
                             }
                         }
 
@@ -563,7 +563,7 @@ namespace telverio.EcommerceSync.UI.Workers
 
                     // A single chosen account is imported in the action's own session rather than
                     // a new one.
-                    return SyncTowary.Import(base.Session, configAccount, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir);
+                    return SyncTowary.Import(base.Session, configAccount, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir, Towary);
                 });
                 qci.Context = Context.Empty.Clone(base.Session).Set(ImportConfigAccounts);
                 qci.Caption = "Synchronizacja e-commerce...";
