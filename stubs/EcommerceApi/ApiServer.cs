@@ -131,8 +131,6 @@ namespace EcommerceApi
         public string Token { get; set; }
         /// <summary>Tokens handed out by the platform's login endpoint.</summary>
         public HashSet<string> IssuedTokens { get; } = new();
-        /// <summary>Every request served, as "METHOD path".</summary>
-        public List<string> Calls { get; } = new();
         public IEnumerable<string> Routes => routes.Select(r => $"{r.Route.Method} /{Prefix}/{r.Route.Template}");
 
         protected virtual int ValidationStatus => 400;
@@ -157,7 +155,6 @@ namespace EcommerceApi
                 Match(route.Segments, path, request.RouteValues);
                 lock (Sync)
                 {
-                    Calls.Add($"{request.Method} {request.Path}");
                     if (!route.Route.Anonymous) Authorize(request);
                     object result = route.Handler.Invoke(this, BindingFlags.DoNotWrapExceptions, null, new object[] { request }, null);
                     return result as ApiResult ?? ApiResult.Json(result);
@@ -376,7 +373,7 @@ namespace EcommerceApi
 
         public void Dispose()
         {
-            try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
+            try { listener.Close(); } catch (Exception ex) when (ex is ObjectDisposedException or HttpListenerException) { }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Replacement for the Apilo REST API used by the add-on's tests and example (prefix "/apilo/"; the account's
 // ApiEntryPoint is "http://127.0.0.1:PORT/apilo/"). Paths follow Apilo's public API ("rest/api/...", trailing
-// slash optional). Auth: "Authorization: Bearer <accessToken>" (Token, or one issued by rest/auth/token/).
+// slash optional). Auth: "Authorization: Bearer <accessToken>" (the platform's Token).
 // Errors: {"code": status, "message": text, "errors": [{"field", "message"}]} with the HTTP status.
 using System;
 using System.Collections.Generic;
@@ -23,11 +23,6 @@ namespace EcommerceApi
     {
         public Apilo() : base("apilo") { }
 
-        public string ClientId { get; set; } = "apilo-client";
-        public string ClientSecret { get; set; } = "apilo-secret";
-        /// <summary>The authorization code accepted once by rest/auth/token/ (grantType authorization_code).</summary>
-        public string AuthorizationCode { get; set; } = "apilo-code";
-        public HashSet<string> RefreshTokens { get; } = new();
         /// <summary>Warehouse products by id: {id, sku, name, tax, status, categories, ean, quantity, priceWithTax,
         /// weight, description, images, attributes, media}.</summary>
         public Dictionary<int, JObject> Products { get; } = new();
@@ -81,33 +76,6 @@ namespace EcommerceApi
             int offset = r.QueryInt("offset", 0), limit = r.QueryInt("limit", 512);
             return new JObject { [name] = JArray.FromObject(list.Skip(offset).Take(limit)), ["totalCount"] = list.Count, ["currentOffset"] = offset, ["pageResultCount"] = Math.Min(limit, Math.Max(0, list.Count - offset)) };
         }
-
-        // POST rest/auth/token/  Basic clientId:clientSecret, {grantType:"authorization_code"|"refresh_token", token}
-        // → {accessToken, accessTokenExpireAt, refreshToken, refreshTokenExpireAt}
-        [Route("POST", "rest/auth/token", Anonymous = true)]
-        private object PostToken(ApiRequest r)
-        {
-            var (user, password) = r.Basic;
-            if (user != ClientId || password != ClientSecret) throw Fail(401, "unauthorized", "Invalid client credentials.");
-            JObject b = r.JsonObject();
-            Require(b, "grantType", "token");
-            string grant = Str(b["grantType"]), token = Str(b["token"]);
-            if (grant == "authorization_code" && token == AuthorizationCode) AuthorizationCode = null;
-            else if (!(grant == "refresh_token" && RefreshTokens.Remove(token))) throw Invalid("token", $"Invalid {grant} token.");
-            string refresh = Guid.NewGuid().ToString("N");
-            RefreshTokens.Add(refresh);
-            return new { accessToken = NewToken(), accessTokenExpireAt = DateTime.Now.AddDays(21).ToString("s"), refreshToken = refresh, refreshTokenExpireAt = DateTime.Now.AddDays(60).ToString("s") };
-        }
-
-        // GET rest/api/warehouse/product/?id=&sku=&ean=&offset=&limit= → {products:[...], totalCount, ...}
-        [Route("GET", "rest/api/warehouse/product")]
-        private object GetProducts(ApiRequest r) => Page(r, "products", Products.Values.Where(p =>
-            (r.Query["id"] == null || Str(p["id"]) == r.Query["id"]) && (r.Query["sku"] == null || Str(p["sku"]) == r.Query["sku"]) &&
-            (r.Query["ean"] == null || Str(p["ean"]) == r.Query["ean"])).OrderBy(p => (int)p["id"]));
-
-        // GET rest/api/warehouse/product/{id}/ → the product
-        [Route("GET", "rest/api/warehouse/product/{id}")]
-        private object GetProduct(ApiRequest r) => Product(r["id"], "id");
 
         // POST rest/api/warehouse/product/  [{sku, name, tax, status, categories, ean, quantity, priceWithTax, weight,
         // description}] (or one object) → {products:[created, with id]}. sku and name required, sku unique,
@@ -174,10 +142,6 @@ namespace EcommerceApi
             foreach (JToken c in p["categories"] as JArray ?? new JArray())
                 if (!(ParseInt(c) is int ci && Categories.ContainsKey(ci))) throw Invalid("categories", $"Category '{Str(c)}' not found.");
         }
-
-        // GET rest/api/warehouse/category/ → {categories:[{id, name, parentId, sort}], totalCount, ...}
-        [Route("GET", "rest/api/warehouse/category")]
-        private object GetCategories(ApiRequest r) => Page(r, "categories", Categories.Values.OrderBy(c => (int)c["id"]));
 
         // POST rest/api/warehouse/category/  [{name, parentId?, sort}] (or one object) → {categories:[created, with id]}
         [Route("POST", "rest/api/warehouse/category")]
@@ -271,14 +235,6 @@ namespace EcommerceApi
             return o;
         }
 
-        // GET rest/api/orders/?offset=&limit= → {orders:[...], totalCount, ...}
-        [Route("GET", "rest/api/orders")]
-        private object GetOrders(ApiRequest r) => Page(r, "orders", Orders.Values.OrderBy(o => Str(o["id"])));
-
-        // GET rest/api/orders/{id}/ → the order
-        [Route("GET", "rest/api/orders/{id}")]
-        private object GetOrder(ApiRequest r) => Order(r["id"]);
-
         private JObject Order(string id) => Orders.TryGetValue(id ?? "", out JObject o) ? o : throw Fail(404, "not_found", $"Order '{id}' not found.");
 
         // POST rest/api/orders/{id}/documents/  {media (uploaded uuid), type?, number?, idExternal?, priceWithTax?,
@@ -295,9 +251,5 @@ namespace EcommerceApi
             documents.Add(d);
             return new { id = (int)d["id"] };
         }
-
-        // GET rest/api/orders/{id}/documents/ → {documents:[...]}
-        [Route("GET", "rest/api/orders/{id}/documents")]
-        private object GetOrderDocuments(ApiRequest r) => new JObject { ["documents"] = Order(r["id"])["documents"] };
     }
 }

@@ -84,10 +84,6 @@ namespace EcommerceApi
         [Route("POST", "connector.php/getSeries")]
         private object GetSeries(ApiRequest r) => Success(new JObject { ["series"] = JArray.FromObject(Series) });
 
-        // getOrderStatusList {} → {statuses:[{id, name, name_for_customer}]}
-        [Route("POST", "connector.php/getOrderStatusList")]
-        private object GetOrderStatusList(ApiRequest r) => Success(new JObject { ["statuses"] = JArray.FromObject(OrderStatuses) });
-
         // addOrder {order_status_id, date_add (unix), currency, email, phone, delivery_*, invoice_*, payment_method,
         // payment_method_cod, extra_field_1/2, custom_extra_fields, products:[{name, quantity, price_brutto, ...}]}
         // → {order_id}. order_status_id and date_add are required; products need name and quantity.
@@ -153,31 +149,6 @@ namespace EcommerceApi
                 else order[f.Name] = f.Value;
             }
             return Success(new JObject());
-        }
-
-        // getOrders {order_id?, status_id?, date_from? (unix, date_add >=), id_from? (order_id >)} → {orders:[...]}, at most 100
-        [Route("POST", "connector.php/getOrders")]
-        private object GetOrders(ApiRequest r)
-        {
-            JObject p = Params(r);
-            var orders = Orders.Values.Where(o =>
-                (IsEmpty(p["order_id"]) || Str(o["order_id"]) == Str(p["order_id"])) &&
-                (IsEmpty(p["status_id"]) || Str(o["order_status_id"]) == Str(p["status_id"])) &&
-                (IsEmpty(p["date_from"]) || (ParseInt(o["date_add"]) ?? 0) >= (ParseInt(p["date_from"]) ?? 0)) &&
-                (IsEmpty(p["id_from"]) || (int)o["order_id"] > (ParseInt(p["id_from"]) ?? 0)))
-                .OrderBy(o => (int)o["order_id"]).Take(100);
-            return Success(new JObject { ["orders"] = JArray.FromObject(orders) });
-        }
-
-        // getInvoices {invoice_id?, order_id?} → {invoices:[...]}
-        [Route("POST", "connector.php/getInvoices")]
-        private object GetInvoices(ApiRequest r)
-        {
-            JObject p = Params(r);
-            var invoices = Invoices.Values.Where(i =>
-                (IsEmpty(p["invoice_id"]) || Str(i["invoice_id"]) == Str(p["invoice_id"])) &&
-                (IsEmpty(p["order_id"]) || Str(i["order_id"]) == Str(p["order_id"])));
-            return Success(new JObject { ["invoices"] = JArray.FromObject(invoices) });
         }
     }
 }

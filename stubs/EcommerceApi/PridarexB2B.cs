@@ -20,6 +20,9 @@ namespace EcommerceApi
         public Dictionary<string, Dictionary<string, decimal?>> ProductWarehouseQuantities { get; } = new();
         /// <summary>Product id → price.</summary>
         public Dictionary<string, decimal?> ProductPrices { get; } = new();
+        /// <summary>The shop's customers, as addressed: by id ("15") or by the ERP id ("external-42").</summary>
+        public HashSet<string> Customers { get; } = new();
+
         /// <summary>Customer id as addressed ("15" or "external-42") → the body stored by the last PUT.</summary>
         public Dictionary<string, JObject> CustomerProductPrices { get; } = new();
         /// <summary>Seeded statuses {id, name}.</summary>
@@ -114,6 +117,7 @@ namespace EcommerceApi
         [Route("PUT", "admin/customers/product-prices/{id}")]
         private object PutCustomerProductPrices(ApiRequest r)
         {
+            if (!Customers.Contains(r["id"])) throw Fail(404, "Not found", $"Nie znaleziono klienta '{r["id"]}'.");
             JObject b = r.JsonObject();
             if (b["products_prices"] is not JArray prices) throw Invalid("products_prices", "Pole products_prices jest wymagane.");
             foreach (JToken p in prices)

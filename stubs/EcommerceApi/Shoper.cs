@@ -130,10 +130,6 @@ namespace EcommerceApi
         [Route("GET", "webapi/rest/products")]
         private object GetProducts(ApiRequest r) => Page(r, Products.Keys.Select(ProductView), "product_id");
 
-        // GET webapi/rest/products/{id} → the product
-        [Route("GET", "webapi/rest/products/{id}")]
-        private object GetProduct(ApiRequest r) => ProductView(ProductId(r["id"]));
-
         private int ProductId(string id) => ParseInt(id) is int i && Products.ContainsKey(i) ? i : throw Fail(404, "object_not_found", $"Product '{id}' does not exist.");
 
         // PUT webapi/rest/products/{id}  fields to change, e.g. {"translations":{"pl_PL":{"active":false}}} (deactivation);
@@ -162,10 +158,6 @@ namespace EcommerceApi
         // GET webapi/rest/product-stocks → page of stocks (filter e.g. {"extended":1} for variants)
         [Route("GET", "webapi/rest/product-stocks")]
         private object GetStocks(ApiRequest r) => Page(r, Stocks.Values, "stock_id");
-
-        // GET webapi/rest/product-stocks/{id} → the stock
-        [Route("GET", "webapi/rest/product-stocks/{id}")]
-        private object GetStock(ApiRequest r) => Stock(r["id"]);
 
         private JObject Stock(string id) => ParseInt(id) is int i && Stocks.TryGetValue(i, out JObject s) ? s : throw Fail(404, "object_not_found", $"Stock '{id}' does not exist.");
 

@@ -40,6 +40,8 @@ namespace EcommerceSync.Tests
             DictionaryItem grupa = BusinessModule.GetInstance(host.Session).Dictionary.AddRow(new DictionaryItem { Category = "F.GRUPA", Value = "Naczynia" });
             host.Handel.Towary.CenyGrupowe.AddRow(new CenaGrupowa { Kontrahent = zIdem, GrupaTowarowa = grupa, Rabat = new Percent(0.1m) });
 
+            host.Server.PridarexB2B.Customers.UnionWith(new[] { "15", $"external-{bezId.ID}" });
+
             var mbox = SyncKontrahenci.Export(new[] { zIdem, bezId }, host.Login.CreateSession(false, false), account);
 
             Assert.Contains("wszystkich: 2, dodanych: 0, zaktualizowanych: 2, pominiętych: 0, błędów: 0", mbox.Text);
@@ -55,8 +57,9 @@ namespace EcommerceSync.Tests
         {
             using var host = new TestHost();
             ConfigAccount account = b2bAccount(host);
-            Kontrahent nieznany = host.AddKontrahent("ZLY", fill: k => k.Features["B2B ID"] = "15/zly");
+            Kontrahent nieznany = host.AddKontrahent("ZLY", fill: k => k.Features["B2B ID"] = "15");
             Kontrahent dobry = host.AddKontrahent("DOBRY", fill: k => k.Features["B2B ID"] = "16");
+            host.Server.PridarexB2B.Customers.Add("16");
 
             var mbox = SyncKontrahenci.Export(new[] { nieznany, dobry }, host.Login.CreateSession(false, false), account);
 

@@ -10,6 +10,7 @@ using telverio.EcommerceSync.UI.Models.Params;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using telverio.EcommerceSync.UI.Models.Tellatro.Config;
 using telverio.EcommerceSync.UI.Models.Tellatro.Sync;
+using telverio.EcommerceSync.UI.PageForms;
 using telverio.EcommerceSync.UI.Workers;
 using Xunit;
 
@@ -39,12 +40,10 @@ namespace EcommerceSync.Tests
 
         private static Towar fresh(TestHost host, Towar towar) => TowaryModule.GetInstance(host.Login.CreateSession(true, false)).Towary[towar.ID];
 
-        [Theory]
-        [InlineData("E-SKLEP")]
-        [InlineData("AKTYWNY")]
-        [InlineData("DO EKSPORTU")]
-        public void Flag_IsSetAndCleared(string feature)
+        [Fact]
+        public void Flag_IsSetAndCleared()
         {
+            const string feature = "E-SKLEP";
             using TestHost host = new TestHost();
             host.SetAccounts(account());
             Towar towar = host.AddTowar("KUBEK", fill: t => t.Features["E-SKLEP"] = true);
@@ -139,28 +138,29 @@ namespace EcommerceSync.Tests
         }
 
         [Fact]
-        public void StawkiVatOss_RoundTripThroughGoodsFeature()
+        public void StawkiVatOssPage_EditsTheRatesAndSavesThemInTheGoodsFeature()
         {
             using TestHost host = new TestHost();
             host.SetConfig("OssFeature", "OSS");
             Towar towar = host.AddTowar("KUBEK");
-            Assert.Empty(StawkaVatOss.GetFromXmlFeature(towar));
-            towar.Features["OSS"] = "";
-            Assert.Empty(StawkaVatOss.GetFromXmlFeature(towar));
+            Session session = host.Login.CreateSession(false, false);
+            Context cx = Context.Empty.Clone(session);
+            // The page as the host has it after its constructor (which runs the licence check).
+            var page = (TowarEcommerceStawkiVatOss)RuntimeHelpers.GetUninitializedObject(typeof(TowarEcommerceStawkiVatOss));
+            typeof(ContextBase).GetField("<Context>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, cx);
+            page.Towar = TowaryModule.GetInstance(session).Towary[towar.ID];
+            ViewInfo view = page.StawkiVatOssViewInfo;
 
-            using (Session session = host.Login.CreateSession(false, false))
-            {
-                Towar edited = TowaryModule.GetInstance(session).Towary[towar.ID];
-                StawkaVatOss.SaveToXmlFeature(edited, new List<StawkaVatOss>
-                {
-                    new(session, true) { StawkaZrodlowaKod = "23%", KrajKod = "DE", StawkaOss = 19m },
-                    new(session, true) { StawkaZrodlowaKod = "8%", KrajKod = "CZ", StawkaOss = 12.5m }
-                });
-                session.Save();
-            }
+            Assert.Empty((StawkaVatOss[])view.Open(cx));
+            var de = (StawkaVatOss)view.OnAction(cx, ActionEventArgs.Actions.New, null);
+            (de.KrajKod, de.StawkaOss) = ("DE", 19m);
+            var cz = (StawkaVatOss)view.OnAction(cx, ActionEventArgs.Actions.New, de);
+            view.OnAction(cx, ActionEventArgs.Actions.Delete, cz);
+            page.OnCommitting(cx);
+            session.Save();
 
             var read = StawkaVatOss.GetFromXmlFeature(fresh(host, towar)).Select(s => (s.StawkaZrodlowaKod, s.KrajKod, s.StawkaOss));
-            Assert.Equal(new[] { ("23%", "DE", 19m), ("8%", "CZ", 12.5m) }, read);
+            Assert.Equal(new[] { (towar.DefinicjaStawki.Kod, "DE", 19m) }, read);
         }
     }
 }

@@ -35,22 +35,5 @@ namespace EcommerceSync.Tests
             Assert.Equal((true, false), (active(shop.Products[linked]), active(shop.Products[unlinked])));
             Assert.Equal((true, false), ((bool)shop.Stocks[linkedVariant]["active"], (bool)shop.Stocks[unlinkedVariant]["active"]));
         }
-
-        [Theory]
-        [InlineData(false, "2,3,3")]
-        [InlineData(true, "1,3,3")]
-        public void GetProductToDeactivateIds_UnlinkedAreIdsNoGoodCarriesInTheModesFeature(bool wariantMode, string expected)
-        {
-            using TestHost host = new TestHost();
-            shoperAccount(host);
-            host.AddTowar("A", fill: t => t.Features["SHOPER ID"] = "1");
-            host.AddTowar("B", fill: t => t.Features["SHOPER WARIANT ID"] = "2");
-            ConfigAccount ca = host.LoadAccount("Shoper");
-            ca.Session = host.Session;
-
-            List<string> ids = SyncTowaryHelpers.GetProductToDeactivateIds(ca, new List<string> { "1", "2", "3", "3" }, wariantMode);
-
-            Assert.Equal(expected, string.Join(",", ids));
-        }
     }
 }

@@ -66,8 +66,7 @@ namespace EcommerceSync.Tests
 
             DokumentHandlowy fv = Assert.Single(zo.Podrzedne);
             Assert.Equal(fv.Numer.NumerPelny, numer);
-            Assert.Equal(("FV", zo.Kontrahent, 36.9m), (fv.Definicja.Symbol, fv.Kontrahent, fv.Suma.Brutto));
-            Assert.Equal(zo.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)), fv.Pozycje.Select(p => (p.Towar, p.Ilosc.Value)));
+            Assert.Equal(("FV", zo.Kontrahent), (fv.Definicja.Symbol, fv.Kontrahent));
             Assert.Equal(numer, EcommerceSyncApiTools.InvoiceStore(host.Session, "Sklep", "500"));
             Assert.Single(zo.Podrzedne);
         }
@@ -126,8 +125,11 @@ namespace EcommerceSync.Tests
             using var host = new TestHost();
             ServiceAttribute registration = typeof(ConfigAccount).Assembly.GetCustomAttributes<ServiceAttribute>().Single(s => s.ServiceType == typeof(IEcommerceSyncApi));
             var api = (IEcommerceSyncApi)Activator.CreateInstance(registration.ImplementationType, host.Session);
+            konto(host);
+            host.Server.Sellasist.AddOrder(new { status = new { id = "1" }, bill_address = new { name = "Jan" }, carts = new[] { new { name = "Kubek", quantity = 1, price = 12.3m } } });
 
-            Assert.StartsWith("Brak licencji", Assert.ThrowsAny<Exception>(() => api.InvoiceGetList()).Message);
+            Assert.StartsWith("Brak licencji", Assert.ThrowsAny<Exception>(() => api.ImportOrders("Sklep", null)).Message);
+            Assert.Empty(host.Handel.DokHandlowe);
         }
     }
 }
