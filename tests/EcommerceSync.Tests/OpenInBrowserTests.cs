@@ -14,6 +14,8 @@ using Xunit;
 namespace EcommerceSync.Tests
 {
     /// <summary>Job 16: the document's shop page opened in the browser (a stand-in xdg-open records the URL).</summary>
+    [Collection(nameof(OpenInBrowserTests))]
+    [CollectionDefinition(nameof(OpenInBrowserTests), DisableParallelization = true)]
     public class OpenInBrowserTests
     {
         [Theory]
@@ -21,6 +23,7 @@ namespace EcommerceSync.Tests
         [InlineData("Baselinker", "FV", "https://panel-d.baselinker.com/orders_invoices_edit.php?id=77")]
         [InlineData("Shoper", "ZO", "http://127.0.0.1:5000/panel/orders/view/id/77")]
         [InlineData("Apilo", "ZO", null)]
+        [System.Runtime.Versioning.UnsupportedOSPlatform("windows")]
         public void OpensTheShopPageOfTheDocumentOrAnswersNotAvailable(string type, string symbol, string expectedUrl)
         {
             using var host = new TestHost();
@@ -55,13 +58,14 @@ namespace EcommerceSync.Tests
                     return;
                 }
                 Assert.Null(result);
-                for (int i = 0; i < 100 && (!File.Exists(opened) || new FileInfo(opened).Length == 0); i++)
+                for (int i = 0; i < 600 && (!File.Exists(opened) || new FileInfo(opened).Length == 0); i++)
                     Thread.Sleep(50);
                 Assert.Equal(expectedUrl, File.ReadAllText(opened).Trim());
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(dir, true);
             }
         }
     }

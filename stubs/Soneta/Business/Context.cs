@@ -24,18 +24,10 @@ namespace Soneta.Business
             return clone;
         }
 
-        public Context Clone() => Clone(Session);
-
         public Context Set(object value)
         {
             if (value != null)
                 items[value.GetType()] = value;
-            return this;
-        }
-
-        public Context Set(Type type, object value)
-        {
-            items[type] = value;
             return this;
         }
 

@@ -21,7 +21,7 @@ namespace Soneta.Business
         /// <summary>The operator that logs in; the service operator is "Administrator".</summary>
         public string Operator { get; set; } = "Administrator";
 
-        internal IEnumerable<T> Rows<T>() where T : Row => rows.OfType<T>().Where(r => !r.IsDeleted).ToList();
+        internal IEnumerable<T> Rows<T>() where T : Row => rows.OfType<T>().ToList();
 
         internal void Add(Row row)
         {
@@ -30,8 +30,6 @@ namespace Soneta.Business
             if (!rows.Contains(row))
                 rows.Add(row);
         }
-
-        internal void Remove(Row row) => rows.Remove(row);
 
         public Login Login() => new Login(this);
     }
@@ -75,11 +73,7 @@ namespace Soneta.Business
         public Login Login { get; }
         public bool ReadOnly { get; }
         public string Name { get; }
-        public bool IsDisposed { get; private set; }
         public Database Database => Login.Database;
-
-        /// <summary>Number of Save() calls; the stand-in keeps rows in the shared database at once.</summary>
-        public int SaveCount { get; private set; }
 
         public event EventHandler Changed;
 
@@ -94,7 +88,6 @@ namespace Soneta.Business
         {
             if (ReadOnly)
                 throw new InvalidOperationException("Nie można zapisać sesji tylko do odczytu.");
-            SaveCount++;
         }
 
         public void InvokeChanged() => Changed?.Invoke(this, EventArgs.Empty);
@@ -117,7 +110,7 @@ namespace Soneta.Business
 
         public object GetService(Type serviceType) => services.TryGetValue(serviceType, out object s) ? s : null;
 
-        public void Dispose() => IsDisposed = true;
+        public void Dispose() { }
 
         private class Transaction : ITransaction
         {

@@ -36,7 +36,6 @@ namespace Soneta.Business.Db
     {
         public Row Parent { get; set; }
         public string Name { get; set; }
-        public SubTypeType SubType { get; set; }
         public byte[] Data { get; set; }
     }
 
@@ -66,11 +65,9 @@ namespace Soneta.Business.Db
             public DictionaryTable(Session session) : base(session)
             {
                 WgParent = new Key<DictionaryItem>(() => Rows, d => d.Value);
-                WgCategory = new Key<DictionaryItem>(() => Rows, d => d.Category);
             }
 
             public Key<DictionaryItem> WgParent { get; }
-            public Key<DictionaryItem> WgCategory { get; }
         }
 
         public class FeatureDefinitionTable : Table<FeatureDefinition>

@@ -12,14 +12,13 @@ namespace Soneta.Business
     {
         protected Row()
         {
-            Features = new FeatureCollection(this);
+            Features = new FeatureCollection();
         }
 
         public int ID { get; internal set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
         public Session Session { get; internal set; }
         public FeatureCollection Features { get; }
-        public bool IsDeleted { get; private set; }
 
         /// <summary>Attaches the row to the session's database (used by Table.AddRow).</summary>
         internal void Attach(Session session)
@@ -27,13 +26,6 @@ namespace Soneta.Business
             session.CheckWritable();
             Session = session;
             session.Database.Add(this);
-        }
-
-        public virtual void Delete()
-        {
-            Session?.CheckWritable();
-            IsDeleted = true;
-            Session?.Database.Remove(this);
         }
 
         public override string ToString() => GetType().Name + ":" + ID;
@@ -44,9 +36,7 @@ namespace Soneta.Business
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        internal FeatureCollection(Row row) { Row = row; }
-
-        public Row Row { get; }
+        internal FeatureCollection() { }
 
         public object this[string name]
         {
@@ -74,8 +64,6 @@ namespace Soneta.Business
 
         public double GetDouble(string name) => (double)GetDecimal(name);
 
-        public int GetInt(string name) => (int)GetDecimal(name);
-
         public decimal GetDecimal(string name)
         {
             object value = this[name];
@@ -85,8 +73,6 @@ namespace Soneta.Business
                 return decimal.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture);
             return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
         }
-
-        public Date GetDate(string name) => this[name] is Date d ? d : this[name] is DateTime dt ? new Date(dt) : Date.Empty;
 
         private static void CheckName(string name)
         {
@@ -108,8 +94,6 @@ namespace Soneta.Business
         protected IEnumerable<T> Rows => Session.Database.Rows<T>();
 
         public T this[int id] => Rows.FirstOrDefault(r => r.ID == id);
-
-        public T this[Guid guid] => Rows.FirstOrDefault(r => r.Guid == guid);
 
         public IEnumerable<T> this[RowCondition condition] => Rows.Where(r => condition == null || condition.Match(r)).ToList();
 
@@ -143,8 +127,6 @@ namespace Soneta.Business
         public T this[object key] => Ordered.FirstOrDefault(r => Equals(keyOf(r)?.ToString(), key?.ToString()));
 
         public IEnumerable<T> this[RowCondition condition] => Ordered.Where(r => condition == null || condition.Match(r)).ToList();
-
-        public IEnumerable<T> this[object key, RowCondition condition] => Ordered.Where(r => Equals(keyOf(r)?.ToString(), key?.ToString()) && (condition == null || condition.Match(r))).ToList();
 
         /// <summary>All rows whose key equals the given value.</summary>
         public IEnumerable<T> Find(object key) => Ordered.Where(r => Equals(keyOf(r)?.ToString(), key?.ToString())).ToList();

@@ -31,7 +31,6 @@ namespace Soneta.Business.UI
 
         /// <summary>Run when the user answers "yes" (or OK).</summary>
         public Func<object> YesHandler { get; set; }
-        public Func<object> NoHandler { get; set; }
 
         public override string ToString() => $"[{Type}] {Caption}: {Text}";
     }

@@ -32,7 +32,6 @@ namespace Soneta.CRM
         {
             Session = session;
             Kontrahenci = new Kontrahenci(session);
-            Lokalizacje = new Table<Lokalizacja>(session);
         }
 
         public static CRMModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new CRMModule(s));
@@ -41,7 +40,6 @@ namespace Soneta.CRM
 
         public Session Session { get; }
         public Kontrahenci Kontrahenci { get; }
-        public Table<Lokalizacja> Lokalizacje { get; }
 
         public abstract class KontrahentRow : Row { }
 

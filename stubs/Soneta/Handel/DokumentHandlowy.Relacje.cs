@@ -15,8 +15,6 @@ namespace Soneta.Handel
 
     public partial class DokumentHandlowy
     {
-        public IEnumerable<DokumentHandlowy> Nadrzedne => HandelModule.GetInstance(Session).RelacjeHandlowe.WgPodrzedny[this].Select(r => r.Nadrzedny).ToList();
-
         public IEnumerable<DokumentHandlowy> Podrzedne => HandelModule.GetInstance(Session).RelacjeHandlowe.WgNadrzedny[this].Select(r => r.Podrzedny).ToList();
     }
 
@@ -55,11 +53,9 @@ namespace Soneta.Handel
             public RelacjaHandlowaTable(Session session) : base(session)
             {
                 WgNadrzedny = new Relation<RelacjaHandlowa, DokumentHandlowy>(() => Rows, r => r.Nadrzedny);
-                WgPodrzedny = new Relation<RelacjaHandlowa, DokumentHandlowy>(() => Rows, r => r.Podrzedny);
             }
 
             public Relation<RelacjaHandlowa, DokumentHandlowy> WgNadrzedny { get; }
-            public Relation<RelacjaHandlowa, DokumentHandlowy> WgPodrzedny { get; }
         }
     }
 }

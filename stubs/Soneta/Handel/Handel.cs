@@ -90,11 +90,9 @@ namespace Soneta.Handel
             public DokumentHandlowyTable(Session session) : base(session)
             {
                 WgDaty = new Key<DokumentHandlowy>(() => Rows, d => d.Data.ToString());
-                WgNumer = new Key<DokumentHandlowy>(() => Rows, d => d.Numer.NumerPelny);
             }
 
             public Key<DokumentHandlowy> WgDaty { get; }
-            public Key<DokumentHandlowy> WgNumer { get; }
         }
 
         public class PozycjaDokHandlowegoTable : Table<PozycjaDokHandlowego>

@@ -20,7 +20,6 @@ namespace Soneta.Towary
         public string Kod { get; set; }
         public string Nazwa { get; set; }
         public string EAN { get; set; }
-        public string Opis { get; set; }
         public TypTowaru Typ { get; set; }
         public bool Blokada { get; set; }
         public bool Wariantowy { get; set; }

@@ -13,7 +13,6 @@ namespace Soneta.Types
         public Date(DateTime dateTime) { value = dateTime.Date; }
 
         public static readonly Date Empty = new Date(DateTime.MinValue);
-        public static readonly Date MaxValue = new Date(DateTime.MaxValue);
         public static Date Today => new Date(DateTime.Today);
 
         public int Year => value.Year;
@@ -22,7 +21,6 @@ namespace Soneta.Types
         public bool IsEmpty => this == Empty;
 
         public Date AddDays(int days) => new Date(value.AddDays(days));
-        public Date AddMonths(int months) => new Date(value.AddMonths(months));
 
         public static Date Parse(string text) => new Date(DateTime.Parse(text, CultureInfo.InvariantCulture));
 
