@@ -34,7 +34,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                     }
 
                     string ecommerceId = send(dokument);
-                    setDokumentFeature(configAccount, dokument, featureName, ecommerceId);
+                    SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).DokHandlowe[dokument.ID].Features[featureName] = ecommerceId);
                     counters[SyncCounters.Added]++;
                 }
                 catch (ExceptionWithoutStack ex)
@@ -50,15 +50,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             }
 
             return SyncTools.GetResultMbox(configAccount, operation, counters);
-        }
-
-        /// <summary>
-        /// Writes the feature in a separate editable session saved on its own, so the shop's id is kept
-        /// whether or not the caller's session is saved.
-        /// </summary>
-        private static void setDokumentFeature(ConfigAccount configAccount, DokumentHandlowy dokument, string featureName, string value)
-        {
-            SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).DokHandlowe[dokument.ID].Features[featureName] = value);
         }
     }
 }

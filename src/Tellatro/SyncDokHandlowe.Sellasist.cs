@@ -155,49 +155,44 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                     return;
                 }
 
-                using (Session session = configAccount.Session.Login.CreateSession(false, false, "EcommerceSync"))
+                SyncTools.SaveInEditSession(configAccount.Session, session =>
                 {
                     HandelModule hm = HandelModule.GetInstance(session);
-                    using (ITransaction t = session.Logout(true))
-                    {
-                        // Everything that can fail is found before the first row is added.
-                        DefDokHandlowego definicja = hm.DefDokHandlowych.WgSymbolu[dokument.Symbol] ?? throw new ExceptionWithoutStack($"Nie znaleziono definicji dokumentu '{dokument.Symbol}'.");
-                        List<Towar> towary = dokument.Pozycje.Select(p => findSellasistTowar(configAccount, hm, p)).ToList();
+                    // Everything that can fail is found before the first row is added.
+                    DefDokHandlowego definicja = hm.DefDokHandlowych.WgSymbolu[dokument.Symbol] ?? throw new ExceptionWithoutStack($"Nie znaleziono definicji dokumentu '{dokument.Symbol}'.");
+                    List<Towar> towary = dokument.Pozycje.Select(p => findSellasistTowar(configAccount, hm, p)).ToList();
 
-                        DokumentHandlowy dok = hm.DokHandlowe.AddRow(new DokumentHandlowy
-                        {
-                            Definicja = definicja,
-                            Data = dokument.Data == Date.Empty ? Date.Today : dokument.Data,
-                            Kontrahent = findOrAddSellasistKontrahent(configAccount, session, dokument),
-                            Magazyn = string.IsNullOrEmpty(dokument.Magazyn) ? null : hm.Magazyny.Magazyny.WgSymbol[dokument.Magazyn],
-                        });
-                        dok.Features[configAccount.DokHandloweFeatureId] = dokument.Id;
-                        if (!string.IsNullOrEmpty(featureType))
-                        {
-                            dok.Features[featureType] = configAccount.Type.ToString();
-                        }
-                        if (!string.IsNullOrEmpty(featureName))
-                        {
-                            dok.Features[featureName] = configAccount.Name;
-                        }
-                        for (int i = 0; i < towary.Count; i++)
-                        {
-                            SellasistPozycja p = dokument.Pozycje[i];
-                            hm.PozycjeDokHan.AddRow(new PozycjaDokHandlowego
-                            {
-                                Dokument = dok,
-                                Lp = i + 1,
-                                Towar = towary[i],
-                                Ilosc = new Quantity(p.Ilosc),
-                                Cena = new DoubleCy((double)p.Cena),
-                                DefinicjaStawki = p.Vat == null ? null : new DefinicjaStawkiVat(p.Vat.Value.ToString(CultureInfo.InvariantCulture) + "%", (decimal)p.Vat.Value / 100m),
-                                Opis = towary[i].Kod == configAccount.DokHandloweBrakTowaruKod ? p.Nazwa : null,
-                            });
-                        }
-                        t.Commit();
+                    DokumentHandlowy dok = hm.DokHandlowe.AddRow(new DokumentHandlowy
+                    {
+                        Definicja = definicja,
+                        Data = dokument.Data == Date.Empty ? Date.Today : dokument.Data,
+                        Kontrahent = findOrAddSellasistKontrahent(configAccount, session, dokument),
+                        Magazyn = string.IsNullOrEmpty(dokument.Magazyn) ? null : hm.Magazyny.Magazyny.WgSymbol[dokument.Magazyn],
+                    });
+                    dok.Features[configAccount.DokHandloweFeatureId] = dokument.Id;
+                    if (!string.IsNullOrEmpty(featureType))
+                    {
+                        dok.Features[featureType] = configAccount.Type.ToString();
                     }
-                    session.Save();
-                }
+                    if (!string.IsNullOrEmpty(featureName))
+                    {
+                        dok.Features[featureName] = configAccount.Name;
+                    }
+                    for (int i = 0; i < towary.Count; i++)
+                    {
+                        SellasistPozycja p = dokument.Pozycje[i];
+                        hm.PozycjeDokHan.AddRow(new PozycjaDokHandlowego
+                        {
+                            Dokument = dok,
+                            Lp = i + 1,
+                            Towar = towary[i],
+                            Ilosc = new Quantity(p.Ilosc),
+                            Cena = new DoubleCy((double)p.Cena),
+                            DefinicjaStawki = p.Vat == null ? null : new DefinicjaStawkiVat(p.Vat.Value.ToString(CultureInfo.InvariantCulture) + "%", (decimal)p.Vat.Value / 100m),
+                            Opis = towary[i].Kod == configAccount.DokHandloweBrakTowaruKod ? p.Nazwa : null,
+                        });
+                    }
+                });
                 counters[SyncCounters.Added]++;
             }
             catch (Exception ex)

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.Business.UI;
@@ -29,11 +27,7 @@ namespace EcommerceSync.Tests
         /// </summary>
         private static TowaryWorker worker(TestHost host, ConfigAccount configAccount, params Towar[] towary)
         {
-            var worker = (TowaryWorker)RuntimeHelpers.GetUninitializedObject(typeof(TowaryWorker));
-            typeof(ContextBase).GetField("<Context>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(worker, Context.Empty.Clone(host.Login.CreateSession(true, false)));
-            typeof(TowaryWorker).GetField("<ConfigAccounts>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(worker, new List<ConfigAccount> { configAccount });
+            var worker = TestHost.AfterConstructor<TowaryWorker>(Context.Empty.Clone(host.Login.CreateSession(true, false)), configAccount);
             worker.Towary = towary;
             return worker;
         }
@@ -145,9 +139,7 @@ namespace EcommerceSync.Tests
             Towar towar = host.AddTowar("KUBEK");
             Session session = host.Login.CreateSession(false, false);
             Context cx = Context.Empty.Clone(session);
-            // The page as the host has it after its constructor (which runs the licence check).
-            var page = (TowarEcommerceStawkiVatOss)RuntimeHelpers.GetUninitializedObject(typeof(TowarEcommerceStawkiVatOss));
-            typeof(ContextBase).GetField("<Context>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, cx);
+            var page = TestHost.AfterConstructor<TowarEcommerceStawkiVatOss>(cx);
             page.Towar = TowaryModule.GetInstance(session).Towary[towar.ID];
             ViewInfo view = page.StawkiVatOssViewInfo;
 

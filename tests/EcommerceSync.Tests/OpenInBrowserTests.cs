@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Soneta.Business;
 using Soneta.Business.UI;
@@ -36,11 +33,7 @@ namespace EcommerceSync.Tests
             dokument.Features["KONTO"] = "Sklep";
             dokument.Features["SHOP ID"] = "77";
 
-            var worker = (DokHandloweWorker)RuntimeHelpers.GetUninitializedObject(typeof(DokHandloweWorker));
-            typeof(ContextBase).GetField("<Context>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(worker, Context.Empty.Clone(host.Session));
-            typeof(DokHandloweWorker).GetField("<ConfigAccounts>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(worker, new List<ConfigAccount> { host.LoadAccount("Sklep") });
+            var worker = TestHost.AfterConstructor<DokHandloweWorker>(Context.Empty.Clone(host.Session), host.LoadAccount("Sklep"));
             worker.Dokumenty = new[] { dokument };
 
             string dir = Directory.CreateTempSubdirectory().FullName, opened = Path.Combine(dir, "opened.txt");

@@ -50,22 +50,16 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                 counters[SyncCounters.Total]++;
                 try
                 {
-                    bool storeMode;
-                    bool found;
-                    using (Session session = configAccount.Session.Login.CreateSession(false, false, "EcommerceSync"))
+                    bool storeMode = false;
+                    bool found = SyncTools.SaveInEditSession(configAccount.Session, session =>
                     {
-                        using (ITransaction t = session.Logout(true))
+                        Towar towar = SyncTowaryHelpers.FindOrCreateTowar(configAccount, session, insertMode, false, configAccount.TowaryFeatureId, product.id, product.symbol, product.ean, out storeMode);
+                        if (towar != null)
                         {
-                            Towar towar = SyncTowaryHelpers.FindOrCreateTowar(configAccount, session, insertMode, false, configAccount.TowaryFeatureId, product.id, product.symbol, product.ean, out storeMode);
-                            found = towar != null;
-                            if (found)
-                            {
-                                updateTowarSellasist(configAccount, session, towar, product, storeMode);
-                            }
-                            t.Commit();
+                            updateTowarSellasist(configAccount, session, towar, product, storeMode);
                         }
-                        session.Save();
-                    }
+                        return towar != null;
+                    });
                     counters[!found ? SyncCounters.Skipped : storeMode ? SyncCounters.Added : SyncCounters.Updated]++;
                 }
                 catch (Exception ex)
