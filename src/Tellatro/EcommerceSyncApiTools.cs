@@ -99,7 +99,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             return configAccount;
         }
 
-        /// <summary>The order (ZoSymbol) imported from the account whose shop id feature is orderId.</summary>
+        /// <summary>The order (ZoSymbol) imported from the account whose shop id feature is orderId; an empty orderId names no order.</summary>
         private static DokumentHandlowy getZamowienie(Session session, ConfigAccount configAccount, string orderId)
         {
             string featureAccountType = TellatroConfig.GetDokFeatureAccountType(session);
@@ -108,7 +108,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                             new FieldCondition.Equal($"Features.{configAccount.DokHandloweFeatureId}", orderId);
 
             return HandelModule.GetInstance(session).DokHandlowe.WgDaty[condition]
-                .FirstOrDefault(d => isFromAccount(d, featureAccountType, configAccount.Type.ToString()) && isFromAccount(d, featureAccountName, configAccount.Name))
+                .FirstOrDefault(d => !string.IsNullOrEmpty(orderId) && isFromAccount(d, featureAccountType, configAccount.Type.ToString()) && isFromAccount(d, featureAccountName, configAccount.Name))
                 ?? throw new ExceptionWithoutStack($"Nie znaleziono zamówienia o ID '{orderId}' z konta e-commerce '{configAccount.Name}'.");
         }
 

@@ -127,7 +127,7 @@ namespace EcommerceApi
 
         public string Prefix { get; }
         public object Sync { get; } = new();
-        /// <summary>A fixed valid token (bearer token, API key or connector token, as the platform uses).</summary>
+        /// <summary>A fixed valid token (bearer token, API key or connector token, as the platform uses); none where the login issues the tokens.</summary>
         public string Token { get; set; }
         /// <summary>Tokens handed out by the platform's login endpoint.</summary>
         public HashSet<string> IssuedTokens { get; } = new();

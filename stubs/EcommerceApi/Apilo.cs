@@ -95,7 +95,8 @@ namespace EcommerceApi
         }
 
         // PUT rest/api/warehouse/product/  [{id, ...fields}] (or one object) → {products:[updated]}. Fields sent
-        // replace stored ones (also {id, quantity, images:{ref1:url,...}} of the photo export).
+        // replace stored ones; a field sent as null keeps its value (also {id, quantity: null, images:{ref1:url,...}}
+        // of the photo export).
         [Route("PUT", "rest/api/warehouse/product")]
         private object PutProducts(ApiRequest r)
         {
@@ -112,7 +113,7 @@ namespace EcommerceApi
             foreach (JObject p in items)
             {
                 JObject stored = Product(p["id"], "id");
-                foreach (JProperty f in p.Properties().Where(f => f.Name != "id")) stored[f.Name] = f.Value;
+                foreach (JProperty f in p.Properties().Where(f => f.Name != "id" && f.Value.Type != JTokenType.Null)) stored[f.Name] = f.Value;
                 updated.Add(stored.DeepClone());
             }
             return new JObject { ["products"] = updated };

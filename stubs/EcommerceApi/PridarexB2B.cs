@@ -10,7 +10,7 @@ namespace EcommerceApi
 {
     public partial class PridarexB2B : Platform
     {
-        public PridarexB2B() : base("pridarex") { }
+        public PridarexB2B() : base("pridarex") { Token = null; }
 
         public string ClientId { get; set; } = "b2b-client";
         public string ClientSecret { get; set; } = "b2b-secret";

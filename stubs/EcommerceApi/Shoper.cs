@@ -12,7 +12,7 @@ namespace EcommerceApi
 {
     public partial class Shoper : Platform
     {
-        public Shoper() : base("shoper") { }
+        public Shoper() : base("shoper") { Token = null; }
 
         public string Login { get; set; } = "shoper-user";
         public string Password { get; set; } = "shoper-pass";

@@ -115,11 +115,12 @@ namespace EcommerceSync.Tests
         {
             using var host = new TestHost();
             SetAccounts(host, Apilo(host, extra: "<TowaryFeaturePhotosUrls>ZDJECIA</TowaryFeaturePhotosUrls>"));
-            host.Server.Apilo.AddProduct(new { id = 7, sku = "A", name = "A" });
+            host.Server.Apilo.AddProduct(new { id = 7, sku = "A", name = "A", quantity = 5 });
             Good(host, "A", "7").Features["ZDJECIA"] = "<Zdjecia><Zdjecie><Url>http://img/1.jpg</Url></Zdjecie><Zdjecie><Url>http://img/2.png</Url></Zdjecie></Zdjecia>";
 
             Assert.Contains("zaktualizowanych: 1, pominiętych: 0, błędów: 0", Export(host, "A", ExportMode.Zdjecia).Text);
             Assert.Equal(new JObject { ["ref1"] = "http://img/1.jpg", ["ref2"] = "http://img/2.png" }, host.Server.Apilo.Products[7]["images"]);
+            Assert.Equal(5, (int)host.Server.Apilo.Products[7]["quantity"]);
         }
 
         [Fact]

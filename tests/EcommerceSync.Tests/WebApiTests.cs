@@ -74,10 +74,12 @@ namespace EcommerceSync.Tests
         [Theory]
         [InlineData("Inny", "500", "Nie znaleziono aktywnego konta e-commerce o nazwie 'Inny'.")]
         [InlineData("Sklep", "501", "Nie znaleziono zamówienia o ID '501' z konta e-commerce 'Sklep'.")]
+        [InlineData("Sklep", "", "Nie znaleziono zamówienia o ID '' z konta e-commerce 'Sklep'.")]
         public void InvoiceStore_UnknownAccountOrOrder_AnswersWithTheError(string accountName, string orderId, string error)
         {
             using var host = new TestHost();
-            zamowienie(host, "500");
+            DokumentHandlowy zo = zamowienie(host, "500");
+            host.AddDokument("ZO", zo.Kontrahent, (host.AddTowar("KUBEK"), 1));
 
             Assert.Equal(error, Assert.ThrowsAny<Exception>(() => EcommerceSyncApiTools.InvoiceStore(host.Session, accountName, orderId)).Message);
         }

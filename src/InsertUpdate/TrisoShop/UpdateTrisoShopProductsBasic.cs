@@ -3,6 +3,9 @@ using telverio.EcommerceSync.UI.Models.Tools;
 using Newtonsoft.Json;
 using Soneta.Handel;
 using Soneta.Towary;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace telverio.EcommerceSync.UI.Models.InsertUpdate.TrisoShop
 {
@@ -22,7 +25,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.TrisoShop
             List<UpdateTrisoShopProductsBasicProduct> products = new List<UpdateTrisoShopProductsBasicProduct>();
             HandelModule handelModule = HandelModule.GetInstance(configAccount.Session);
 
-            foreach (var towar in towary.Where(t => t.Typ != TypTowaru.Usluga))
+            foreach (var towar in towary.Where(t => t.Typ != TypTowaru.Usługa))
             {
                 try
                 {

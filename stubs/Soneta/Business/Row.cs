@@ -99,7 +99,7 @@ namespace Soneta.Business
 
         public int Count => Rows.Count();
 
-        public T AddRow(T row)
+        public virtual T AddRow(T row)
         {
             row.Attach(Session);
             return row;

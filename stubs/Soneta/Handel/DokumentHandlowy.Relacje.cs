@@ -26,7 +26,7 @@ namespace Soneta.Handel
 
         /// <summary>
         /// Issues a document of the given definition from the parent: its contractor, warehouse and
-        /// lines (every public field copied), numbered "symbol/ID/year" and related to the parent.
+        /// lines (every public field copied), numbered when added and related to the parent.
         /// </summary>
         public DokumentHandlowy NowyPodrzedny(DokumentHandlowy nadrzedny, DefDokHandlowego definicja)
         {
@@ -36,7 +36,6 @@ namespace Soneta.Handel
                 Kontrahent = nadrzedny.Kontrahent,
                 Magazyn = nadrzedny.Magazyn
             });
-            dokument.Numer.NumerPelny = $"{definicja.Symbol}/{dokument.ID}/{dokument.Data.Year}";
             var pola = typeof(PozycjaDokHandlowego).GetProperties().Where(p => p.GetSetMethod() != null && p.Name != nameof(Row.Guid) && p.Name != nameof(PozycjaDokHandlowego.Dokument)).ToList();
             foreach (PozycjaDokHandlowego pozycja in nadrzedny.Pozycje)
             {

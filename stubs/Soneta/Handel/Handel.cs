@@ -93,6 +93,14 @@ namespace Soneta.Handel
             }
 
             public Key<DokumentHandlowy> WgDaty { get; }
+
+            /// <summary>Adds the document and, as the host does, numbers it "symbol/ID/year" when it has no number yet.</summary>
+            public override DokumentHandlowy AddRow(DokumentHandlowy dokument)
+            {
+                base.AddRow(dokument);
+                dokument.Numer.NumerPelny ??= $"{dokument.Definicja?.Symbol}/{dokument.ID}/{dokument.Data.Year}";
+                return dokument;
+            }
         }
 
         public class PozycjaDokHandlowegoTable : Table<PozycjaDokHandlowego>
