@@ -18,7 +18,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
     /// access token (ApiAccessTokenOAuth2) to ApiEntryPoint + resource, so ApiEntryPoint must end in
     /// "/".
     /// </summary>
-    public static class ApiRequestSenderApilo
+    public class ApiRequestSenderApilo
     {
         private static string ProductResource = "rest/api/warehouse/product/";
         private static string ProductAttributesResource = "rest/api/warehouse/product/attributes/";
@@ -229,11 +229,6 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         public static string MediaStore(ConfigAccount configAccount, InsertApiloMedia media, string contentType)
         {
-            if (media.bytes_array == null || media.bytes_array.Length == 0)
-            {
-                throw new Exception($"Plik do wysłania jest pusty.{(media.tellatro_id == 0 ? "" : $"\r\nTellatro ID: {media.tellatro_id}")}");
-            }
-
             ApiResponse response = makeRequest(
                 configAccount,
                 ApiRequestSenderApilo.MediaResource,

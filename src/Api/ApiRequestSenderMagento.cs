@@ -13,7 +13,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
     /// "https://shop/rest/V1/"), and every call sends "Authorization: Bearer" with the account's
     /// ApiToken (the integration's access token).
     /// </summary>
-    public static class ApiRequestSenderMagento
+    public class ApiRequestSenderMagento
     {
         private static string ProductAttributeResource = "products/attributes";
 

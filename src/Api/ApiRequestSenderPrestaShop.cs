@@ -15,7 +15,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
     /// "https://shop/api/"); the webservice key is the account's ApiToken, sent as the Basic user
     /// with an empty password. Answers are asked for as JSON; bodies are sent as XML.
     /// </summary>
-    public static class ApiRequestSenderPrestaShop
+    public class ApiRequestSenderPrestaShop
     {
         private static string StockAvailableResource = "stock_availables";
 

@@ -13,7 +13,7 @@ using System.Text;
 namespace telverio.EcommerceSync.UI.Models.Api
 {
     /// <summary>Shoper REST API (resources under webapi/rest/ of the shop's address).</summary>
-    public static class ApiRequestSenderShoper
+    public class ApiRequestSenderShoper
     {
         private static string LoginResource = "webapi/rest/auth";
         private static string ProductResource = "webapi/rest/products";

@@ -18,8 +18,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public Session Session { get; }
 
-        public string IntegrationId { get; set; }
-        public string IntegrationName { get; set; }
         public string SymbolDokumentu { get; set; }
 
         /// <summary>
@@ -48,8 +46,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                     default:
                         throw new ArgumentException($"Nieznany rodzaj konfiguracji integracji: '{suffix}'.", nameof(suffix));
                 }
-                configBaselinkerIntegrationConfiguration.IntegrationId = XmlTools.GetNodeText(configBaselinkerIntegrationConfigurationNode, "IntegrationId");
-                configBaselinkerIntegrationConfiguration.IntegrationName = XmlTools.GetNodeText(configBaselinkerIntegrationConfigurationNode, "IntegrationName");
                 configBaselinkerIntegrationConfiguration.SymbolDokumentu = XmlTools.GetNodeText(configBaselinkerIntegrationConfigurationNode, "SymbolDokumentu");
 
                 configBaselinkerIntegrationConfigurations.Add(configBaselinkerIntegrationConfiguration);

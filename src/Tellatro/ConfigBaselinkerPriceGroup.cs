@@ -1,5 +1,4 @@
 using Soneta.Business;
-using System;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -18,11 +17,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public Session Session { get; }
 
-        public string PriceGroupId { get; set; }
-        public string PriceGroupName { get; set; }
-        public string DefinicjaCeny { get; set; }
-        public TowaryRodzajCeny RodzajCeny { get; set; }
-
         /// <summary>
         /// Reads one price group per child element of ConfigBaselinkerPriceGroups. An account
         /// without that element yields an empty list.
@@ -33,14 +27,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             List<ConfigBaselinkerPriceGroup> configBaselinkerPriceGroups = new List<ConfigBaselinkerPriceGroup>();
             foreach (XmlNode configBaselinkerPriceGroupNode in configBaselinkerPriceGroupsNodesList)
             {
-                ConfigBaselinkerPriceGroup configBaselinkerPriceGroup = new ConfigBaselinkerPriceGroup(session);
-                configBaselinkerPriceGroup.PriceGroupId = XmlTools.GetNodeText(configBaselinkerPriceGroupNode, "PriceGroupId");
-                configBaselinkerPriceGroup.PriceGroupName = XmlTools.GetNodeText(configBaselinkerPriceGroupNode, "PriceGroupName");
-                configBaselinkerPriceGroup.DefinicjaCeny = XmlTools.GetNodeText(configBaselinkerPriceGroupNode, "DefinicjaCeny");
-                Enum.TryParse(XmlTools.GetNodeText(configBaselinkerPriceGroupNode, "RodzajCeny"), out TowaryRodzajCeny rodzajCeny);
-                configBaselinkerPriceGroup.RodzajCeny = rodzajCeny;
-
-                configBaselinkerPriceGroups.Add(configBaselinkerPriceGroup);
+                configBaselinkerPriceGroups.Add(new ConfigBaselinkerPriceGroup(session));
             }
             return configBaselinkerPriceGroups;
         }

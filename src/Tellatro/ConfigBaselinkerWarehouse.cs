@@ -18,14 +18,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public Session Session { get; }
 
         /// <summary>
-        /// Warehouse id with its type, as Baselinker gives it (e.g. "bl_123").
-        /// </summary>
-        public string WarehouseTypeId { get; set; }
-        public string WarehouseName { get; set; }
-        public string FeatureIloscExport { get; set; }
-        public string FeatureWarehouseLocation { get; set; }
-
-        /// <summary>
         /// Reads one warehouse per child element of ConfigBaselinkerWarehouses. An account without
         /// that element yields an empty list.
         /// </summary>
@@ -35,13 +27,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             List<ConfigBaselinkerWarehouse> configBaselinkerWarehouses = new List<ConfigBaselinkerWarehouse>();
             foreach (XmlNode configBaselinkerWarehouseNode in configBaselinkerWarehousesNodesList)
             {
-                ConfigBaselinkerWarehouse configBaselinkerWarehouse = new ConfigBaselinkerWarehouse(session);
-                configBaselinkerWarehouse.WarehouseTypeId = XmlTools.GetNodeText(configBaselinkerWarehouseNode, "WarehouseTypeId");
-                configBaselinkerWarehouse.WarehouseName = XmlTools.GetNodeText(configBaselinkerWarehouseNode, "WarehouseName");
-                configBaselinkerWarehouse.FeatureIloscExport = XmlTools.GetNodeText(configBaselinkerWarehouseNode, "FeatureIloscExport");
-                configBaselinkerWarehouse.FeatureWarehouseLocation = XmlTools.GetNodeText(configBaselinkerWarehouseNode, "FeatureWarehouseLocation");
-
-                configBaselinkerWarehouses.Add(configBaselinkerWarehouse);
+                configBaselinkerWarehouses.Add(new ConfigBaselinkerWarehouse(session));
             }
             return configBaselinkerWarehouses;
         }

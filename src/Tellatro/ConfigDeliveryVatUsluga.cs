@@ -17,10 +17,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public Session Session { get; }
 
-        /// <summary>
-        /// Code of the VAT rate definition (e.g. "23%").
-        /// </summary>
-        public string StawkaVatKod { get; set; }
         public string UslugaKod { get; set; }
 
         /// <summary>
@@ -34,7 +30,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             foreach (XmlNode configDeliveryVatUslugaNode in configDeliveryVatUslugiNodesList)
             {
                 ConfigDeliveryVatUsluga configDeliveryVatUsluga = new ConfigDeliveryVatUsluga(session);
-                configDeliveryVatUsluga.StawkaVatKod = XmlTools.GetNodeText(configDeliveryVatUslugaNode, "StawkaVatKod");
                 configDeliveryVatUsluga.UslugaKod = XmlTools.GetNodeText(configDeliveryVatUslugaNode, "UslugaKod");
 
                 configDeliveryVatUslugi.Add(configDeliveryVatUsluga);

@@ -1,7 +1,5 @@
 using telverio.EcommerceSync.UI.Models.Api;
 using telverio.EcommerceSync.UI.Models.Responses;
-using telverio.EcommerceSync.UI.Models.Tools;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -11,25 +9,16 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
     {
         /// <summary>
         /// The statuses that orders of the account can be given, for the status change dialog: the shop's
-        /// list for Pridarex B2B, empty for the other types (the change is not available for them). A failed
-        /// request is logged and gives an empty list, so the dialog still opens.
+        /// list for Pridarex B2B, empty for the other types (the change is not available for them).
         /// </summary>
         public static List<IHaveIdAndName> GetStatusesListByType(ConfigAccount configAccount)
         {
-            try
+            switch (configAccount.Type)
             {
-                switch (configAccount.Type)
-                {
-                    case EcommerceType.PridarexB2B:
-                        return ApiRequestSenderPridarexB2B.OrderStatusGetList(configAccount).Cast<IHaveIdAndName>().ToList();
-                    default:
-                        return new List<IHaveIdAndName>();
-                }
-            }
-            catch (Exception ex)
-            {
-                ToolsModel.SaveTellatroError(ex);
-                return new List<IHaveIdAndName>();
+                case EcommerceType.PridarexB2B:
+                    return ApiRequestSenderPridarexB2B.OrderStatusGetList(configAccount).Cast<IHaveIdAndName>().ToList();
+                default:
+                    return new List<IHaveIdAndName>();
             }
         }
     }

@@ -18,10 +18,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public ConfigAccount ConfigAccount { get; set; }
 
-        public string SymbolDokumentu { get; set; }
-        public string StatusId { get; set; }
-        public string StatusName { get; set; }
-
         /// <summary>
         /// Reads one status per child element of ConfigOrderStatusesExport. An account without
         /// that element yields an empty list.
@@ -32,12 +28,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             List<ConfigOrderStatusExport> configOrderStatusesExport = new List<ConfigOrderStatusExport>();
             foreach (XmlNode configOrderStatusExportNode in configOrderStatusesExportNodesList)
             {
-                ConfigOrderStatusExport configOrderStatusExport = new ConfigOrderStatusExport(session);
-                configOrderStatusExport.SymbolDokumentu = XmlTools.GetNodeText(configOrderStatusExportNode, "SymbolDokumentu");
-                configOrderStatusExport.StatusId = XmlTools.GetNodeText(configOrderStatusExportNode, "StatusId");
-                configOrderStatusExport.StatusName = XmlTools.GetNodeText(configOrderStatusExportNode, "StatusName");
-
-                configOrderStatusesExport.Add(configOrderStatusExport);
+                configOrderStatusesExport.Add(new ConfigOrderStatusExport(session));
             }
             return configOrderStatusesExport;
         }

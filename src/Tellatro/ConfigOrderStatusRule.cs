@@ -1,6 +1,4 @@
 using Soneta.Business;
-using Soneta.Handel;
-using System;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -21,10 +19,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public ConfigAccount ConfigAccount { get; set; }
 
-        public string StatusId { get; set; }
-        public string StatusName { get; set; }
-        public StanDokumentuHandlowego Stan { get; set; }
-
         /// <summary>
         /// Reads one rule per child element of ConfigOrderStatusRules. An account without that
         /// element yields an empty list.
@@ -35,13 +29,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             List<ConfigOrderStatusRule> configOrderStatusRules = new List<ConfigOrderStatusRule>();
             foreach (XmlNode configOrderStatusRuleNode in configOrderStatusRulesNodesList)
             {
-                ConfigOrderStatusRule configOrderStatusRule = new ConfigOrderStatusRule(session);
-                configOrderStatusRule.StatusId = XmlTools.GetNodeText(configOrderStatusRuleNode, "StatusId");
-                configOrderStatusRule.StatusName = XmlTools.GetNodeText(configOrderStatusRuleNode, "StatusName");
-                Enum.TryParse(XmlTools.GetNodeText(configOrderStatusRuleNode, "Stan"), out StanDokumentuHandlowego stan);
-                configOrderStatusRule.Stan = stan;
-
-                configOrderStatusRules.Add(configOrderStatusRule);
+                configOrderStatusRules.Add(new ConfigOrderStatusRule(session));
             }
             return configOrderStatusRules;
         }

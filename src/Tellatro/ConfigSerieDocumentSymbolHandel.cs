@@ -18,17 +18,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public Session Session { get; }
 
         /// <summary>
-        /// Platform of the account the series belongs to.
-        /// </summary>
-        public EcommerceType Type { get; set; }
-        public string SerieId { get; set; }
-        public string SerieType { get; set; }
-        public string SerieName { get; set; }
-        public string SymbolDokumentu { get; set; }
-
-        /// <summary>
-        /// Reads one mapping per child element of ConfigSerieDocumentSymbolsHandel; each gets the
-        /// account's platform. An account without that element yields an empty list.
+        /// Reads one mapping per child element of ConfigSerieDocumentSymbolsHandel. An account
+        /// without that element yields an empty list.
         /// </summary>
         public static List<ConfigSerieDocumentSymbolHandel> GetFromXmlFile(Session session, XmlNode accountNode, EcommerceType type)
         {
@@ -36,14 +27,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             List<ConfigSerieDocumentSymbolHandel> configSerieDocumentSymbolsHandel = new List<ConfigSerieDocumentSymbolHandel>();
             foreach (XmlNode configSerieDocumentSymbolHandelNode in configSerieDocumentSymbolsHandelNodesList)
             {
-                ConfigSerieDocumentSymbolHandel configSerieDocumentSymbolHandel = new ConfigSerieDocumentSymbolHandel(session);
-                configSerieDocumentSymbolHandel.Type = type;
-                configSerieDocumentSymbolHandel.SerieId = XmlTools.GetNodeText(configSerieDocumentSymbolHandelNode, "SerieId");
-                configSerieDocumentSymbolHandel.SerieType = XmlTools.GetNodeText(configSerieDocumentSymbolHandelNode, "SerieType");
-                configSerieDocumentSymbolHandel.SerieName = XmlTools.GetNodeText(configSerieDocumentSymbolHandelNode, "SerieName");
-                configSerieDocumentSymbolHandel.SymbolDokumentu = XmlTools.GetNodeText(configSerieDocumentSymbolHandelNode, "SymbolDokumentu");
-
-                configSerieDocumentSymbolsHandel.Add(configSerieDocumentSymbolHandel);
+                configSerieDocumentSymbolsHandel.Add(new ConfigSerieDocumentSymbolHandel(session));
             }
             return configSerieDocumentSymbolsHandel;
         }

@@ -21,7 +21,12 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         /// <summary>A Sellasist order or invoice as the document it becomes.</summary>
         private class SellasistDokument
         {
-            public string Id, Symbol, Magazyn, Nazwa, NIP, Email;
+            public string Id;
+            public string Symbol;
+            public string Magazyn;
+            public string Nazwa;
+            public string NIP;
+            public string Email;
             public Date Data;
             public Adres Adres;
             public List<SellasistPozycja> Pozycje = new List<SellasistPozycja>();
@@ -30,7 +35,11 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         /// <summary>A line; Kod names the good directly (the delivery service), else it is paired by the shop's keys.</summary>
         private class SellasistPozycja
         {
-            public string ProductId, Sku, Ean, Nazwa, Kod;
+            public string ProductId;
+            public string Sku;
+            public string Ean;
+            public string Nazwa;
+            public string Kod;
             public double Ilosc;
             public decimal Cena;
             public double? Vat;

@@ -273,13 +273,11 @@ namespace EcommerceApi
         private ApiServer(HttpListener listener, int port)
         {
             this.listener = listener;
-            Port = port;
             BaseUrl = $"http://127.0.0.1:{port}/";
             platforms = new Platform[] { Apilo, Baselinker, PridarexB2B, Shoper, Sellasist }.ToDictionary(p => p.Prefix, StringComparer.OrdinalIgnoreCase);
             new Thread(Loop) { IsBackground = true, Name = "EcommerceApi" }.Start();
         }
 
-        public int Port { get; }
         /// <summary>"http://127.0.0.1:PORT/"</summary>
         public string BaseUrl { get; }
         public Apilo Apilo { get; } = new();

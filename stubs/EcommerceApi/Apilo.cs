@@ -35,7 +35,6 @@ namespace EcommerceApi
         public Dictionary<string, StoredFile> Media { get; } = new();
 
         public JObject AddProduct(object product) { lock (Sync) return Store(Products, ToJObject(product)); }
-        public JObject AddCategory(object category) { lock (Sync) return Store(Categories, ToJObject(category)); }
         /// <summary>E.g. new { name = "Kolor", type = 1, attributeFeatures = new[] { new { id = 1, value = "Czerwony" } } }.</summary>
         public JObject AddAttribute(object attribute) { lock (Sync) return Store(Attributes, ToJObject(attribute)); }
 

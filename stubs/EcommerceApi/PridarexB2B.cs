@@ -39,9 +39,6 @@ namespace EcommerceApi
             lock (Sync) { var o = new JObject { ["id"] = id, ["status_id"] = statusId }; Orders[id] = o; return o; }
         }
 
-        /// <summary>Adds a unit, e.g. new { id = 1, name = "sztuka", symbol = "szt" }.</summary>
-        public JObject AddUnit(object unit) { lock (Sync) { var u = ToJObject(unit); Units.Add(u); return u; } }
-
         protected override int ValidationStatus => 422;
 
         protected override void Authorize(ApiRequest request)
@@ -134,11 +131,6 @@ namespace EcommerceApi
             CustomerProductPrices[r["id"]] = b;
             return $"Zapisano ceny indywidualne klienta '{r["id"]}': {prices.Count}.";
         }
-
-        // GET admin/customers/product-prices/{id} → the stored body, 404 when none
-        [Route("GET", "admin/customers/product-prices/{id}")]
-        private object GetCustomerProductPrices(ApiRequest r) =>
-            CustomerProductPrices.TryGetValue(r["id"], out JObject b) ? b : throw Fail(404, "Not found", $"Brak cen indywidualnych klienta '{r["id"]}'.");
 
         // GET admin/order-statuses?all=1 → bare array [{id, name}]
         [Route("GET", "admin/order-statuses")]

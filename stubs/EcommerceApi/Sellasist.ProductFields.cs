@@ -9,8 +9,6 @@ namespace EcommerceApi
         /// <summary>Seeded product fields {id, name, type, option_type, values:[{title}]}.</summary>
         public List<JObject> ProductFields { get; } = new();
 
-        public JObject AddProductField(object field) { lock (Sync) { JObject f = ToJObject(field); ProductFields.Add(f); return f; } }
-
         // GET api/v1/productfields?offset=&limit= → [{id, name, type, option_type, values}]
         [Route("GET", "api/v1/productfields")]
         private object GetProductFields(ApiRequest r) => Page(r, ProductFields);

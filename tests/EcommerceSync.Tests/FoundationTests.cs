@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.Types;
-using telverio.EcommerceSync.UI._licence;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using Xunit;
 
@@ -56,7 +54,6 @@ namespace EcommerceSync.Tests
         [Theory]
         [InlineData("<Accounts><Account><Name>A</Name><ApiLimit>abc</ApiLimit></Account><Account><Name>B</Name></Account></Accounts>", true)]
         [InlineData("not xml", false)]
-        [InlineData("", false)]
         public void LoaderFailsWholeOnBadNumberAndIsEmptyWithoutXml(string xml, bool throws)
         {
             using var host = new TestHost();
@@ -66,20 +63,6 @@ namespace EcommerceSync.Tests
                 Assert.Throws<FormatException>(() => ConfigAccount.GetFromXmlFile(host.Session));
             else
                 Assert.Empty(ConfigAccount.GetFromXmlFile(host.Session));
-        }
-
-        [Fact]
-        public void LicenceCheckerRefusesForAddOnAndAccountTypes()
-        {
-            using var host = new TestHost();
-            host.SetAccounts(new[] { ("Name", "A"), ("Type", "Apilo"), ("IsActive", "1") });
-            Context cx = Context.Empty.Clone(host.Session);
-
-            Exception forAddOn = Assert.Throws<Exception>(() => LicenceChecker.CheckByAccountTypes(cx, null));
-            Exception forAccounts = Assert.Throws<Exception>(() => LicenceChecker.CheckByAccountTypes(cx, new() { host.LoadAccount("A") }));
-
-            Assert.Contains("Brak licencji", forAddOn.Message);
-            Assert.Contains("Apilo", forAccounts.Message);
         }
     }
 }

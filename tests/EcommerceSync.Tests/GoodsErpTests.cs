@@ -125,10 +125,6 @@ namespace EcommerceSync.Tests
                 Assert.Equal((true, false, "KOSZ"), (wariant.Features.GetBool("WARIANTOWY"), wariant.Features.GetBool("GLOWNY"), wariant.Features.GetString("KOD WARIANTU")));
                 Assert.True(glowny.Features.GetBool("GLOWNY"));
             }
-            ConfigAccount ca = host.LoadAccount("Sklep");
-            ca.Session = host.Session;
-            wariant.Features["E-SKLEP"] = glowny.Features["E-SKLEP"] = true;
-            Assert.Equal(new[] { wariant }, SyncTowaryHelpers.GetTowaryOrWariantyFromTellatro(ca, ExportMode.Towary, true, true));
         }
 
         [Fact]

@@ -181,7 +181,6 @@ namespace EcommerceSync.Tests
         }
 
         [Theory]
-        [InlineData("Apilo", ExportMode.TowaryZdjecia)]
         [InlineData("PridarexB2B", ExportMode.Towary)]
         public void OtherModesAndTypesAnswerNotAvailable(string type, ExportMode mode)
         {

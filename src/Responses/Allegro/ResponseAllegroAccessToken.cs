@@ -12,15 +12,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Allegro
     {
         public const string XmlNodeName = "ApiAccessTokenOAuthAllegro";
 
-        public string access_token { get; set; }
-        public string token_type { get; set; }
-        public string refresh_token { get; set; }
-        /// <summary>
-        /// Seconds of validity of the access token.
-        /// </summary>
-        public int expires_in { get; set; }
-        public string scope { get; set; }
-
         /// <summary>
         /// The stored token, or null when the element is missing, empty or not a token JSON.
         /// </summary>

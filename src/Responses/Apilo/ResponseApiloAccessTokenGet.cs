@@ -6,17 +6,13 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Apilo
 {
     /// <summary>
     /// Apilo OAuth token (the body of the token request), kept as JSON in the account's
-    /// ApiAccessTokenOAuth2 element. The expiry times stay as Apilo sends them
-    /// (e.g. "2022-02-22T10:37:18+0100").
+    /// ApiAccessTokenOAuth2 element.
     /// </summary>
     public class ResponseApiloAccessTokenGet
     {
         public const string XmlNodeName = "ApiAccessTokenOAuth2";
 
         public string accessToken { get; set; }
-        public string accessTokenExpireAt { get; set; }
-        public string refreshToken { get; set; }
-        public string refreshTokenExpireAt { get; set; }
 
         /// <summary>
         /// The stored token, or null when the element is missing, empty or not a token JSON.
@@ -30,8 +26,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Apilo
             }
             try
             {
-                return JsonConvert.DeserializeObject<ResponseApiloAccessTokenGet>(json,
-                    new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
+                return JsonConvert.DeserializeObject<ResponseApiloAccessTokenGet>(json);
             }
             catch (JsonException)
             {

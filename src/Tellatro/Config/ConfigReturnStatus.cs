@@ -18,9 +18,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
 
         public ConfigAccount ConfigAccount { get; set; }
 
-        public string StatusId { get; set; }
-        public string StatusName { get; set; }
-
         /// <summary>
         /// Reads one status per child element of ConfigReturnStatuses. An account without that
         /// element yields an empty list.
@@ -31,11 +28,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
             List<ConfigReturnStatus> configReturnStatuses = new List<ConfigReturnStatus>();
             foreach (XmlNode configReturnStatusNode in configReturnStatusesNodesList)
             {
-                ConfigReturnStatus configReturnStatus = new ConfigReturnStatus(session);
-                configReturnStatus.StatusId = XmlTools.GetNodeText(configReturnStatusNode, "StatusId");
-                configReturnStatus.StatusName = XmlTools.GetNodeText(configReturnStatusNode, "StatusName");
-
-                configReturnStatuses.Add(configReturnStatus);
+                configReturnStatuses.Add(new ConfigReturnStatus(session));
             }
             return configReturnStatuses;
         }

@@ -19,10 +19,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
 
         public ConfigAccount ConfigAccount { get; set; }
 
-        public string PaymentId { get; set; }
-        public string PaymentName { get; set; }
-        public string SposobZaplaty { get; set; }
-
         /// <summary>
         /// Reads one payment method per child element of SposobyZaplatyPaymentNew. An account
         /// without that element yields an empty list.
@@ -33,12 +29,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
             List<SposobZaplatyPaymentNew> sposobyZaplatyPaymentNew = new List<SposobZaplatyPaymentNew>();
             foreach (XmlNode sposobZaplatyPaymentNewNode in sposobyZaplatyPaymentNewNodesList)
             {
-                SposobZaplatyPaymentNew sposobZaplatyPaymentNew = new SposobZaplatyPaymentNew(session);
-                sposobZaplatyPaymentNew.PaymentId = XmlTools.GetNodeText(sposobZaplatyPaymentNewNode, "PaymentId");
-                sposobZaplatyPaymentNew.PaymentName = XmlTools.GetNodeText(sposobZaplatyPaymentNewNode, "PaymentName");
-                sposobZaplatyPaymentNew.SposobZaplaty = XmlTools.GetNodeText(sposobZaplatyPaymentNewNode, "SposobZaplaty");
-
-                sposobyZaplatyPaymentNew.Add(sposobZaplatyPaymentNew);
+                sposobyZaplatyPaymentNew.Add(new SposobZaplatyPaymentNew(session));
             }
             return sposobyZaplatyPaymentNew;
         }

@@ -2,7 +2,6 @@ using Soneta.Business.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using telverio.EcommerceSync.UI.Models.Api;
 using telverio.EcommerceSync.UI.Models.InsertUpdate;
 using telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper;
@@ -58,7 +57,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                 catch (Exception ex)
                 {
                     counters[SyncCounters.Errors]++;
-                    ToolsModel.SaveLog(ex.Message, null, configAccount.Session, 0, MethodBase.GetCurrentMethod().Name, ex);
+                    ToolsModel.SaveLog($"Konto '{configAccount.Name}', produkt '{id}': {ex.Message}", null, configAccount.Session, 2, nameof(deactivateShoperIds), ex);
                 }
             }
         }

@@ -113,13 +113,6 @@ namespace Soneta.Business
             public override bool Match(object row) => ValuesEqual(Value(row), value);
         }
 
-        public class NotEqual : FieldCondition
-        {
-            private readonly object value;
-            public NotEqual(string path, object value) : base(path) { this.value = value; }
-            public override bool Match(object row) => !ValuesEqual(Value(row), value);
-        }
-
         /// <summary>Null(path) matches empty fields; Null(path, false) matches filled ones.</summary>
         public class Null : FieldCondition
         {

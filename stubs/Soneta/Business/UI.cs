@@ -23,7 +23,6 @@ namespace Soneta.Business.UI
     public class MessageBoxInformation
     {
         public MessageBoxInformation(string caption) { Caption = caption; }
-        public MessageBoxInformation(string caption, string text) { Caption = caption; Text = text; }
 
         public string Caption { get; set; }
         public string Text { get; set; }

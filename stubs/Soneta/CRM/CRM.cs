@@ -10,7 +10,6 @@ namespace Soneta.CRM
         public string Nazwa { get; set; }
         public string NIP { get; set; }
         public string EMAIL { get; set; }
-        public bool Blokada { get; set; }
         public Adres Adres { get; set; } = new Adres();
 
         public override string ToString() => Kod;
@@ -53,14 +52,10 @@ namespace Soneta.CRM
         {
             public KontrahentTable(Session session) : base(session)
             {
-                WgKodu = new Key<Kontrahent>(() => Rows, k => k.Kod);
                 WgNIP = new Key<Kontrahent>(() => Rows, k => k.NIP);
-                WgNazwy = new Key<Kontrahent>(() => Rows, k => k.Nazwa);
             }
 
-            public Key<Kontrahent> WgKodu { get; }
             public Key<Kontrahent> WgNIP { get; }
-            public Key<Kontrahent> WgNazwy { get; }
         }
     }
 }

@@ -7,7 +7,6 @@ namespace Soneta.Core
     public partial class KrajTbl : Row
     {
         public string Kod { get; set; }
-        public string Nazwa { get; set; }
         public bool UE { get; set; }
 
         public override string ToString() => Kod;

@@ -1,11 +1,11 @@
-// Stand-in for the host ERP's SDK: net, VAT and gross totals of trade documents and their lines, and the
+// Stand-in for the host ERP's SDK: net and gross totals of trade documents and their lines, and the
 // line's description (Soneta.Handel), as the import of shop orders and invoices writes and reads them.
 using System;
 using System.Linq;
 
 namespace Soneta.Handel
 {
-    /// <summary>Net, VAT and gross amounts of a line or of a whole document.</summary>
+    /// <summary>Net and gross amounts of a line or of a whole document.</summary>
     public class SumaVAT
     {
         public SumaVAT(decimal netto, decimal brutto)
@@ -16,7 +16,6 @@ namespace Soneta.Handel
 
         public decimal Netto { get; }
         public decimal Brutto { get; }
-        public decimal VAT => Brutto - Netto;
     }
 
     public partial class DokumentHandlowy

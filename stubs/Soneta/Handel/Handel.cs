@@ -39,7 +39,6 @@ namespace Soneta.Handel
         public Date Data { get; set; } = Date.Today;
         public Kontrahent Kontrahent { get; set; }
         public Magazyn Magazyn { get; set; }
-        public StanDokumentuHandlowego Stan { get; set; }
         public string Opis { get; set; }
 
         public IEnumerable<PozycjaDokHandlowego> Pozycje => HandelModule.GetInstance(Session).PozycjeDokHan.WgDokument[this];

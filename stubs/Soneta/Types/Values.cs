@@ -8,7 +8,6 @@ namespace Soneta.Types
     public readonly struct Percent : IComparable<Percent>
     {
         public Percent(decimal value) { Value = value; }
-        public Percent(double value) { Value = (decimal)value; }
         public decimal Value { get; }
         public static readonly Percent Zero = new Percent(0m);
         public static explicit operator decimal(Percent p) => p.Value;
@@ -20,10 +19,8 @@ namespace Soneta.Types
     public readonly struct Currency : IComparable<Currency>
     {
         public Currency(decimal value, string symbol = "PLN") { Value = value; Symbol = symbol ?? "PLN"; }
-        public Currency(double value, string symbol = "PLN") : this((decimal)value, symbol) { }
         public decimal Value { get; }
         public string Symbol { get; }
-        public static readonly Currency Zero = new Currency(0m);
         public int CompareTo(Currency other) => Value.CompareTo(other.Value);
         public override string ToString() => Value.ToString("0.00", CultureInfo.InvariantCulture) + " " + Symbol;
     }
