@@ -224,18 +224,19 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             }
 
             SposobParowaniaTowarow sposob = configAccount.DokHandloweSposobParowaniaTowarow;
+            string sku = SyncTowaryHelpers.GetKodWithoutPrefiksAndSufiks(configAccount, p.Sku);
             Towar towar = null;
             if ((sposob == SposobParowaniaTowarow.ID || sposob == SposobParowaniaTowarow.IdEan) && !p.ProductId.IsNullOrEmptyOrZero())
             {
-                towar = towary[new FieldCondition.Equal("Features." + configAccount.TowaryFeatureId, p.ProductId)].FirstOrDefault();
+                towar = SyncTowaryHelpers.GetTowarByFeatureId(configAccount, hm, configAccount.TowaryFeatureId, p.ProductId, false);
             }
-            else if (sposob == SposobParowaniaTowarow.Sku && !string.IsNullOrEmpty(p.Sku))
+            else if (sposob == SposobParowaniaTowarow.Sku && !string.IsNullOrEmpty(sku))
             {
-                towar = towary[new FieldCondition.Equal("Features." + configAccount.TowaryFeatureSku, p.Sku)].FirstOrDefault();
+                towar = towary[new FieldCondition.Equal("Features." + configAccount.TowaryFeatureSku, sku)].FirstOrDefault();
             }
-            else if (sposob == SposobParowaniaTowarow.SkuKod && !string.IsNullOrEmpty(p.Sku))
+            else if (sposob == SposobParowaniaTowarow.SkuKod && !string.IsNullOrEmpty(sku))
             {
-                towar = towary.WgKodu[p.Sku];
+                towar = towary.WgKodu[sku];
             }
             if (towar == null && (sposob == SposobParowaniaTowarow.Ean || sposob == SposobParowaniaTowarow.IdEan) && !string.IsNullOrEmpty(p.Ean))
             {

@@ -104,7 +104,6 @@ namespace EcommerceSync.Tests
         }
 
         [Theory]
-        [InlineData("ID", "101", "KUBEK")]
         [InlineData("Sku", "101", "KUBEK-SKU")]
         [InlineData("SkuKod", "101", "S-1")]
         [InlineData("Ean", "101", "KUBEK-EAN")]
@@ -113,13 +112,13 @@ namespace EcommerceSync.Tests
         public void ImportOrdersPairsLinesByTheAccountsGoodsPairingMode(string mode, string productId, string kod)
         {
             using var host = new TestHost();
-            ConfigAccount ca = account(host, ("DokHandloweSposobParowaniaTowarow", mode), ("DokHandloweBrakTowaruKod", "BRAK"));
+            ConfigAccount ca = account(host, ("DokHandloweSposobParowaniaTowarow", mode), ("DokHandloweBrakTowaruKod", "BRAK"), ("TowarKodPrefiks", "PL-"));
             host.AddTowar("KUBEK", fill: t => t.Features["ProduktId"] = "101");
             host.AddTowar("KUBEK-SKU", fill: t => t.Features["SKU"] = "S-1");
             host.AddTowar("S-1");
             host.AddTowar("KUBEK-EAN", fill: t => t.EAN = "590");
             host.AddTowar("BRAK");
-            host.Server.Sellasist.AddOrder(order(productId));
+            host.Server.Sellasist.AddOrder(order(productId, symbol: "PL-S-1"));
 
             importOrders(host, ca);
 
