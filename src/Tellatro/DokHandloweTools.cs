@@ -1,4 +1,7 @@
+using Soneta.Business;
 using Soneta.Handel;
+using System.Linq;
+using telverio.EcommerceSync.UI.Models.Tools;
 
 namespace telverio.EcommerceSync.UI.Models.Tellatro
 {
@@ -21,6 +24,24 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                 SyncTools.SaveInEditSession(configAccount.Session, s => HandelModule.GetInstance(s).DokHandlowe[dokument.ID].Features[configAccount.ZoFeatureExportStatus] = statusId);
             }
             return statusId;
+        }
+
+        /// <summary>
+        /// The account's document of one of the symbols whose shop id feature is id; an empty id names none. A
+        /// document tagged with another account is not the account's, an untagged one is.
+        /// </summary>
+        public static DokumentHandlowy FindByEcommerceId(Session session, ConfigAccount configAccount, string[] symbole, string id)
+        {
+            string featureType = TellatroConfig.GetDokFeatureAccountType(session);
+            string featureName = TellatroConfig.GetDokFeatureAccountName(session);
+            RowCondition rc = new FieldCondition.In("Definicja.Symbol", symbole) & new FieldCondition.Equal("Features." + configAccount.DokHandloweFeatureId, id);
+            return HandelModule.GetInstance(session).DokHandlowe.WgDaty[rc]
+                .FirstOrDefault(d => !string.IsNullOrEmpty(id) && isFromAccount(d, featureType, configAccount.Type.ToString()) && isFromAccount(d, featureName, configAccount.Name));
+        }
+
+        private static bool isFromAccount(DokumentHandlowy dokument, string featureName, string value)
+        {
+            return string.IsNullOrEmpty(featureName) || string.IsNullOrEmpty(dokument.Features.GetString(featureName)) || dokument.Features.GetString(featureName) == value;
         }
 
         /// <summary>The e-mail of the order: the document's e-mail feature, else the contractor's e-mail.</summary>

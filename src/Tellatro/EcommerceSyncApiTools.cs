@@ -99,23 +99,11 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             return configAccount;
         }
 
-        /// <summary>The order (ZoSymbol) imported from the account whose shop id feature is orderId; an empty orderId names no order.</summary>
+        /// <summary>The order (ZoSymbol) imported from the account whose shop id feature is orderId.</summary>
         private static DokumentHandlowy getZamowienie(Session session, ConfigAccount configAccount, string orderId)
         {
-            string featureAccountType = TellatroConfig.GetDokFeatureAccountType(session);
-            string featureAccountName = TellatroConfig.GetDokFeatureAccountName(session);
-            var condition = new FieldCondition.Equal("Definicja.Symbol", configAccount.ZoSymbol) &
-                            new FieldCondition.Equal($"Features.{configAccount.DokHandloweFeatureId}", orderId);
-
-            return HandelModule.GetInstance(session).DokHandlowe.WgDaty[condition]
-                .FirstOrDefault(d => !string.IsNullOrEmpty(orderId) && isFromAccount(d, featureAccountType, configAccount.Type.ToString()) && isFromAccount(d, featureAccountName, configAccount.Name))
+            return DokHandloweTools.FindByEcommerceId(session, configAccount, new[] { configAccount.ZoSymbol }, orderId)
                 ?? throw new ExceptionWithoutStack($"Nie znaleziono zamówienia o ID '{orderId}' z konta e-commerce '{configAccount.Name}'.");
-        }
-
-        /// <summary>A document tagged with another account is not from this one; an untagged one is.</summary>
-        private static bool isFromAccount(DokumentHandlowy dokument, string featureName, string value)
-        {
-            return string.IsNullOrEmpty(featureName) || string.IsNullOrEmpty(dokument.Features.GetString(featureName)) || dokument.Features.GetString(featureName) == value;
         }
 
     }

@@ -147,23 +147,14 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             counters[SyncCounters.Total]++;
             try
             {
-                string featureType = TellatroConfig.GetDokFeatureAccountType(configAccount.Session);
-                string featureName = TellatroConfig.GetDokFeatureAccountName(configAccount.Session);
-                RowCondition rc = new FieldCondition.Equal("Features." + configAccount.DokHandloweFeatureId, dokument.Id) & new FieldCondition.In("Definicja.Symbol", symbole);
-                if (!string.IsNullOrEmpty(featureType))
-                {
-                    rc &= new FieldCondition.Equal("Features." + featureType, configAccount.Type.ToString());
-                }
-                if (!string.IsNullOrEmpty(featureName))
-                {
-                    rc &= new FieldCondition.Equal("Features." + featureName, configAccount.Name);
-                }
-                if (HandelModule.GetInstance(configAccount.Session).DokHandlowe[rc].Any())
+                if (DokHandloweTools.FindByEcommerceId(configAccount.Session, configAccount, symbole, dokument.Id) != null)
                 {
                     counters[SyncCounters.Skipped]++;
                     return;
                 }
 
+                string featureType = TellatroConfig.GetDokFeatureAccountType(configAccount.Session);
+                string featureName = TellatroConfig.GetDokFeatureAccountName(configAccount.Session);
                 SyncTools.SaveInEditSession(configAccount.Session, session =>
                 {
                     HandelModule hm = HandelModule.GetInstance(session);

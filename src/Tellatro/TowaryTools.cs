@@ -34,25 +34,33 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         }
 
         /// <summary>
-        /// Shop ids of the dictionary items (categories or producers) that the good's feature points at:
-        /// the item of the feature's dictionary whose value is the feature's text.
+        /// Shop ids of the dictionary items (categories or producers) that the good's feature points at.
         /// </summary>
         public static List<string> GetDictItemEcommerceId(Towar towar, ConfigAccount configAccount, SyncDictionaryItemsType type, bool onlyWithId)
         {
-            string featureName = type == SyncDictionaryItemsType.Producers ? configAccount.TowaryFeatureProducer : configAccount.TowaryFeatureCategory;
             string idFeatureName = type == SyncDictionaryItemsType.Producers ? configAccount.TowaryProducerDictItemFeatureId : configAccount.TowaryCategoryDictItemFeatureId;
+            return GetDictItems(towar, configAccount, type)
+                .Select(d => d.Features.GetString(idFeatureName))
+                .Where(id => !onlyWithId || !string.IsNullOrEmpty(id))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The dictionary items (categories or producers) that the good's feature points at: the items of the
+        /// feature's dictionary whose value is the feature's text.
+        /// </summary>
+        public static IEnumerable<DictionaryItem> GetDictItems(Towar towar, ConfigAccount configAccount, SyncDictionaryItemsType type)
+        {
+            string featureName = type == SyncDictionaryItemsType.Producers ? configAccount.TowaryFeatureProducer : configAccount.TowaryFeatureCategory;
             string dictName = type == SyncDictionaryItemsType.Producers ? configAccount.TowaryFeatureProducerDictName : configAccount.TowaryFeatureCategoryDictName;
             string value = string.IsNullOrEmpty(featureName) ? "" : towar.Features.GetString(featureName);
             if (string.IsNullOrEmpty(value))
             {
-                return new List<string>();
+                return new List<DictionaryItem>();
             }
 
             RowCondition rc = new FieldCondition.Equal("Category", "F." + dictName) & new FieldCondition.Equal("Value", value);
-            return BusinessModule.GetInstance(towar.Session).Dictionary.WgParent[rc]
-                .Select(d => d.Features.GetString(idFeatureName))
-                .Where(id => !onlyWithId || !string.IsNullOrEmpty(id))
-                .ToList();
+            return BusinessModule.GetInstance(towar.Session).Dictionary.WgParent[rc];
         }
 
         /// <summary>

@@ -75,20 +75,10 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         /// </summary>
         private static void exportApiloCategories(ConfigAccount configAccount, List<Towar> towary, Dictionary<SyncCounters, int> counters)
         {
-            if (string.IsNullOrEmpty(configAccount.TowaryFeatureCategory))
-            {
-                return;
-            }
-
             List<DictionaryItem> items = new List<DictionaryItem>();
-            string category = "F." + configAccount.TowaryFeatureCategoryDictName;
-            foreach (string value in towary.Select(t => t.Features.GetString(configAccount.TowaryFeatureCategory)).Where(v => !string.IsNullOrEmpty(v)).Distinct())
+            foreach (DictionaryItem item in towary.SelectMany(t => TowaryTools.GetDictItems(t, configAccount, SyncDictionaryItemsType.Categories)))
             {
-                RowCondition rc = new FieldCondition.Equal("Category", category) & new FieldCondition.Equal("Value", value);
-                foreach (DictionaryItem item in BusinessModule.GetInstance(configAccount.Session).Dictionary.WgParent[rc])
-                {
-                    addWithParents(items, item);
-                }
+                addWithParents(items, item);
             }
 
             using (Session session = configAccount.Session.Login.CreateSession(false, false, "EcommerceSync"))
