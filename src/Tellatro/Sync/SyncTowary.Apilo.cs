@@ -23,7 +23,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         /// Apilo: goods (with their categories and attributes), quantities and/or prices, or photos. The shop ids
         /// that the shop gives are written back in an editable session saved on its own.
         /// </summary>
-        private static MessageBoxInformation exportApilo(ConfigAccount configAccount, ExportMode exportMode, bool withoutExportFeatureCheck, string logsDir)
+        private static MessageBoxInformation exportApilo(ConfigAccount configAccount, ExportMode exportMode, bool withoutExportFeatureCheck)
         {
             if (exportMode is not (ExportMode.Towary or ExportMode.Ilosci or ExportMode.Ceny or ExportMode.IlosciCeny or ExportMode.Zdjecia))
             {

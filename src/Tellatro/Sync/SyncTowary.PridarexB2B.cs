@@ -15,7 +15,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         /// Quantities (Ilosci) or prices (Ceny) of the goods that have a shop id, sent in one request; a failed
         /// request counts every good as an error.
         /// </summary>
-        private static MessageBoxInformation exportPridarexB2B(ConfigAccount configAccount, ExportMode exportMode, bool withoutExportFeatureCheck, string logsDir)
+        private static MessageBoxInformation exportPridarexB2B(ConfigAccount configAccount, ExportMode exportMode, bool withoutExportFeatureCheck)
         {
             Dictionary<SyncCounters, int> counters = SyncTools.NewCounters();
             List<Towar> towary = SyncTowaryHelpers.GetTowaryOrWariantyFromTellatro(configAccount, exportMode, withoutExportFeatureCheck, false, configAccount.TowaryCzySyncExportZmienione);

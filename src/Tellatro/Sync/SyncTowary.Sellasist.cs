@@ -18,7 +18,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         /// goods) are paired with goods or added (insertMode); the fields whose import flag is on are written,
         /// the shop id always.
         /// </summary>
-        private static MessageBoxInformation importSellasist(ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, string logsDir, Towar[] towary)
+        private static MessageBoxInformation importSellasist(ConfigAccount configAccount, ImportType importType, string productId, bool insertMode, Towar[] towary)
         {
             List<ResponseSellasistProductGet> products;
             try

@@ -16,7 +16,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         /// variant ids) the variants (stocks) that no good carries in its variant id feature. Linked ones are
         /// counted as skipped.
         /// </summary>
-        private static MessageBoxInformation deactivateShoper(ConfigAccount configAccount, string logsDir)
+        private static MessageBoxInformation deactivateShoper(ConfigAccount configAccount)
         {
             var counters = SyncTools.NewCounters();
 

@@ -7,7 +7,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
 {
     /// <summary>
     /// Goods sync started from the goods list: export of goods, quantities, prices and photos, import, and
-    /// deactivation of shop products. Each platform's part is in its own file.
+    /// deactivation of shop products. Each platform's part is in its own file. Errors go to the log directory of
+    /// the add-on's settings (ToolsModel.SaveLog), the one that the workers pass as logsDir.
     /// </summary>
     public static partial class SyncTowary
     {
@@ -17,9 +18,9 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
             switch (configAccount.Type)
             {
                 case EcommerceType.Apilo:
-                    return exportApilo(configAccount, exportMode, withoutExportFeatureCheck, logsDir);
+                    return exportApilo(configAccount, exportMode, withoutExportFeatureCheck);
                 case EcommerceType.PridarexB2B when exportMode is ExportMode.Ilosci or ExportMode.Ceny:
-                    return exportPridarexB2B(configAccount, exportMode, withoutExportFeatureCheck, logsDir);
+                    return exportPridarexB2B(configAccount, exportMode, withoutExportFeatureCheck);
                 default:
                     return SyncTools.GetNotAvailableMbox(configAccount);
             }
@@ -30,7 +31,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         {
             configAccount.Session = session;
             return configAccount.Type == EcommerceType.Sellasist
-                ? importSellasist(configAccount, importType, productId, insertMode, logsDir, towary)
+                ? importSellasist(configAccount, importType, productId, insertMode, towary)
                 : SyncTools.GetNotAvailableMbox(configAccount);
         }
 
@@ -38,7 +39,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
         {
             configAccount.Session = session;
             return configAccount.Type == EcommerceType.Shoper
-                ? deactivateShoper(configAccount, logsDir)
+                ? deactivateShoper(configAccount)
                 : SyncTools.GetNotAvailableMbox(configAccount);
         }
     }

@@ -37,57 +37,50 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
                 return ToolsModel.GetMbox("Utwórz wariant produktu", "Kod wariantu jest wymagany.", MessageBoxInformationType.Warning);
             }
 
-            using (Session session = towar.Session.Login.CreateSession(false, false, "EcommerceSync"))
+            if (HandelModule.GetInstance(towar.Session).Towary.Towary.WgKodu[args.PodgladKod] != null)
+            {
+                return ToolsModel.GetMbox("Utwórz wariant produktu", $"Towar o kodzie '{args.PodgladKod}' już istnieje.", MessageBoxInformationType.Error);
+            }
+
+            SyncTools.SaveInEditSession(towar.Session, session =>
             {
                 HandelModule hm = HandelModule.GetInstance(session);
-                if (hm.Towary.Towary.WgKodu[args.PodgladKod] != null)
+                Towar glowny = hm.Towary.Towary[towar.ID];
+                Towar wariant = hm.Towary.Towary.AddRow(new Towar
                 {
-                    return ToolsModel.GetMbox("Utwórz wariant produktu", $"Towar o kodzie '{args.PodgladKod}' już istnieje.", MessageBoxInformationType.Error);
+                    Kod = args.PodgladKod,
+                    Nazwa = args.PodgladNazwa,
+                    DefinicjaStawki = glowny.DefinicjaStawki
+                });
+
+                if (TellatroConfig.GetWariantTellatroEnable(session))
+                {
+                    glowny.Wariantowy = true;
+                    hm.Towary.WariantyTowaru.AddRow(new WariantTowaru { Towar = glowny, Wariant = wariant });
+                }
+                else
+                {
+                    string featureWariantowy = TellatroConfig.GetWariantFeatureWariantowy(session);
+                    string featureGlowny = TellatroConfig.GetWariantFeatureGlowny(session);
+                    string featureKod = TellatroConfig.GetWariantFeatureKod(session);
+                    glowny.Features[featureWariantowy] = true;
+                    glowny.Features[featureGlowny] = true;
+                    wariant.Features[featureWariantowy] = true;
+                    wariant.Features[featureGlowny] = false;
+                    wariant.Features[featureKod] = args.ProduktGlownyWariantKod;
                 }
 
-                using (ITransaction t = session.Logout(true))
+                if (!string.IsNullOrEmpty(args.WariantSku))
                 {
-                    Towar glowny = hm.Towary.Towary[towar.ID];
-                    Towar wariant = hm.Towary.Towary.AddRow(new Towar
+                    foreach (ConfigAccount configAccount in configAccounts)
                     {
-                        Kod = args.PodgladKod,
-                        Nazwa = args.PodgladNazwa,
-                        DefinicjaStawki = glowny.DefinicjaStawki
-                    });
-
-                    if (TellatroConfig.GetWariantTellatroEnable(session))
-                    {
-                        glowny.Wariantowy = true;
-                        hm.Towary.WariantyTowaru.AddRow(new WariantTowaru { Towar = glowny, Wariant = wariant });
-                    }
-                    else
-                    {
-                        string featureWariantowy = TellatroConfig.GetWariantFeatureWariantowy(session);
-                        string featureGlowny = TellatroConfig.GetWariantFeatureGlowny(session);
-                        string featureKod = TellatroConfig.GetWariantFeatureKod(session);
-                        glowny.Features[featureWariantowy] = true;
-                        glowny.Features[featureGlowny] = true;
-                        wariant.Features[featureWariantowy] = true;
-                        wariant.Features[featureGlowny] = false;
-                        wariant.Features[featureKod] = args.ProduktGlownyWariantKod;
-                    }
-
-                    if (!string.IsNullOrEmpty(args.WariantSku))
-                    {
-                        foreach (ConfigAccount configAccount in configAccounts)
+                        if (!string.IsNullOrEmpty(configAccount.TowaryFeatureSku))
                         {
-                            if (!string.IsNullOrEmpty(configAccount.TowaryFeatureSku))
-                            {
-                                wariant.Features[configAccount.TowaryFeatureSku] = args.WariantSku;
-                            }
+                            wariant.Features[configAccount.TowaryFeatureSku] = args.WariantSku;
                         }
                     }
-
-                    t.Commit();
                 }
-
-                session.Save();
-            }
+            });
 
             return ToolsModel.GetMbox("Sukces", $"Utworzono wariant '{args.PodgladKod}' towaru '{towar.Kod}'.", MessageBoxInformationType.Information);
         }
