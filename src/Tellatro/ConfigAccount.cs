@@ -50,9 +50,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public void UpdateApiAccessTokenByClientIdAndSecret()
         {
-            string response = ApiRequestSenderPridarexB2B.GetAccessToken(this);
-            string text = response?.Trim() ?? "";
-            ApiAccessTokenByClientIdAndSecret = text.StartsWith("{") ? (string)JObject.Parse(text)["access_token"] : text.Trim('"');
+            ApiAccessTokenByClientIdAndSecret = (string)JObject.Parse(ApiRequestSenderPridarexB2B.GetAccessToken(this))["access_token"];
         }
 
         /// <summary>Start date of a document download: the days back when set, else the stored date.</summary>

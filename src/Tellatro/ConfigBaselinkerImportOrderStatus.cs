@@ -19,9 +19,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public ConfigAccount ConfigAccount { get; set; }
 
-        public string StatusId { get; set; }
-        public string StatusName { get; set; }
-
         /// <summary>
         /// Reads one status per child element of ConfigBaselinkerImportOrderStatuses + suffix
         /// ("Fv" or "Par"); the elements are ConfigBaselinkerImportOrderStatusFv or ...Par. An
@@ -45,9 +42,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                     default:
                         throw new ArgumentException($"Nieznany rodzaj statusów importu: '{suffix}'.", nameof(suffix));
                 }
-                configBaselinkerImportOrderStatus.StatusId = XmlTools.GetNodeText(configBaselinkerImportOrderStatusNode, "StatusId");
-                configBaselinkerImportOrderStatus.StatusName = XmlTools.GetNodeText(configBaselinkerImportOrderStatusNode, "StatusName");
-
                 configBaselinkerImportOrderStatuses.Add(configBaselinkerImportOrderStatus);
             }
             return configBaselinkerImportOrderStatuses;

@@ -26,19 +26,14 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public string FeatureValue { get; set; }
 
         /// <summary>
-        /// Sets the account's default values of the goods' features on the good. A feature that
-        /// already has a value keeps it.
+        /// Sets the account's default values of the goods' features on the (new) good.
         /// </summary>
         public static void SetFeatures(Towar towar, ConfigAccount configAccount)
         {
-            IEnumerable<ConfigFeatureDefaultValue> defaultValues = (configAccount.ConfigFeatureDefaultValues ?? new List<ConfigFeatureDefaultValue>())
-                .Where(dv => dv.TableName == ConfigFeatureDefaultValueTableName.Towary && !string.IsNullOrEmpty(dv.FeatureName));
-            foreach (ConfigFeatureDefaultValue defaultValue in defaultValues)
+            foreach (ConfigFeatureDefaultValue defaultValue in configAccount.ConfigFeatureDefaultValues
+                .Where(dv => dv.TableName == ConfigFeatureDefaultValueTableName.Towary && !string.IsNullOrEmpty(dv.FeatureName)))
             {
-                if (string.IsNullOrEmpty(towar.Features.GetString(defaultValue.FeatureName)))
-                {
-                    towar.Features[defaultValue.FeatureName] = defaultValue.FeatureValue;
-                }
+                towar.Features[defaultValue.FeatureName] = defaultValue.FeatureValue;
             }
         }
 

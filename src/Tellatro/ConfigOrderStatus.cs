@@ -19,7 +19,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public ConfigAccount ConfigAccount { get; set; }
 
         public string StatusId { get; set; }
-        public string StatusName { get; set; }
 
         /// <summary>
         /// Status id that the order list is asked for.
@@ -44,7 +43,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             {
                 ConfigOrderStatus configOrderStatus = new ConfigOrderStatus(session);
                 configOrderStatus.StatusId = XmlTools.GetNodeText(configOrderStatusNode, "StatusId");
-                configOrderStatus.StatusName = XmlTools.GetNodeText(configOrderStatusNode, "StatusName");
 
                 configOrderStatuses.Add(configOrderStatus);
             }

@@ -2,7 +2,7 @@ using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.Types;
 using System;
-using System.Globalization;
+using telverio.EcommerceSync.UI.Models.Tools;
 using System.Xml;
 
 namespace telverio.EcommerceSync.UI.Models.Tellatro
@@ -43,8 +43,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
 
         public static Date GetNodeDate(XmlNode parent, string childName, Date defaultValue)
         {
-            string text = GetNodeText(parent, childName);
-            return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime value) ? new Date(value) : defaultValue;
+            Date value = ToolsModel.ParseStringToDate(GetNodeText(parent, childName));
+            return value.IsEmpty ? defaultValue : value;
         }
 
         public static void AddXmlNode(ref XmlElement parent, XmlDocument doc, string name, string value)

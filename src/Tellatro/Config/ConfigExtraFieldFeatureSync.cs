@@ -6,8 +6,8 @@ using System.Xml;
 namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
 {
     /// <summary>
-    /// Shop extra field (product attribute) mapped to the feature of a good that it is imported
-    /// to (Feature) and exported from (FeatureExport).
+    /// Shop extra field (product attribute) mapped to the feature of a good that it is exported
+    /// from (FeatureExport).
     /// </summary>
     public class ConfigExtraFieldFeatureSync : ISessionable
     {
@@ -21,8 +21,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
         public ConfigAccount ConfigAccount { get; set; }
 
         public string ExtraFieldId { get; set; }
-        public string ExtraFieldName { get; set; }
-        public string Feature { get; set; }
         public string FeatureExport { get; set; }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
                 switch (suffix)
                 {
                     case "":
-                    case null:
                         configExtraFieldFeatureSync = new ConfigExtraFieldFeatureSync(session);
                         break;
                     case "Zo":
@@ -50,8 +47,6 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Config
                         throw new ArgumentException($"Nieznany rodzaj pól dodatkowych: '{suffix}'.", nameof(suffix));
                 }
                 configExtraFieldFeatureSync.ExtraFieldId = XmlTools.GetNodeText(configExtraFieldFeatureSyncNode, "ExtraFieldId");
-                configExtraFieldFeatureSync.ExtraFieldName = XmlTools.GetNodeText(configExtraFieldFeatureSyncNode, "ExtraFieldName");
-                configExtraFieldFeatureSync.Feature = XmlTools.GetNodeText(configExtraFieldFeatureSyncNode, "Feature");
                 configExtraFieldFeatureSync.FeatureExport = XmlTools.GetNodeText(configExtraFieldFeatureSyncNode, "FeatureExport");
 
                 configExtraFieldFeatureSyncs.Add(configExtraFieldFeatureSync);
