@@ -119,10 +119,9 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
         /// <summary>
         /// A status outside 2xx throws with the shop's error code and message (e.g. "not_found Order
-        /// '7' not found."), with the tellatro id added when it is non-zero; an unreadable body
-        /// gives the status only.
+        /// '7' not found."); an unreadable body gives the status only.
         /// </summary>
-        private static void checkApiError(ApiResponse response, int tellatroId = 0)
+        private static void checkApiError(ApiResponse response)
         {
             if (!response.isSuccessStatusCode)
             {
@@ -139,7 +138,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
                 if (model?.message != null)
                 {
-                    throw new Exception(model.error + " " + model.message + (tellatroId == 0 ? "" : $"\r\nTellatro ID: {tellatroId}"));
+                    throw new Exception(model.error + " " + model.message);
                 }
 
                 throw new Exception($"Wystąpił błąd żądania do serwera. Status: {response.statusCode}.");

@@ -35,7 +35,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             {
                 if (string.IsNullOrEmpty(configAccount.ApiAccessTokenShoper))
                 {
-                    configAccount.ApiAccessTokenShoper = GetAccessToken(configAccount);
+                    configAccount.ApiAccessTokenShoper = getAccessToken(configAccount);
                 }
 
                 httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + configAccount.ApiAccessTokenShoper);
@@ -51,7 +51,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             return new ApiResponse(response);
         }
 
-        public static string GetAccessToken(ConfigAccount configAccount)
+        private static string getAccessToken(ConfigAccount configAccount)
         {
             if (string.IsNullOrEmpty(configAccount.ApiEntryPoint) || string.IsNullOrEmpty(configAccount.ApiClientId) || string.IsNullOrEmpty(configAccount.ApiClientSecret))
             {
@@ -71,7 +71,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         }
 
         /// <summary>The shop's stocks; filters is a Shoper filter object, e.g. {"extended":1} for the variants.</summary>
-        public static List<ResponseShoperProductStockGetListProductStock> ProductStockGetList(ConfigAccount configAccount, object filters = null)
+        public static List<ResponseShoperProductStockGetListProductStock> ProductStockGetList(ConfigAccount configAccount, object filters)
         {
             return getAllPages<ResponseShoperProductStockGetListProductStock>(configAccount, ProductStockResource, filters);
         }

@@ -1,5 +1,6 @@
 using Soneta.Business;
 using Soneta.Business.App;
+using Newtonsoft.Json;
 using Soneta.Types;
 using System;
 using telverio.EcommerceSync.UI.Models.Tools;
@@ -39,6 +40,24 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         public static string GetNodeText(XmlNode parent, string childName)
         {
             return parent?.SelectSingleNode(childName)?.InnerText;
+        }
+
+        /// <summary>The named child element's JSON as T, or null when it is missing, empty or not such JSON.</summary>
+        public static T GetNodeJson<T>(XmlNode parent, string childName) where T : class
+        {
+            string json = GetNodeText(parent, childName);
+            if (string.IsNullOrWhiteSpace(json))
+            {
+                return null;
+            }
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(json);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
         }
 
         public static Date GetNodeDate(XmlNode parent, string childName, Date defaultValue)

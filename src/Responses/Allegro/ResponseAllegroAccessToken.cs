@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System.Xml;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 
@@ -15,21 +14,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Allegro
         /// <summary>
         /// The stored token, or null when the element is missing, empty or not a token JSON.
         /// </summary>
-        public static ResponseAllegroAccessToken GetFromXmlFile(XmlNode accountNode)
-        {
-            string json = XmlTools.GetNodeText(accountNode, XmlNodeName);
-            if (string.IsNullOrWhiteSpace(json))
-            {
-                return null;
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject<ResponseAllegroAccessToken>(json);
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
-        }
+        public static ResponseAllegroAccessToken GetFromXmlFile(XmlNode accountNode) => XmlTools.GetNodeJson<ResponseAllegroAccessToken>(accountNode, XmlNodeName);
     }
 }

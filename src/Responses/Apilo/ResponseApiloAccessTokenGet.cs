@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System.Xml;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 
@@ -17,21 +16,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Apilo
         /// <summary>
         /// The stored token, or null when the element is missing, empty or not a token JSON.
         /// </summary>
-        public static ResponseApiloAccessTokenGet GetFromXmlFile(XmlNode accountNode)
-        {
-            string json = XmlTools.GetNodeText(accountNode, XmlNodeName);
-            if (string.IsNullOrWhiteSpace(json))
-            {
-                return null;
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject<ResponseApiloAccessTokenGet>(json);
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
-        }
+        public static ResponseApiloAccessTokenGet GetFromXmlFile(XmlNode accountNode) => XmlTools.GetNodeJson<ResponseApiloAccessTokenGet>(accountNode, XmlNodeName);
     }
 }

@@ -8,7 +8,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Apilo
     /// </summary>
     public class ResponseApiloError
     {
-        public string code { get; set; }
 
         public string message { get; set; }
 

@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System.Xml;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 
@@ -15,21 +14,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Ebay
         /// <summary>
         /// The stored token, or null when the element is missing, empty or not a token JSON.
         /// </summary>
-        public static ResponseEbayAccessToken GetFromXmlFile(XmlNode accountNode)
-        {
-            string json = XmlTools.GetNodeText(accountNode, XmlNodeName);
-            if (string.IsNullOrWhiteSpace(json))
-            {
-                return null;
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject<ResponseEbayAccessToken>(json);
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
-        }
+        public static ResponseEbayAccessToken GetFromXmlFile(XmlNode accountNode) => XmlTools.GetNodeJson<ResponseEbayAccessToken>(accountNode, XmlNodeName);
     }
 }

@@ -5,7 +5,6 @@ namespace telverio.EcommerceSync.UI.Models.Responses.PridarexB2B
     /// </summary>
     public class ResponsePridarexB2BCategoryGetList
     {
-        public string id { get; set; }
         public string name { get; set; }
     }
 }

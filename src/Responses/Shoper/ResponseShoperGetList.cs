@@ -5,9 +5,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Shoper
     /// <summary>One page of a Shoper list: {"count":"N","pages":P,"page":p,"list":[...]}.</summary>
     public class ResponseShoperGetList<T>
     {
-        public string count { get; set; }
         public int pages { get; set; }
-        public int page { get; set; }
         public List<T> list { get; set; }
     }
 }

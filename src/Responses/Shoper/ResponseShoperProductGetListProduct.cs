@@ -4,6 +4,5 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Shoper
     public class ResponseShoperProductGetListProduct
     {
         public string product_id { get; set; }
-        public string code { get; set; }
     }
 }

@@ -4,8 +4,5 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Shoper
     public class ResponseShoperProductStockGetListProductStock
     {
         public string stock_id { get; set; }
-        public string product_id { get; set; }
-        public string code { get; set; }
-        public string extended { get; set; }
     }
 }
