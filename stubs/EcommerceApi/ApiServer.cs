@@ -188,7 +188,7 @@ namespace EcommerceApi
             return token;
         }
 
-        public static JObject ToJObject(object value) => value as JObject ?? (value is string s ? (JObject)ParseJson(s) : JObject.FromObject(value));
+        public static JObject ToJObject(object value) => value as JObject ?? JObject.FromObject(value);
 
         protected string NewToken()
         {

@@ -126,13 +126,13 @@ namespace EcommerceApi
             foreach (JObject p in items)
             {
                 Product(p["id"], "id");
-                if (p["quantity"] == null && p["priceWithTax"] == null) throw Invalid("quantity", "Give quantity or priceWithTax.");
+                if (IsEmpty(p["quantity"]) && IsEmpty(p["priceWithTax"])) throw Invalid("quantity", "Give quantity or priceWithTax.");
                 Num(p["quantity"], "quantity");
                 Num(p["priceWithTax"], "priceWithTax");
             }
             foreach (JObject p in items)
                 foreach (string f in new[] { "quantity", "priceWithTax" })
-                    if (p[f] != null) Product(p["id"], "id")[f] = p[f];
+                    if (!IsEmpty(p[f])) Product(p["id"], "id")[f] = p[f];
             return new { updates = items.Count };
         }
 
@@ -187,12 +187,12 @@ namespace EcommerceApi
             return new JObject { ["attributes"] = list };
         }
 
-        // POST rest/api/media/  raw file bytes, Content-Type of the file; optional ?name= → {uuid, name, type, expiresAt}
+        // POST rest/api/media/  raw file bytes, Content-Type of the file → {uuid, name, type, expiresAt}
         [Route("POST", "rest/api/media")]
         private object PostMedia(ApiRequest r)
         {
             if (r.Body.Length == 0) throw Invalid("file", "The file is empty.");
-            var file = new StoredFile { Uuid = Guid.NewGuid().ToString(), Name = r.Query["name"] ?? "file", ContentType = r.ContentType ?? "application/octet-stream", Data = r.Body };
+            var file = new StoredFile { Uuid = Guid.NewGuid().ToString(), Name = "file", ContentType = r.ContentType ?? "application/octet-stream", Data = r.Body };
             Media[file.Uuid] = file;
             return new { uuid = file.Uuid, name = file.Name, type = file.ContentType, expiresAt = DateTime.Now.AddDays(1).ToString("s") };
         }

@@ -131,8 +131,7 @@ namespace EcommerceApi
             return Success(new JObject { ["invoice_id"] = id });
         }
 
-        // setOrderFields {order_id, admin_comments?, extra_field_1?, extra_field_2?, custom_extra_fields?: {id: value}, ...}
-        // → {}. Given fields replace the stored ones; custom_extra_fields are merged by id.
+        // setOrderFields {order_id, admin_comments?, extra_field_1?, extra_field_2?} → {}. Given fields replace the stored ones.
         [Route("POST", "connector.php/setOrderFields")]
         private object SetOrderFields(ApiRequest r)
         {
@@ -141,12 +140,7 @@ namespace EcommerceApi
             JObject order = Order(p["order_id"]);
             foreach (JProperty f in p.Properties().Where(f => f.Name != "order_id"))
             {
-                if (f.Name == "custom_extra_fields" && f.Value is JObject fields)
-                {
-                    var stored = order["custom_extra_fields"] as JObject ?? (JObject)(order["custom_extra_fields"] = new JObject());
-                    foreach (JProperty c in fields.Properties()) stored[c.Name] = c.Value;
-                }
-                else order[f.Name] = f.Value;
+                order[f.Name] = f.Value;
             }
             return Success(new JObject());
         }

@@ -29,8 +29,6 @@ namespace EcommerceApi
         public List<JObject> OrderStatuses { get; } = new();
         /// <summary>Order id → order {id, status_id, ...}; change-status only accepts known orders.</summary>
         public Dictionary<string, JObject> Orders { get; } = new();
-        /// <summary>Seeded units, returned as they are.</summary>
-        public List<JObject> Units { get; } = new();
 
         public JObject AddOrderStatus(string id, string name) { lock (Sync) { var s = new JObject { ["id"] = id, ["name"] = name }; OrderStatuses.Add(s); return s; } }
 
@@ -157,9 +155,5 @@ namespace EcommerceApi
             }
             return $"Zmieniono status zamówień: {ids.Count}.";
         }
-
-        // GET units → bare array of the seeded units
-        [Route("GET", "units")]
-        private object GetUnits(ApiRequest r) => Units;
     }
 }

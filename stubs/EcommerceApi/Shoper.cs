@@ -1,7 +1,7 @@
 // Replacement for the Shoper REST API used by the add-on's tests and example (prefix "/shoper/"; the
 // account's ApiEntryPoint is "http://127.0.0.1:PORT/shoper/", resources under "webapi/rest/" as on a shop).
 // Auth: POST webapi/rest/auth with Basic login:password gives a bearer token; other calls need
-// "Authorization: Bearer <token>". Lists: ?limit=1..50 (10) &page=1.. &filters={"field":value | {"=|!=|in|not in":v}}
+// "Authorization: Bearer <token>". Lists: ?limit=1..50 (10) &page=1.. &filters={"field":value}
 // → {"count":"N","pages":P,"page":p,"list":[...]}. Errors: {"error": code, "error_description": text}.
 using System.Collections.Generic;
 using System.Linq;
@@ -92,22 +92,13 @@ namespace EcommerceApi
             JObject filters;
             try { filters = string.IsNullOrEmpty(r.Query["filters"]) ? new JObject() : (JObject)ParseJson(r.Query["filters"]); }
             catch (System.Exception e) when (e is JsonException or System.InvalidCastException) { throw Invalid("filters", "filters must be a JSON object."); }
-            var list = items.Where(i => filters.Properties().All(f => Matches(Str(i.SelectToken(f.Name)), f.Value))).OrderBy(i => (int)i[idField]).ToList();
+            var list = items.Where(i => filters.Properties().All(f => Str(i.SelectToken(f.Name)) == Str(f.Value))).OrderBy(i => (int)i[idField]).ToList();
             return new JObject
             {
                 ["count"] = list.Count.ToString(), ["pages"] = (list.Count + limit - 1) / limit, ["page"] = page,
                 ["list"] = JArray.FromObject(list.Skip((page - 1) * limit).Take(limit)),
             };
         }
-
-        private bool Matches(string value, JToken filter) => filter is not JObject ops ? value == Str(filter) : ops.Properties().All(o => o.Name.ToLowerInvariant() switch
-        {
-            "=" => value == Str(o.Value),
-            "!=" => value != Str(o.Value),
-            "in" => o.Value.Any(v => Str(v) == value),
-            "not in" => !o.Value.Any(v => Str(v) == value),
-            _ => throw Invalid("filters", $"Unsupported filter operator '{o.Name}'."),
-        });
 
         private JObject Merge(JObject stored, JObject body, params string[] fixedFields)
         {
@@ -133,7 +124,7 @@ namespace EcommerceApi
         private int ProductId(string id) => ParseInt(id) is int i && Products.ContainsKey(i) ? i : throw Fail(404, "object_not_found", $"Product '{id}' does not exist.");
 
         // PUT webapi/rest/products/{id}  fields to change, e.g. {"translations":{"pl_PL":{"active":false}}} (deactivation);
-        // objects are merged, "stock" goes to the main stock; translations only for Languages → 1
+        // objects are merged; translations only for Languages → 1
         [Route("PUT", "webapi/rest/products/{id}")]
         private object PutProduct(ApiRequest r)
         {
@@ -144,12 +135,6 @@ namespace EcommerceApi
                 if (translations is not JObject t) throw Invalid("translations", "translations must be an object keyed by locale.");
                 string unknown = t.Properties().Select(p => p.Name).FirstOrDefault(l => !Languages.Contains(l));
                 if (unknown != null) throw Invalid("translations", $"Unknown language '{unknown}'.");
-            }
-            if (body["stock"] is JObject stock)
-            {
-                body.Remove("stock");
-                Merge(MainStock(id), stock, "stock_id", "product_id", "extended");
-                if (!body.HasValues) return 1;
             }
             Merge(Products[id], body, "product_id");
             return 1;

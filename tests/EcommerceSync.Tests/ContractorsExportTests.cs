@@ -1,5 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Soneta.Business;
 using Soneta.Business.Db;
 using Soneta.CRM;
 using Soneta.Towary;
@@ -42,7 +43,8 @@ namespace EcommerceSync.Tests
 
             host.Server.PridarexB2B.Customers.UnionWith(new[] { "15", $"external-{bezId.ID}" });
 
-            var mbox = SyncKontrahenci.Export(new[] { zIdem, bezId }, host.Login.CreateSession(false, false), account);
+            using Session session = host.Login.CreateSession(false, false);
+            var mbox = SyncKontrahenci.Export(new[] { zIdem, bezId }, session, account);
 
             Assert.Contains("wszystkich: 2, dodanych: 0, zaktualizowanych: 2, pominiętych: 0, błędów: 0", mbox.Text);
             var stored = host.Server.PridarexB2B.CustomerProductPrices;
@@ -61,7 +63,8 @@ namespace EcommerceSync.Tests
             Kontrahent dobry = host.AddKontrahent("DOBRY", fill: k => k.Features["B2B ID"] = "16");
             host.Server.PridarexB2B.Customers.Add("16");
 
-            var mbox = SyncKontrahenci.Export(new[] { nieznany, dobry }, host.Login.CreateSession(false, false), account);
+            using Session session = host.Login.CreateSession(false, false);
+            var mbox = SyncKontrahenci.Export(new[] { nieznany, dobry }, session, account);
 
             Assert.Contains("wszystkich: 2, dodanych: 0, zaktualizowanych: 1, pominiętych: 0, błędów: 1", mbox.Text);
             Assert.Equal(new[] { "16" }, host.Server.PridarexB2B.CustomerProductPrices.Keys);

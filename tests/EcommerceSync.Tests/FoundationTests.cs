@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Soneta.Business.App;
 using Soneta.Types;
 using telverio.EcommerceSync.UI.Models.Tellatro;
 using Xunit;
@@ -13,7 +12,7 @@ namespace EcommerceSync.Tests
         public void LoaderReadsAccountsWithDefaultsAndChildLists()
         {
             using var host = new TestHost();
-            Configuration.SetValue(host.Session, "EcommerceSync", XmlTools.ConfigAccountsName, @"<Accounts>
+            host.SetConfig(XmlTools.ConfigAccountsName, @"<Accounts>
   <Account><Name>BL</Name><IsActive>1</IsActive><ApiLimit>5</ApiLimit><IsSandbox>0</IsSandbox>
     <ConfigOrderStatuses><ConfigOrderStatus><StatusId>7</StatusId></ConfigOrderStatus></ConfigOrderStatuses>
     <ConfigBaselinkerImportOrderStatusesFv><Item><StatusId>3</StatusId></Item></ConfigBaselinkerImportOrderStatusesFv>
@@ -57,7 +56,7 @@ namespace EcommerceSync.Tests
         public void LoaderFailsWholeOnBadNumberAndIsEmptyWithoutXml(string xml, bool throws)
         {
             using var host = new TestHost();
-            Configuration.SetValue(host.Session, "EcommerceSync", XmlTools.ConfigAccountsName, xml);
+            host.SetConfig(XmlTools.ConfigAccountsName, xml);
 
             if (throws)
                 Assert.Throws<FormatException>(() => ConfigAccount.GetFromXmlFile(host.Session));

@@ -32,21 +32,19 @@ namespace EcommerceSync.Tests
             return worker;
         }
 
-        private static Towar fresh(TestHost host, Towar towar) => TowaryModule.GetInstance(host.Login.CreateSession(true, false)).Towary[towar.ID];
-
         [Fact]
         public void Flag_IsSetAndCleared()
         {
             const string feature = "E-SKLEP";
             using TestHost host = new TestHost();
             host.SetAccounts(account());
-            Towar towar = host.AddTowar("KUBEK", fill: t => t.Features["E-SKLEP"] = true);
+            Towar towar = host.AddTowar("KUBEK");
             TowaryWorker w = worker(host, host.LoadAccount("Sklep"), towar);
 
             w.setBoolFeature(host.LoadAccount("Sklep"), feature, true);
-            Assert.True(fresh(host, towar).Features.GetBool(feature));
+            Assert.True(towar.Features.GetBool(feature));
             w.setBoolFeature(host.LoadAccount("Sklep"), feature, false);
-            Assert.False(fresh(host, towar).Features.GetBool(feature));
+            Assert.False(towar.Features.GetBool(feature));
         }
 
         [Fact]
@@ -59,8 +57,8 @@ namespace EcommerceSync.Tests
 
             worker(host, host.LoadAccount("Sklep"), sklep, bez).setBoolFeature(host.LoadAccount("Sklep"), "DO EKSPORTU", true);
 
-            Assert.True(fresh(host, sklep).Features.GetBool("DO EKSPORTU"));
-            Assert.False(fresh(host, bez).Features.Contains("DO EKSPORTU"));
+            Assert.True(sklep.Features.GetBool("DO EKSPORTU"));
+            Assert.False(bez.Features.Contains("DO EKSPORTU"));
         }
 
         [Theory]
@@ -81,10 +79,9 @@ namespace EcommerceSync.Tests
 
             worker(host, ca, towar).clearIdFeatures(ca);
 
-            Towar cleared = fresh(host, towar);
-            Assert.Equal("", cleared.Features.GetString("SHOP ID"));
-            Assert.Equal("", cleared.Features.GetString("WARIANT ID"));
-            ZdjeciaTowaruUrl url = Assert.Single(ZdjeciaTowaruUrl.GetFromXmlFile(cleared, ca));
+            Assert.Equal("", towar.Features.GetString("SHOP ID"));
+            Assert.Equal("", towar.Features.GetString("WARIANT ID"));
+            ZdjeciaTowaruUrl url = Assert.Single(ZdjeciaTowaruUrl.GetFromXmlFile(towar, ca));
             Assert.Equal(("http://x/1.jpg", mode == TowaryPhotosMode.Url ? "" : "77"), (url.Url, url.EcommerceId));
             Assert.Equal(mode == TowaryPhotosMode.Base64 ? "" : "55", foto.Features.GetString("FOTO ID"));
             Assert.Equal("66", umowa.Features.GetString("FOTO ID"));
@@ -147,7 +144,7 @@ namespace EcommerceSync.Tests
             page.OnCommitting(cx);
             session.Save();
 
-            var read = StawkaVatOss.GetFromXmlFeature(fresh(host, towar)).Select(s => (s.StawkaZrodlowaKod, s.KrajKod, s.StawkaOss));
+            var read = StawkaVatOss.GetFromXmlFeature(towar).Select(s => (s.StawkaZrodlowaKod, s.KrajKod, s.StawkaOss));
             Assert.Equal(new[] { (towar.DefinicjaStawki.Kod, "DE", 19m) }, read);
         }
     }

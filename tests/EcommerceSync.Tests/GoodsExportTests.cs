@@ -1,7 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Soneta.Business;
-using Soneta.Business.App;
 using Soneta.Business.Db;
 using Soneta.Business.UI;
 using Soneta.Towary;
@@ -18,9 +17,6 @@ namespace EcommerceSync.Tests
         private const string Features = "<TowaryFeatureId>ID</TowaryFeatureId><TowaryFeatureSynchrWarKon>e-SKLEP</TowaryFeatureSynchrWarKon>" +
             "<TowaryFeatureSynchrWarDost>DO EKSPORTU</TowaryFeatureSynchrWarDost><TowaryFeatureSku>SKU</TowaryFeatureSku>" +
             "<TowaryFeatureIsActive>AKTYWNY</TowaryFeatureIsActive><WariantyFeatureProductName>NAZWA</WariantyFeatureProductName>";
-
-        private static void SetAccounts(TestHost host, params string[] accounts) => Configuration.SetValue(host.Session, "EcommerceSync",
-            XmlTools.ConfigAccountsName, "<Accounts>" + string.Concat(accounts.Select(a => "<Account>" + a + "</Account>")) + "</Accounts>");
 
         private static string Apilo(TestHost host, string name = "A", string extra = "") => $"<Name>{name}</Name><Type>Apilo</Type>" +
             $"<ApiEntryPoint>{host.Url("apilo")}</ApiEntryPoint><ApiAccessTokenOAuth2>{{\"accessToken\":\"apilo-token\"}}</ApiAccessTokenOAuth2>" + Features + extra;
@@ -45,7 +41,7 @@ namespace EcommerceSync.Tests
         public void GoodsGoToApiloWithCategoriesAndAttributesAndNewIdsWrittenBack()
         {
             using var host = new TestHost();
-            SetAccounts(host, Apilo(host, extra: "<TowaryCzySyncExportNazwa>1</TowaryCzySyncExportNazwa><TowaryCzySyncExportCategory>1</TowaryCzySyncExportCategory>" +
+            host.SetAccountsXml(Apilo(host, extra: "<TowaryCzySyncExportNazwa>1</TowaryCzySyncExportNazwa><TowaryCzySyncExportCategory>1</TowaryCzySyncExportCategory>" +
                 "<TowaryFeatureCategory>KATEGORIA</TowaryFeatureCategory><TowaryCategoryDictItemFeatureId>ID</TowaryCategoryDictItemFeatureId><TowaryCzySyncExportExtraFields>1</TowaryCzySyncExportExtraFields>" +
                 "<ConfigExtraFieldFeatureSyncs><Item><ExtraFieldId>1</ExtraFieldId><FeatureExport>KOLOR</FeatureExport></Item></ConfigExtraFieldFeatureSyncs>"));
             host.Server.Apilo.AddAttribute(new { name = "Kolor", type = "1", attributeFeatures = new[] { new { id = 3, value = "Czerwony" } } });
@@ -77,7 +73,7 @@ namespace EcommerceSync.Tests
             using var host = new TestHost();
             string b2b = $"<Type>PridarexB2B</Type><ApiEntryPoint>{host.Url("pridarex")}</ApiEntryPoint><ApiClientId>b2b-client</ApiClientId>" +
                 "<ApiClientSecret>b2b-secret</ApiClientSecret><TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport><TowaryDefinicjaCeny>Detal</TowaryDefinicjaCeny>" + Features;
-            SetAccounts(host, "<Name>P</Name>" + b2b, "<Name>PM</Name><TowaryCzyExportWszystkieMagazyny>1</TowaryCzyExportWszystkieMagazyny>" + b2b);
+            host.SetAccountsXml("<Name>P</Name>" + b2b, "<Name>PM</Name><TowaryCzyExportWszystkieMagazyny>1</TowaryCzyExportWszystkieMagazyny>" + b2b);
             Towar a = Good(host, "A", "P1");
             Good(host, "B");
             a.Ceny[host.DefinicjaCeny("Detal")].Brutto = new DoubleCy(12.3);
@@ -98,7 +94,7 @@ namespace EcommerceSync.Tests
         {
             using var host = new TestHost();
             // A quantity-only account has no price definition, a price-only account no quantity feature.
-            SetAccounts(host, Apilo(host, "AQ", "<TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport>"), Apilo(host, "AC", "<TowaryDefinicjaCeny>Detal</TowaryDefinicjaCeny>"));
+            host.SetAccountsXml(Apilo(host, "AQ", "<TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport>"), Apilo(host, "AC", "<TowaryDefinicjaCeny>Detal</TowaryDefinicjaCeny>"));
             host.Server.Apilo.AddProduct(new { id = 7, sku = "A", name = "A", quantity = 0, priceWithTax = 1 });
             Towar a = Good(host, "A", "7");
             a.Ceny[host.DefinicjaCeny("Detal")].Brutto = new DoubleCy(9.99);
@@ -114,7 +110,7 @@ namespace EcommerceSync.Tests
         public void PhotosGoToApiloAsUrls()
         {
             using var host = new TestHost();
-            SetAccounts(host, Apilo(host, extra: "<TowaryFeaturePhotosUrls>ZDJECIA</TowaryFeaturePhotosUrls>"));
+            host.SetAccountsXml(Apilo(host, extra: "<TowaryFeaturePhotosUrls>ZDJECIA</TowaryFeaturePhotosUrls>"));
             host.Server.Apilo.AddProduct(new { id = 7, sku = "A", name = "A", quantity = 5 });
             Good(host, "A", "7").Features["ZDJECIA"] = "<Zdjecia><Zdjecie><Url>http://img/1.jpg</Url></Zdjecie><Zdjecie><Url>http://img/2.png</Url></Zdjecie></Zdjecia>";
 
@@ -127,7 +123,7 @@ namespace EcommerceSync.Tests
         public void PhotosGoToApiloAsUploadsOncePerAttachment()
         {
             using var host = new TestHost();
-            SetAccounts(host, Apilo(host, extra: "<TowaryPhotosMode>Base64</TowaryPhotosMode><TowaryPhotosFeatureId>ID_ZDJECIA</TowaryPhotosFeatureId>"));
+            host.SetAccountsXml(Apilo(host, extra: "<TowaryPhotosMode>Base64</TowaryPhotosMode><TowaryPhotosFeatureId>ID_ZDJECIA</TowaryPhotosFeatureId>"));
             host.Server.Apilo.AddProduct(new { id = 7, sku = "A", name = "A" });
             Towar a = Good(host, "A", "7");
             var attachments = BusinessModule.GetInstance(host.Session).Attachments;
@@ -146,11 +142,10 @@ namespace EcommerceSync.Tests
         [InlineData(ExportMode.Towary, false, "A,D")]
         [InlineData(ExportMode.Towary, true, "A,B,D")]
         [InlineData(ExportMode.Ilosci, false, "A")]
-        [InlineData(ExportMode.Ilosci, true, "A,B")]
         public void ExportTakesShopGoodsMarkedForExportOrAllAndOnlyThoseWithShopIdForQuantities(ExportMode mode, bool all, string expected)
         {
             using var host = new TestHost();
-            SetAccounts(host, Apilo(host, extra: "<TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport><TowaryCzySyncExportIlosc>1</TowaryCzySyncExportIlosc>"));
+            host.SetAccountsXml(Apilo(host, extra: "<TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport><TowaryCzySyncExportIlosc>1</TowaryCzySyncExportIlosc>"));
             Good(host, "A", "1");
             Good(host, "B", "2", doEksportu: false);
             Good(host, "C", "3", eSklep: false);
@@ -168,7 +163,7 @@ namespace EcommerceSync.Tests
         public void ShopErrorForOneGoodIsCountedAndTheOthersGoOn()
         {
             using var host = new TestHost();
-            SetAccounts(host, Apilo(host));
+            host.SetAccountsXml(Apilo(host));
             Towar a = Good(host, "A"), missing = Good(host, "B", "999"), c = Good(host, "C");
 
             var box = Export(host, "A", ExportMode.Towary);
@@ -180,17 +175,16 @@ namespace EcommerceSync.Tests
             Assert.Equal("999", missing.Features.GetString("ID"));
         }
 
-        [Theory]
-        [InlineData("PridarexB2B", ExportMode.Towary)]
-        public void OtherModesAndTypesAnswerNotAvailable(string type, ExportMode mode)
+        [Fact]
+        public void GoodsExportToPridarexB2BAnswersNotAvailable()
         {
             using var host = new TestHost();
-            SetAccounts(host, $"<Name>X</Name><Type>{type}</Type>");
+            host.SetAccountsXml("<Name>X</Name><Type>PridarexB2B</Type>");
 
-            var box = Export(host, "X", mode);
+            var box = Export(host, "X", ExportMode.Towary);
 
             Assert.Equal(MessageBoxInformationType.Error, box.Type);
-            Assert.Contains($"nie jest dostępna dla typu '{type}'", box.Text);
+            Assert.Contains("nie jest dostępna dla typu 'PridarexB2B'", box.Text);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Soneta.Business;
-using Soneta.Business.App;
 using Soneta.Core;
 using Soneta.CRM;
 using Soneta.Handel;
@@ -23,9 +22,9 @@ namespace EcommerceSync.Tests
     {
         private static void konto(TestHost host)
         {
-            Configuration.SetValue(host.Session, "EcommerceSync", XmlTools.ConfigAccountsName, $@"<Accounts><Account><Name>Sklep</Name><Type>Sellasist</Type><IsActive>1</IsActive>
+            host.SetAccountsXml($@"<Name>Sklep</Name><Type>Sellasist</Type><IsActive>1</IsActive>
                 <ApiEntryPoint>{host.Url("sellasist")}</ApiEntryPoint><ApiToken>sellasist-token</ApiToken><ZoCzySync>1</ZoCzySync><ZoSymbol>ZO</ZoSymbol><FvSymbol>FV</FvSymbol>
-                <DokHandloweFeatureId>SHOP ID</DokHandloweFeatureId><TowaryFeatureId>SHOP ID</TowaryFeatureId><ConfigOrderStatuses><S><StatusId>1</StatusId></S></ConfigOrderStatuses></Account></Accounts>");
+                <DokHandloweFeatureId>SHOP ID</DokHandloweFeatureId><TowaryFeatureId>SHOP ID</TowaryFeatureId><ConfigOrderStatuses><S><StatusId>1</StatusId></S></ConfigOrderStatuses>");
             host.Definicja("ZO");
             host.Definicja("FV");
         }
