@@ -34,14 +34,14 @@ namespace Soneta.Business
         {
             private readonly RowCondition a, b;
             public AndCondition(RowCondition a, RowCondition b) { this.a = a; this.b = b; }
-            public override bool Match(object row) => (a == null || a.Match(row)) && (b == null || b.Match(row));
+            public override bool Match(object row) => a.Match(row) && b.Match(row);
         }
 
         private class OrCondition : RowCondition
         {
             private readonly RowCondition a, b;
             public OrCondition(RowCondition a, RowCondition b) { this.a = a; this.b = b; }
-            public override bool Match(object row) => a == null || b == null || a.Match(row) || b.Match(row);
+            public override bool Match(object row) => a.Match(row) || b.Match(row);
         }
     }
 
@@ -100,7 +100,7 @@ namespace Soneta.Business
             return string.CompareOrdinal(Text(field), Text(value));
         }
 
-        private static bool ToBool(object o) => o is bool b ? b : o is string s && (s == "1" || bool.TryParse(s, out bool p) && p);
+        internal static bool ToBool(object o) => o is bool b ? b : o is string s && (s == "1" || bool.TryParse(s, out bool p) && p);
 
         private static bool IsNumber(object o) => o is int || o is long || o is decimal || o is double || o is float || o is short;
 

@@ -16,13 +16,7 @@ namespace Soneta.Business
 
         public Login Login => Session?.Login;
 
-        public Context Clone(Session session)
-        {
-            Context clone = new Context { Session = session };
-            foreach (var item in items)
-                clone.items[item.Key] = item.Value;
-            return clone;
-        }
+        public Context Clone(Session session) => new Context { Session = session };
 
         public Context Set(object value)
         {
@@ -48,9 +42,8 @@ namespace Soneta.Business
 
         public Session Session => Context?.Session;
 
-        public event EventHandler Changed;
-
-        public virtual void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
+        /// <summary>Tells the host's view to refresh; nothing to refresh here.</summary>
+        public virtual void OnChanged() { }
     }
 
     /// <summary>A property that the host fills from the context (e.g. the selected rows of a list).</summary>
@@ -64,7 +57,6 @@ namespace Soneta.Business
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public class WorkerAttribute : Attribute
     {
-        public WorkerAttribute(Type workerType) { WorkerType = workerType; }
         public WorkerAttribute(Type workerType, Type dataType) { WorkerType = workerType; DataType = dataType; }
         public Type WorkerType { get; }
         public Type DataType { get; }

@@ -19,7 +19,7 @@ namespace Soneta.Business
         public Dictionary<string, string> Config { get; } = new Dictionary<string, string>();
 
         /// <summary>The operator that logs in; the service operator is "Administrator".</summary>
-        public string Operator { get; set; } = "Administrator";
+        public string Operator { get; } = "Administrator";
 
         internal IEnumerable<T> Rows<T>() where T : Row => rows.OfType<T>().ToList();
 
@@ -66,16 +66,12 @@ namespace Soneta.Business
         {
             Login = login;
             ReadOnly = readOnly;
-            Name = name;
-            AddService(typeof(UI.IReportService), new UI.ReportService());
+            services[typeof(UI.IReportService)] = new UI.ReportService();
         }
 
         public Login Login { get; }
         public bool ReadOnly { get; }
-        public string Name { get; }
         public Database Database => Login.Database;
-
-        public event EventHandler Changed;
 
         public ITransaction Logout(bool editable)
         {
@@ -90,7 +86,8 @@ namespace Soneta.Business
                 throw new InvalidOperationException("Nie można zapisać sesji tylko do odczytu.");
         }
 
-        public void InvokeChanged() => Changed?.Invoke(this, EventArgs.Empty);
+        /// <summary>Tells the host's views to refresh; nothing to refresh here.</summary>
+        public void InvokeChanged() { }
 
         internal void CheckWritable()
         {
@@ -105,8 +102,6 @@ namespace Soneta.Business
                 modules[typeof(T)] = module = create(this);
             return (T)module;
         }
-
-        public void AddService(Type type, object service) => services[type] = service;
 
         public object GetService(Type serviceType) => services.TryGetValue(serviceType, out object s) ? s : null;
 

@@ -19,7 +19,6 @@ namespace Soneta.Business.Db
         public string Category { get; set; }
         public string Value { get; set; }
         public DictionaryItem Parent { get; set; }
-        public bool Blokada { get; set; }
 
         public override string ToString() => Value;
     }
@@ -50,8 +49,6 @@ namespace Soneta.Business.Db
             FeatureDefs = new FeatureDefinitionTable(session);
             Attachments = new AttachmentTable(session);
         }
-
-        public static BusinessModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new BusinessModule(s));
 
         public static BusinessModule GetInstance(Session session) => session.GetModule(s => new BusinessModule(s));
 

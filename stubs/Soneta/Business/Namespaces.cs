@@ -19,11 +19,6 @@ namespace Soneta.Kasa
     internal static class KasaNamespace { }
 }
 
-namespace Soneta.Ksiega
-{
-    internal static class KsiegaNamespace { }
-}
-
 namespace Soneta.Ksiega.FormaPlatnosci
 {
     internal static class FormaPlatnosciNamespace { }

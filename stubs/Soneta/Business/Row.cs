@@ -16,7 +16,6 @@ namespace Soneta.Business
         }
 
         public int ID { get; internal set; }
-        public Guid Guid { get; set; } = Guid.NewGuid();
         public Session Session { get; internal set; }
         public FeatureCollection Features { get; }
 
@@ -56,18 +55,14 @@ namespace Soneta.Business
 
         public string GetString(string name) => Convert.ToString(this[name], CultureInfo.InvariantCulture) ?? "";
 
-        public bool GetBool(string name)
-        {
-            object value = this[name];
-            return value is bool b ? b : value is string s && (s == "1" || bool.TryParse(s, out bool p) && p);
-        }
+        public bool GetBool(string name) => FieldCondition.ToBool(this[name]);
 
         public double GetDouble(string name) => (double)GetDecimal(name);
 
         public decimal GetDecimal(string name)
         {
             object value = this[name];
-            if (value == null || value is string s && s.Length == 0)
+            if (FieldCondition.IsNullValue(value))
                 return 0m;
             if (value is string text)
                 return decimal.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture);
@@ -95,7 +90,7 @@ namespace Soneta.Business
 
         public T this[int id] => Rows.FirstOrDefault(r => r.ID == id);
 
-        public IEnumerable<T> this[RowCondition condition] => Rows.Where(r => condition == null || condition.Match(r)).ToList();
+        public IEnumerable<T> this[RowCondition condition] => Rows.Where(condition.Match).ToList();
 
         public int Count => Rows.Count();
 
@@ -124,9 +119,9 @@ namespace Soneta.Business
         private IEnumerable<T> Ordered => rows().OrderBy(r => keyOf(r)?.ToString() ?? "", StringComparer.Ordinal).ThenBy(r => r.ID);
 
         /// <summary>The first row whose key equals the given value, or null.</summary>
-        public T this[object key] => Ordered.FirstOrDefault(r => Equals(keyOf(r)?.ToString(), key?.ToString()));
+        public T this[object key] => Find(key).FirstOrDefault();
 
-        public IEnumerable<T> this[RowCondition condition] => Ordered.Where(r => condition == null || condition.Match(r)).ToList();
+        public IEnumerable<T> this[RowCondition condition] => Ordered.Where(condition.Match).ToList();
 
         /// <summary>All rows whose key equals the given value.</summary>
         public IEnumerable<T> Find(object key) => Ordered.Where(r => Equals(keyOf(r)?.ToString(), key?.ToString())).ToList();
@@ -149,9 +144,7 @@ namespace Soneta.Business
 
         public IEnumerable<T> this[TParent parent] => rows().Where(r => parentOf(r) == parent).OrderBy(r => r.ID).ToList();
 
-        public IEnumerable<T> this[RowCondition condition] => rows().Where(r => condition == null || condition.Match(r)).OrderBy(r => r.ID).ToList();
-
-        public IEnumerable<T> this[TParent parent, RowCondition condition] => this[parent].Where(r => condition == null || condition.Match(r)).ToList();
+        public IEnumerable<T> this[RowCondition condition] => rows().Where(condition.Match).OrderBy(r => r.ID).ToList();
 
         public IEnumerator<T> GetEnumerator() => rows().OrderBy(r => r.ID).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -44,14 +44,7 @@ namespace Soneta.Business.UI
     /// <summary>A kind of row that the grid's "new" button adds.</summary>
     public class NewRowAttribute : Attribute
     {
-        public NewRowAttribute(string caption, Type rowType)
-        {
-            Caption = caption;
-            RowType = rowType;
-        }
-
-        public string Caption { get; }
-        public Type RowType { get; }
+        public NewRowAttribute(string caption, Type rowType) { }
     }
 
     /// <summary>The rows of a grid: the page fills its context, builds the data source and answers actions.</summary>

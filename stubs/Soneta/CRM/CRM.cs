@@ -33,8 +33,6 @@ namespace Soneta.CRM
             Kontrahenci = new Kontrahenci(session);
         }
 
-        public static CRMModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new CRMModule(s));
-
         public static CRMModule GetInstance(Session session) => session.GetModule(s => new CRMModule(s));
 
         public Session Session { get; }

@@ -30,8 +30,7 @@ namespace Soneta.Business.Compiler
 {
     public class CodeProject
     {
-        public CodeProject(string name) { Name = name; }
-        public string Name { get; }
+        public CodeProject(string name) { }
     }
 
     public class AssemblyCache

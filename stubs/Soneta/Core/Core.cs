@@ -23,8 +23,6 @@ namespace Soneta.Core
     {
         private CoreModule(Session session) { Session = session; }
 
-        public static CoreModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new CoreModule(s));
-
         public static CoreModule GetInstance(Session session) => session.GetModule(s => new CoreModule(s));
 
         public Session Session { get; }

@@ -11,24 +11,18 @@ namespace Soneta.Handel
 {
     public partial class HandelModule
     {
-        /// <summary>
-        /// A party's data on a document. A value not set on the document is the party's current value, so a
-        /// document shows its contractor's data until the document is given its own.
-        /// </summary>
+        /// <summary>A party's data on a document: the party's current data.</summary>
         public class DaneKontrahentaRow
         {
             private readonly Func<Kontrahent> kontrahent;
-            private string nazwa;
-            private string nip;
-            private Adres adres;
 
             public DaneKontrahentaRow(Func<Kontrahent> kontrahent) { this.kontrahent = kontrahent; }
 
-            public string Nazwa { get => nazwa ?? kontrahent()?.Nazwa; set => nazwa = value; }
-            public string NIP { get => nip ?? kontrahent()?.NIP; set => nip = value; }
+            public string Nazwa => kontrahent()?.Nazwa;
+            public string NIP => kontrahent()?.NIP;
             /// <summary>EU VAT number of a foreign buyer.</summary>
             public string EuVAT { get; set; }
-            public Adres Adres { get => adres ?? kontrahent()?.Adres; set => adres = value; }
+            public Adres Adres => kontrahent()?.Adres;
 
             public override string ToString() => Nazwa;
         }

@@ -36,7 +36,7 @@ namespace Soneta.Handel
                 Kontrahent = nadrzedny.Kontrahent,
                 Magazyn = nadrzedny.Magazyn
             });
-            var pola = typeof(PozycjaDokHandlowego).GetProperties().Where(p => p.GetSetMethod() != null && p.Name != nameof(Row.Guid) && p.Name != nameof(PozycjaDokHandlowego.Dokument)).ToList();
+            var pola = typeof(PozycjaDokHandlowego).GetProperties().Where(p => p.GetSetMethod() != null && p.Name != nameof(PozycjaDokHandlowego.Dokument)).ToList();
             foreach (PozycjaDokHandlowego pozycja in nadrzedny.Pozycje)
             {
                 PozycjaDokHandlowego kopia = new PozycjaDokHandlowego { Dokument = dokument };

@@ -69,8 +69,6 @@ namespace Soneta.Handel
             DefDokHandlowych = new DefDokHandlowegoTable(session);
         }
 
-        public static HandelModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new HandelModule(s));
-
         public static HandelModule GetInstance(Session session) => session.GetModule(s => new HandelModule(s));
 
         public Session Session { get; }

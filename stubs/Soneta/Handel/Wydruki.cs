@@ -6,9 +6,8 @@ namespace Soneta.Handel
     /// <summary>Print parameters of an ASPX document template.</summary>
     public class ParametryWydrukuDokumentu
     {
-        public ParametryWydrukuDokumentu(Context context) { Context = context; }
+        public ParametryWydrukuDokumentu(Context context) { }
 
-        public Context Context { get; }
         public bool Oryginał { get; set; } = true;
         public bool Duplikat { get; set; }
         public int IloscKopii { get; set; }
@@ -22,9 +21,8 @@ namespace Soneta.Handel.Reports
     {
         public class MyParametryWydruku
         {
-            public MyParametryWydruku(Context context) { Context = context; }
+            public MyParametryWydruku(Context context) { }
 
-            public Context Context { get; }
             public bool Duplikat { get; set; }
             public bool Rabat { get; set; }
             public bool WgCen { get; set; }

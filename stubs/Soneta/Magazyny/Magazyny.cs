@@ -18,8 +18,6 @@ namespace Soneta.Magazyny
             Magazyny = new MagazynTable(session);
         }
 
-        public static MagazynyModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new MagazynyModule(s));
-
         public static MagazynyModule GetInstance(Session session) => session.GetModule(s => new MagazynyModule(s));
 
         public Session Session { get; }

@@ -106,8 +106,6 @@ namespace Soneta.Towary
             DefinicjeCen = new DefinicjaCenyTable(session);
         }
 
-        public static TowaryModule GetInstance(ISessionable sessionable) => sessionable.Session.GetModule(s => new TowaryModule(s));
-
         public static TowaryModule GetInstance(Session session) => session.GetModule(s => new TowaryModule(s));
 
         public Session Session { get; }

@@ -41,6 +41,5 @@ namespace Soneta.Types
         public override int GetHashCode() => value.GetHashCode();
         public override string ToString() => value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         public string ToString(string format, IFormatProvider provider) => value.ToString(format ?? "yyyy-MM-dd", provider);
-        public string ToString(string format) => value.ToString(format, CultureInfo.InvariantCulture);
     }
 }

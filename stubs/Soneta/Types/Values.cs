@@ -53,8 +53,7 @@ namespace Soneta.Types
     [AttributeUsage(AttributeTargets.All)]
     public class CaptionAttribute : Attribute
     {
-        public CaptionAttribute(string caption) { Caption = caption; }
-        public string Caption { get; }
+        public CaptionAttribute(string caption) { }
     }
 }
 
@@ -64,9 +63,7 @@ namespace Soneta.Types.DynamicApi
     [AttributeUsage(AttributeTargets.Method)]
     public class DynamicApiMethodAttribute : Attribute
     {
-        public DynamicApiMethodAttribute(string httpMethod, string name) { HttpMethod = httpMethod; Name = name; }
-        public string HttpMethod { get; }
-        public string Name { get; }
+        public DynamicApiMethodAttribute(string httpMethod, string name) { }
         public string Summary { get; set; }
     }
 }
