@@ -25,7 +25,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         private static ApiResponse makeRequest(ConfigAccount configAccount, string method, object parameters)
         {
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("X-BLToken", configAccount.ApiToken);
 
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + ConnectorResource);
@@ -36,7 +36,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
                 ["parameters"] = JsonConvert.SerializeObject(parameters ?? new object())
             });
 
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, ApiRequestSenderMethodType.Post, requestBody);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, ApiRequestSenderMethodType.Post, requestBody);
 
             return new ApiResponse(response);
         }

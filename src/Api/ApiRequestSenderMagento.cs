@@ -31,7 +31,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + resource);
             var requestBody = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
 
             return new ApiResponse(response);
         }

@@ -33,7 +33,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + resource + (resource.Contains("?") ? "&" : "?") + "output_format=JSON");
             var requestBody = new StringContent(xmlBody ?? "", Encoding.UTF8, "text/xml");
 
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
 
             return new ApiResponse(response);
         }

@@ -37,7 +37,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         {
             var handler = new HttpClientHandler();
 
-            HttpClient httpClient = new HttpClient(handler);
+            using HttpClient httpClient = new HttpClient(handler);
 
             // The protocol setting is process-wide and is reapplied on every call, so it also
             // affects any other code in the process that relies on ServicePointManager.
@@ -67,7 +67,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             // The body is handed over for every method, and the method type decides whether it is
             // used.
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
 
             // The whole response body is read here, and status checks are left to checkApiError.
             return new ApiResponsePridarexB2B(response);

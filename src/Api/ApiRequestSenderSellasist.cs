@@ -27,7 +27,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         private static ApiResponse makeRequest(ConfigAccount configAccount, string resource, ApiRequestSenderMethodType methodType)
         {
-            HttpClient httpClient = new HttpClient(new HttpClientHandler());
+            using HttpClient httpClient = new HttpClient(new HttpClientHandler());
 
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
@@ -37,7 +37,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + resource);
 
             // Only reads are sent, so there is no body.
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, null);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, null);
 
             return new ApiResponse(response);
         }

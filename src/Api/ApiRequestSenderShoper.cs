@@ -25,7 +25,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         private static ApiResponse makeRequest(ConfigAccount configAccount, string resource, ApiRequestSenderMethodType methodType, object body = null, bool isLoginRequest = false)
         {
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             if (isLoginRequest)
             {
@@ -46,7 +46,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + resource);
             var requestBody = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
+            using HttpResponseMessage response = ApiResponse.GetResponseByMethodType(httpClient, requestUri, methodType, requestBody);
 
             return new ApiResponse(response);
         }

@@ -47,7 +47,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             #region Security
 
             HttpClientHandler httpClientHandler = new HttpClientHandler();
-            HttpClient httpClient = new HttpClient(httpClientHandler);
+            using HttpClient httpClient = new HttpClient(httpClientHandler);
 
             // This sets a process-wide static, so every later connection made through
             // ServicePointManager in the same process uses only TLS 1.1 or 1.2.
@@ -93,10 +93,11 @@ namespace telverio.EcommerceSync.UI.Models.Api
                     System.Threading.Thread.Sleep(execTimeDelay);
                     
                     // The retry passes false for handleRequestLimit, so a failing request is
-                    // retried at most once and the recursion stops after the second attempt.
+                    // retried at most once and the second failure is thrown to the caller.
                     var retryResponse = makeRequest(configAccount, url, methodType, body, false);
                     return retryResponse;
                 }
+                throw;
             }
 
             // This blocks on the async read to keep the method synchronous. The raw body is

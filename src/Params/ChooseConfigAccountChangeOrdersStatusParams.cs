@@ -33,19 +33,19 @@ namespace telverio.EcommerceSync.UI.Models.Params
         public string SetStatusId { get; set; }
 
         /// <summary>
-        /// Exposes the stored id as a list item. It returns null when no id is set or when the id
-        /// is not in the current account's status list.
+        /// Exposes the stored id as a list item. It returns null when no id is set, when no single
+        /// account is selected or when the id is not in the current account's status list.
         /// </summary>
         public IHaveIdAndName SetStatus
         {
             get
             {
                 return !string.IsNullOrEmpty(SetStatusId) ?
-                    GetListSetStatus().Where(s => s.id == SetStatusId).FirstOrDefault() : null;
+                    GetListSetStatus()?.Where(s => s.id == SetStatusId).FirstOrDefault() : null;
             }
             set
             {
-                SetStatusId = value.id;
+                SetStatusId = value?.id;
                 // Notifies the session so the dialog refreshes the fields that depend on this one.
                 Session.InvokeChanged();
             }

@@ -38,17 +38,21 @@ namespace telverio.EcommerceSync.UI.Models.Params
 
         public string BaselinkerSerieId { get; set; }
 
+        // The account whose series BaselinkerSerieId holds.
+        private string baselinkerSerieAccountName;
+
         public ResponseBaselinkerSerieGetListSerie BaselinkerSerie
         {
             get
             {
-                // Picks a default series lazily on first read. It falls back to "0" when the
-                // account has no invoice series.
-                if (string.IsNullOrEmpty(BaselinkerSerieId) && baselinkerConfigAccount != null)
+                // Picks a default series lazily on first read and again after the account changes.
+                // It falls back to "0" when the account has no invoice series.
+                if ((string.IsNullOrEmpty(BaselinkerSerieId) || baselinkerSerieAccountName != AccountName) && baselinkerConfigAccount != null)
                 {
                     // Once set to "0", the id is non-empty, so the lookup runs only once per
-                    // dialog. Later reads return null because no series has id "0".
+                    // account. Later reads return null because no series has id "0".
                     BaselinkerSerieId = GetListBaselinkerSerie()?.FirstOrDefault()?.id ?? "0";
+                    baselinkerSerieAccountName = AccountName;
                 }
 
                 return !string.IsNullOrEmpty(BaselinkerSerieId) ?
@@ -56,7 +60,8 @@ namespace telverio.EcommerceSync.UI.Models.Params
             }
             set
             {
-                BaselinkerSerieId = value.id;
+                BaselinkerSerieId = value?.id;
+                baselinkerSerieAccountName = AccountName;
                 Session.InvokeChanged();
             }
         }

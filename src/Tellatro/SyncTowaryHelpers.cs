@@ -73,9 +73,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                 RowCondition dokRC = new FieldCondition.GreaterEqual("Dokument.Data", daysBorder);
                 if (!string.IsNullOrEmpty(configAccount.TowarySyncExportZmienioneSymbole))
                 {
-                    // The list is split on ',' with no trimming. "FV, PA" yields " PA" with a
-                    // leading space, which then matches no definition symbol.
-                    string[] symbole = configAccount.TowarySyncExportZmienioneSymbole.Split(',');
+                    // The list is split on ',' and each symbol trimmed, so "FV, PA" gives "FV" and "PA".
+                    string[] symbole = configAccount.TowarySyncExportZmienioneSymbole.Split(',', StringSplitOptions.TrimEntries);
                     dokRC &= new FieldCondition.In("Dokument.Definicja.Symbol", symbole);
                 }
                 // One ID is taken per sales-document line, so a good sold many times repeats in

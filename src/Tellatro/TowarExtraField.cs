@@ -56,11 +56,11 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                 }
                 else
                 {
-                    // List-of-strings features are read as an array and flattened with ToString;
+                    // List-of-strings features are read as an array and joined with ", ";
                     // every other type is read as a string.
                     if (extraFieldFeatureType == FeatureTypeNumber.ListOfStrings)
                     {
-                        return Towar.Features.GetArray(ExtraFieldFeature).ToString();
+                        return string.Join(", ", Towar.Features.GetArray(ExtraFieldFeature).Cast<object>());
                     }
                     else
                     {
@@ -101,7 +101,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                 {
                     if (extraFieldFeatureExportType == FeatureTypeNumber.ListOfStrings)
                     {
-                        return Towar.Features.GetArray(ExtraFieldFeatureExport).ToString();
+                        return string.Join(", ", Towar.Features.GetArray(ExtraFieldFeatureExport).Cast<object>());
                     }
                     else
                     {

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Soneta.Business;
+using Soneta.Business.UI;
 using Soneta.Handel;
 using Soneta.Types;
 using telverio.EcommerceSync.UI.Models.Params;
 using telverio.EcommerceSync.UI.Models.Tellatro;
+using telverio.EcommerceSync.UI.Workers;
 using Xunit;
 
 namespace EcommerceSync.Tests
@@ -106,11 +108,13 @@ namespace EcommerceSync.Tests
             ConfigAccount ca = account("Apilo");
             ca.ConfigOrderSources.Add(new ConfigOrderSource(host.Session) { SymbolDokumentu = "ZO", SourceId = "3" });
             DokumentHandlowy dokument = order();
+            dokument.Odbiorca = host.AddKontrahent("ODBIORCA");
 
             SyncDokHandlowe.ExportOrders(host.Session, ca, true, new[] { dokument });
 
             JObject sent = host.Server.Apilo.Orders[dokument.Features.GetString("SHOP ID")];
             Assert.Equal(("3", "Kurier", 24.60m), ((string)sent["platformId"], (string)sent["carrierAccount"], (decimal)sent["originalAmountTotalWithTax"]));
+            Assert.Equal((dokument.Kontrahent.Nazwa, "ODBIORCA"), ((string)sent["addressCustomer"]["name"], (string)sent["addressDelivery"]["name"]));
             Assert.Equal("Towar 1", (string)sent["orderItems"][0]["originalName"]);
         }
 
@@ -152,6 +156,22 @@ namespace EcommerceSync.Tests
             SyncDokHandlowe.ChangeOrdersStatus(host.Session, ca, new[] { order("101") }, statusId, false);
 
             Assert.Equal("5", (string)host.Server.PridarexB2B.Orders["101"]["status_id"]);
+        }
+
+        [Fact]
+        public void ChangeOrdersStatusDialog_NoDocumentsOrNoSingleAccountOrStatusCleared_AnswersWithoutThrowing()
+        {
+            host.Server.PridarexB2B.AddOrderStatus("5", "Wysłane");
+            var worker = TestHost.AfterConstructor<DokHandloweWorker>(Context.Empty.Clone(host.Session), account("PridarexB2B", ("ZoCzySync", "1")));
+            var qci = (QueryContextInformation)worker.ChangeOrdersStatus();
+            var dialog = (ChooseConfigAccountChangeOrdersStatusParams)qci.CreateParams();
+            dialog.SetStatus = dialog.GetListSetStatus().Single(s => s.name == "Wysłane");
+
+            Assert.Contains("wszystkich: 0", ((MessageBoxInformation)qci.Accept(dialog)).Text);
+            dialog.AccountName = "Wszystkie";
+            Assert.Null(dialog.SetStatus);
+            dialog.SetStatus = null;
+            Assert.Null(dialog.SetStatusId);
         }
 
         [Theory]

@@ -160,6 +160,22 @@ namespace EcommerceSync.Tests
         }
 
         [Fact]
+        public void OnlyChangedGoodsAreThoseOnDocumentsOfTheListedSymbols()
+        {
+            using var host = new TestHost();
+            host.SetAccountsXml(Apilo(host, extra: "<TowaryFeatureIloscExport>ILOSC</TowaryFeatureIloscExport><TowaryCzySyncExportZmienione>1</TowaryCzySyncExportZmienione>" +
+                "<TowarySyncExportZmienioneSymbole>FV, PA</TowarySyncExportZmienioneSymbole>"));
+            foreach (var (id, sku) in new[] { (1, "A"), (2, "B") })
+                host.Server.Apilo.AddProduct(new { id, sku, name = sku, quantity = 0 });
+            host.AddDokument("PA", host.AddKontrahent("K1"), (Good(host, "A", "1"), 1));
+            host.AddDokument("ZO", host.AddKontrahent("K2"), (Good(host, "B", "2"), 1));
+
+            Export(host, "A", ExportMode.Ilosci);
+
+            Assert.Equal("A", (string)host.Server.Apilo.Products.Values.Single(p => (double?)p["quantity"] == 5)["sku"]);
+        }
+
+        [Fact]
         public void ShopErrorForOneGoodIsCountedAndTheOthersGoOn()
         {
             using var host = new TestHost();

@@ -130,8 +130,8 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.TrisoShop
         /// </summary>
         public InsertUpdateTrisoShopUsersCredit(Kontrahent kontrahent, ConfigAccount configAccount)
         {
-            // "1" is sent only when the credit limit type is Bez. Every other type gives "0".
-            this.enable = kontrahent.TypLimituKredytowego == TypLimituKredytowego.Bez ? "1" : "0";  // Czy na koncie klienta ma być naliczany limit kredytu kupieckiego
+            // "0" is sent only when the credit limit type is Bez (no limit). Every other type gives "1".
+            this.enable = kontrahent.TypLimituKredytowego != TypLimituKredytowego.Bez ? "1" : "0";  // Czy na koncie klienta ma być naliczany limit kredytu kupieckiego
             // The limit comes from a contractor feature named in the config, not from the limit
             // fields.
             this.credit_limit = kontrahent.Features.GetDecimal(configAccount.KontrahenciFeatureCreditLimit);

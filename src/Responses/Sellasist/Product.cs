@@ -94,7 +94,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Sellasist
         public string getName(string parentName)
         {
             var name = parentName + " ";
-            foreach (var property in this.properties)
+            foreach (var property in this.properties ?? new ResponseSellasistProductGetVariantProperty[0])
             {
                 name += property.name + " ";
             }

@@ -19,8 +19,9 @@ public class ResponseSellasistDocumentSerieGetList : IHaveIdAndNameAndType
     public string? number_type { get; set; }
     public string? prefix { get; set; }
     /// <summary>
-    /// Leading underscore because default is a C# keyword.
+    /// Leading underscore because default is a C# keyword; read from the JSON member "default".
     /// </summary>
+    [JsonProperty("default")]
     public bool _default { get; set; }
     public bool status { get; set; }
     public string? type => this.document_type;

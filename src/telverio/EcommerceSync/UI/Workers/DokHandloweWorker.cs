@@ -532,7 +532,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         // empty or equal to the chosen account's values. Documents tagged for
                         // another account are silently dropped, while untagged documents go to the
                         // chosen account.
-                        DokumentHandlowy[] dokumenty = Dokumenty.Where(d => 
+                        DokumentHandlowy[] dokumenty = (Dokumenty ?? new DokumentHandlowy[0]).Where(d => 
                         (string.IsNullOrEmpty(d.Features.GetString(dokFeatureAccountType)) || d.Features.GetString(dokFeatureAccountType) == configAccount.Type.ToString())
                         &&
                         (string.IsNullOrEmpty(d.Features.GetString(dokFeatureAccountName)) || d.Features.GetString(dokFeatureAccountName) == configAccount.Name))
@@ -578,7 +578,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         string dokFeatureAccountName = TellatroConfig.GetDokFeatureAccountName(Session);
                         // The same account-tag filter is used as for the status change, but here
                         // it is limited to Baselinker accounts.
-                        DokumentHandlowy[] dokumenty = Dokumenty.Where(d =>
+                        DokumentHandlowy[] dokumenty = (Dokumenty ?? new DokumentHandlowy[0]).Where(d =>
                         (string.IsNullOrEmpty(d.Features.GetString(dokFeatureAccountType)) || d.Features.GetString(dokFeatureAccountType) == configAccount.Type.ToString())
                         &&
                         (string.IsNullOrEmpty(d.Features.GetString(dokFeatureAccountName)) || d.Features.GetString(dokFeatureAccountName) == configAccount.Name))
