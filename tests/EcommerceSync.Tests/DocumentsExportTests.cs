@@ -13,7 +13,7 @@ using Xunit;
 
 namespace EcommerceSync.Tests
 {
-    /// <summary>Sales document exports (PLAN jobs 12–15) through the SyncDokHandlowe calls that DokHandloweWorker makes.</summary>
+    /// <summary>Sales document exports (orders, invoices, status changes, extra fields) through the SyncDokHandlowe calls that DokHandloweWorker makes.</summary>
     public class DocumentsExportTests : IDisposable
     {
         private readonly TestHost host = new TestHost();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace EcommerceSync.Tests
 {
-    /// <summary>Job 16: the document's shop page opened in the browser (a stand-in xdg-open records the URL).</summary>
+    /// <summary>The document's shop page opened in the browser (a stand-in xdg-open records the URL).</summary>
     [Collection(nameof(OpenInBrowserTests))]
     [CollectionDefinition(nameof(OpenInBrowserTests), DisableParallelization = true)]
     public class OpenInBrowserTests
