@@ -50,8 +50,7 @@ namespace telverio.EcommerceSync.UI.Models.Params
             {
                 List<string> names = new List<string>();
                 names.Add("Wszystkie");
-                List<string> confnames = configAccounts.Select(ca => ca.Name).ToList();
-                names.AddRange(confnames);
+                names.AddRange(configAccounts.Select(ca => ca.Name));
                 return names.ToArray();
             }
         }

@@ -77,11 +77,9 @@ namespace telverio.EcommerceSync.UI.PageForms
 
         private void ViewInfoStawkiVatOss_CreateView(object sender, CreateViewEventArgs args)
         {
-            var listStawkiVatOss = StawkiVatOssSectionCx(args.Context);
-
             // The grid gets a snapshot array, so changes to the list show only after the view is
             // rebuilt.
-            args.DataSource = listStawkiVatOss.ToArray();
+            args.DataSource = StawkiVatOssSectionCx(args.Context).ToArray();
         }
 
         private void ViewInfoStawkiVatOss_Action(object sender, ActionEventArgs args)

@@ -414,8 +414,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         {
                             try
                             {
-                                // No series ID is passed here. The overload that omits it is used
-                                // when series recognition is on.
+                                // No series ID is passed here; the parameter is optional.
                                 return SyncDokHandlowe.ExportInvoices(Session, configAccount, isOnlySelectedMode, Dokumenty);
                             }
                             catch (Exception ex)

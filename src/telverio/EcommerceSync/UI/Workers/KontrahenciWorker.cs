@@ -54,8 +54,6 @@ namespace telverio.EcommerceSync.UI.Workers
 
         private object getExportCennikiIndywidualneQci(List<ConfigAccount> configAccounts)
         {
-            var session = base.Session;
-
             try
             {
                 // With two or more accounts the user picks one, or "Wszystkie", before anything is
@@ -69,17 +67,17 @@ namespace telverio.EcommerceSync.UI.Workers
                         // account.
                         if (args.AccountName == "Wszystkie")
                         {
-                            var configAccountsReq = "";
+                            var text = "";
 
                             foreach (var configAccount in configAccounts)
                             {
                                 using (Session exportSession = base.Session.Login.CreateSession(true, false))
                                 {
-                                    configAccountsReq = configAccountsReq + SyncKontrahenci.Export(Kontrahenci, exportSession, configAccount).Text + "\r\n";
+                                    text = text + SyncKontrahenci.Export(Kontrahenci, exportSession, configAccount).Text + "\r\n";
                                 }
                             }
 
-                            return ToolsModel.GetMbox($"Synchronizacja e-commerce...", $"{configAccountsReq}", MessageBoxInformationType.Information);
+                            return ToolsModel.GetMbox($"Synchronizacja e-commerce...", text, MessageBoxInformationType.Information);
                         }
 
                         // With no name match activeConfigAccount is null and is passed on to
@@ -89,7 +87,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         return SyncKontrahenci.Export(Kontrahenci, base.Session, activeConfigAccount);
                     });
 
-                    var cx = Context.Empty.Clone(session);
+                    var cx = Context.Empty.Clone(base.Session);
                     // The account list is put into the dialog's context so the parameters form can
                     // offer the account names.
                     cx.Set(configAccounts);

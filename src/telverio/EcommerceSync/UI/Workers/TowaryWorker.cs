@@ -114,16 +114,6 @@ namespace telverio.EcommerceSync.UI.Workers
             }
         }
 
-        /// <summary>
-        /// Selects which per-account product feature the set and clear actions write.
-        /// </summary>
-        private enum TowaryWorkerSetFeature
-        {
-            SynchrWarKon,
-            SynchrWarDost,
-            IsActive
-        }
-
         [Action("e-commerce/Zaznacz e-SKLEP", Mode = ActionMode.ReadOnlySession | ActionMode.Progress, Icon = ActionIcon.CurrencyStore, Priority = 90000)]
         public object SetSynchrWarKonFeature()
         {
@@ -341,9 +331,7 @@ namespace telverio.EcommerceSync.UI.Workers
                             setBoolFeature(configAccount, getFeatureName(configAccount, featureType), flag);
                         }
 
-                        object ret = ToolsModel.GetMbox("Sukces", "Wartość cechy została zmieniona.", MessageBoxInformationType.Information);
-
-                        return ret;
+                        return ToolsModel.GetMbox("Sukces", "Wartość cechy została zmieniona.", MessageBoxInformationType.Information);
                     });
                     // The chooser gets the candidate account list through its context, so it
                     // offers exactly the accounts this action applies to.
@@ -414,13 +402,13 @@ namespace telverio.EcommerceSync.UI.Workers
             // One session for every selected product, but each product gets its own transaction,
             // so a product that is skipped leaves nothing pending. The session is saved once,
             // after the whole loop.
-            using (Session session1 = base.Context.Login.CreateSession(false, false))
+            using (Session newSession = base.Context.Login.CreateSession(false, false))
             {
-                HandelModule inst = HandelModule.GetInstance(session1);
+                HandelModule inst = HandelModule.GetInstance(newSession);
 
                 foreach (Towar towar in this.Towary)
                 {
-                    using (ITransaction t = session1.Logout(true))
+                    using (ITransaction t = newSession.Logout(true))
                     {
                         // The product is loaded again by ID inside the writable session. The
                         // context's Towary belong to the action's read-only session, so they
@@ -441,7 +429,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         t.Commit();
                     }
                 }
-                session1.Save();
+                newSession.Save();
             }
         }
 
@@ -464,9 +452,9 @@ namespace telverio.EcommerceSync.UI.Workers
                             string mess = "";
                             foreach (ConfigAccount ca in configAccounts)
                             {
-                                using (Session session1 = base.Session.Login.CreateSession(true, false))
+                                using (Session newSession = base.Session.Login.CreateSession(true, false))
                                 {
-                                    mess += SyncTowary.Export(session1, ca, exportMode, withoutExportFeatureCheck, logsDir).Text + "\r\n";
+                                    mess += SyncTowary.Export(newSession, ca, exportMode, withoutExportFeatureCheck, logsDir).Text + "\r\n";
                                 }
                             }
 
@@ -542,9 +530,9 @@ namespace telverio.EcommerceSync.UI.Workers
 
                             // Each account in the "Wszystkie" run gets its own read-only session.
                             // The result texts are joined with CRLF into a single summary message.
-                            using (Session session1 = base.Session.Login.CreateSession(true, false))
+                            using (Session newSession = base.Session.Login.CreateSession(true, false))
                             {
-                                mess += SyncTowary.Import(session1, ca, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir, Towary).Text + "\r\n";
+                                mess += SyncTowary.Import(newSession, ca, args.ImportType, args.ProductId, args.InsertModeByImportType, logsDir, Towary).Text + "\r\n";
                             }
                         }
 
@@ -623,9 +611,7 @@ namespace telverio.EcommerceSync.UI.Workers
                             clearIdFeatures(configAccount);
                         }
 
-                        object ret = ToolsModel.GetMbox("Sukces", "Wartości cech zostały wyczyszczone.", MessageBoxInformationType.Information);
-
-                        return ret;
+                        return ToolsModel.GetMbox("Sukces", "Wartości cech zostały wyczyszczone.", MessageBoxInformationType.Information);
                     });
                     qci.Context = Context.Empty.Clone(base.Session).Set(ConfigAccounts);
                     qci.Caption = "Wyczyść ID produktu i wariantu";
@@ -639,8 +625,7 @@ namespace telverio.EcommerceSync.UI.Workers
                     {
                         try
                         {
-                            ConfigAccount ca = ConfigAccounts.FirstOrDefault();
-                            clearIdFeatures(ca);
+                            clearIdFeatures(ConfigAccounts.FirstOrDefault());
 
                             return ToolsModel.GetMbox("Sukces", "Wartości cech zostały wyczyszczone.", MessageBoxInformationType.Information);
                         }
@@ -669,11 +654,11 @@ namespace telverio.EcommerceSync.UI.Workers
                 // Unlike setBoolFeature, each product gets its own session and is saved before the
                 // next one starts. If the loop stops on a failure, the products already processed
                 // keep their cleared IDs.
-                using (Session session2 = base.Context.Login.CreateSession(false, false))
+                using (Session newSession = base.Context.Login.CreateSession(false, false))
                 {
-                    HandelModule inst = HandelModule.GetInstance(session2);
+                    HandelModule inst = HandelModule.GetInstance(newSession);
 
-                    using (ITransaction t = session2.Logout(true))
+                    using (ITransaction t = newSession.Logout(true))
                     {
                         Towar towarB = inst.Towary.Towary[towar.ID];
                         towarB.Features[configAccount.TowaryFeatureId] = string.Empty;
@@ -719,7 +704,7 @@ namespace telverio.EcommerceSync.UI.Workers
                         t.Commit();
                     }
 
-                    session2.Save();
+                    newSession.Save();
                 }
             }
         }
@@ -741,9 +726,9 @@ namespace telverio.EcommerceSync.UI.Workers
                             string mess = "";
                             foreach (ConfigAccount ca in ShoperConfigAccounts)
                             {
-                                using (Session session1 = base.Session.Login.CreateSession(true, false))
+                                using (Session newSession = base.Session.Login.CreateSession(true, false))
                                 {
-                                    mess += SyncTowary.Deactivate(session1, ca, logsDir).Text + "\r\n";
+                                    mess += SyncTowary.Deactivate(newSession, ca, logsDir).Text + "\r\n";
                                 }
                             }
 
@@ -768,8 +753,7 @@ namespace telverio.EcommerceSync.UI.Workers
                     {
                         try
                         {
-                            ConfigAccount config = ShoperConfigAccounts.FirstOrDefault();
-                            return SyncTowary.Deactivate(base.Session, config, logsDir);
+                            return SyncTowary.Deactivate(base.Session, ShoperConfigAccounts.FirstOrDefault(), logsDir);
                         }
                         catch (Exception ex)
                         {
