@@ -88,9 +88,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response, product.tellatro_id);
 
-            var model = JsonConvert.DeserializeObject<ResponseApiloWarehouseProductGetList>(response.response);
-
-            return model?.products?.FirstOrDefault()?.id;
+            return JsonConvert.DeserializeObject<ResponseApiloWarehouseProductGetList>(response.response)?.products?.FirstOrDefault()?.id;
         }
 
         /// <summary>
@@ -214,9 +212,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response, category.tellatro_id);
 
-            var model = JsonConvert.DeserializeObject<ResponseApiloWarehouseCategoryGetList>(response.response);
-
-            return model?.categories?.FirstOrDefault()?.id;
+            return JsonConvert.DeserializeObject<ResponseApiloWarehouseCategoryGetList>(response.response)?.categories?.FirstOrDefault()?.id;
         }
 
         #endregion

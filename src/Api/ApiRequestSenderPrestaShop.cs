@@ -58,9 +58,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
                 return new List<ResponsePrestaShopStockAvailableGetListStockAvailable>();
             }
 
-            var model = JsonConvert.DeserializeObject<ResponsePrestaShopStockAvailableGetList>(response.response);
-
-            return model?.stock_availables ?? new List<ResponsePrestaShopStockAvailableGetListStockAvailable>();
+            return JsonConvert.DeserializeObject<ResponsePrestaShopStockAvailableGetList>(response.response)?.stock_availables ?? new List<ResponsePrestaShopStockAvailableGetListStockAvailable>();
         }
 
         /// <summary>

@@ -35,9 +35,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         private static ApiResponsePridarexB2B makeRequest(ConfigAccount configAccount, string resource, ApiRequestSenderMethodType methodType, object body = null, bool isLoginRequest = false)
         {
-            var handler = new HttpClientHandler();
-
-            using HttpClient httpClient = new HttpClient(handler);
+            using HttpClient httpClient = new HttpClient(new HttpClientHandler());
 
             // The protocol setting is process-wide and is reapplied on every call, so it also
             // affects any other code in the process that relies on ServicePointManager.
@@ -61,9 +59,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
             Uri requestUri = new Uri(configAccount.ApiEntryPoint + resource);
             // A null body serializes to the JSON text "null" and is still sent as the content,
             // including on GET and DELETE.
-            var convertedBody = JsonConvert.SerializeObject(body);
-
-            var requestBody = new StringContent(convertedBody, Encoding.UTF8, "application/json");
+            var requestBody = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
 
             // The body is handed over for every method, and the method type decides whether it is
             // used.
@@ -79,9 +75,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         /// </summary>
         public static string GetAccessToken(ConfigAccount configAccount)
         {
-            var api_entrypoint = configAccount.ApiEntryPoint;
-
-            if (string.IsNullOrEmpty(api_entrypoint) || string.IsNullOrEmpty(configAccount.ApiClientId) || string.IsNullOrEmpty(configAccount.ApiClientSecret))
+            if (string.IsNullOrEmpty(configAccount.ApiEntryPoint) || string.IsNullOrEmpty(configAccount.ApiClientId) || string.IsNullOrEmpty(configAccount.ApiClientSecret))
             {
                 throw new Exception("Nie podano danych do API.");
             }
@@ -109,12 +103,9 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BCategoryGetList>>(response.response);
             // Categories are returned ordered by name, so callers get a stable order whatever
             // order the server uses.
-            var sorted = model.OrderBy(c => c.name).ToList();
-
-            return sorted;
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BCategoryGetList>>(response.response).OrderBy(c => c.name).ToList();
         }
 
         public static string CategoryStoreOrUpdate(ConfigAccount configAccount, IInsertUpdate category, string category_id)
@@ -137,9 +128,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             // The success body is parsed as a JSON string, so a response that is not a JSON string
             // literal throws here.
-            var model = JsonConvert.DeserializeObject<string>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<string>(response.response);
         }
 
         public static void CategoryDelete(ConfigAccount configAccount, string category_id)
@@ -172,11 +161,9 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<ResponsePridarexB2BProductGetList>(response.response);
-
             // Products come wrapped in an object whose items are returned, unlike the other lists,
             // which are bare JSON arrays.
-            return model.items;
+            return JsonConvert.DeserializeObject<ResponsePridarexB2BProductGetList>(response.response).items;
         }
 
         public static string ProductStoreOrUpdate(ConfigAccount configAccount, IInsertUpdate product, string product_id)
@@ -194,9 +181,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response, product.tellatro_id);
 
-            var model = JsonConvert.DeserializeObject<string>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<string>(response.response);
         }
 
         public static void ProductDelete(ConfigAccount configAccount, string product_id)
@@ -221,9 +206,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<string>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<string>(response.response);
         }
 
         public static string ProductsPricesUpdate(ConfigAccount configAccount, object body)
@@ -237,9 +220,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<string>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<string>(response.response);
         }
 
         public static List<ResponsePridarexB2BUnitGetList> UnitGetList(ConfigAccount configAccount)
@@ -252,9 +233,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BUnitGetList>>(response.response);
-
-            return model.ToList();
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BUnitGetList>>(response.response).ToList();
         }
 
         public static List<ResponsePridarexB2BCustomerGetList> CustomerGetList(ConfigAccount configAccount, string parameters = null)
@@ -274,9 +253,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BCustomerGetList>>(response.response);
-
-            return model.ToList();
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BCustomerGetList>>(response.response).ToList();
         }
 
         public static string CustomerStoreOrUpdate(ConfigAccount configAccount, IInsertUpdate customer, string customer_id)
@@ -296,9 +273,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response, customer.tellatro_id);
 
-            var model = JsonConvert.DeserializeObject<string>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<string>(response.response);
         }
 
         public static List<ResponsePridarexB2BOrderStatusGetListStatus> OrderStatusGetList(ConfigAccount configAccount)
@@ -311,9 +286,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BOrderStatusGetListStatus>>(response.response);
-
-            return model.ToList();
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BOrderStatusGetListStatus>>(response.response).ToList();
         }
 
         public static List<ResponsePridarexB2BOrderGetList> OrderGetList(ConfigAccount configAccount, string parameters = null)
@@ -333,9 +306,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BOrderGetList>>(response.response);
-
-            return model.ToList();
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BOrderGetList>>(response.response).ToList();
         }
 
         public static ResponsePridarexB2BOrderGetList OrderGet(ConfigAccount configAccount, string id)
@@ -350,9 +321,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<ResponsePridarexB2BOrderGetList>(response.response);
-
-            return model;
+            return JsonConvert.DeserializeObject<ResponsePridarexB2BOrderGetList>(response.response);
         }
 
         public static string OrderStatusSet(ConfigAccount configAccount, string[] orderIds, string statusId)
@@ -427,9 +396,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
 
             checkApiError(response);
 
-            var model = JsonConvert.DeserializeObject<List<ResponsePridarexB2BWzGetList>>(response.response);
-
-            return model.ToList();
+            return JsonConvert.DeserializeObject<List<ResponsePridarexB2BWzGetList>>(response.response).ToList();
         }
 
         public static void WzUpdate(ConfigAccount configAccount, object body, string id)

@@ -46,8 +46,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
         {
             #region Security
 
-            HttpClientHandler httpClientHandler = new HttpClientHandler();
-            using HttpClient httpClient = new HttpClient(httpClientHandler);
+            using HttpClient httpClient = new HttpClient(new HttpClientHandler());
 
             // This sets a process-wide static, so every later connection made through
             // ServicePointManager in the same process uses only TLS 1.1 or 1.2.
@@ -82,7 +81,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
                 {
                     var execTimeDelay = TimeSpan.FromSeconds(10);
 
-                    var logNow = DateTime.Now.ToShortDateString().ToString() + " " + DateTime.Now.ToLongTimeString().ToString() + " ==> ";
+                    var logNow = DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString() + " ==> ";
                     var logMessage = $"{logNow}Wystąpił błąd żądania. Podejrzenie limitu żądań. Opóźnienie wykonania kolejnego żądania o {execTimeDelay} sekund.";
 
                     ToolsModel.SaveLog(logMessage, null, configAccount.Session, (int)LogHelper.LogsType.Conversion,
@@ -94,8 +93,7 @@ namespace telverio.EcommerceSync.UI.Models.Api
                     
                     // The retry passes false for handleRequestLimit, so a failing request is
                     // retried at most once and the second failure is thrown to the caller.
-                    var retryResponse = makeRequest(configAccount, url, methodType, body, false);
-                    return retryResponse;
+                    return makeRequest(configAccount, url, methodType, body, false);
                 }
                 throw;
             }
@@ -392,9 +390,9 @@ namespace telverio.EcommerceSync.UI.Models.Api
             // "woocommerce_rest_invalid_id Invalid ID.\r\nTellatro ID: 42".
             if (possibleError?.message != null)
             {
-                string caseIsInvalid = String.IsNullOrEmpty(possibleError.data?.params_str) ? "" : " " + possibleError.data?.params_str;
+                string paramsText = String.IsNullOrEmpty(possibleError.data?.params_str) ? "" : " " + possibleError.data?.params_str;
                 throw new Exception(
-                    possibleError.code + " " + possibleError.message + caseIsInvalid + (tellatroId == 0 ? "" : $"\r\nTellatro ID: {tellatroId}")                                        
+                    possibleError.code + " " + possibleError.message + paramsText + (tellatroId == 0 ? "" : $"\r\nTellatro ID: {tellatroId}")                                        
                 );
             }
         }

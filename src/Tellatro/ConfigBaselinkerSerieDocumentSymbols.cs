@@ -58,8 +58,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
         private string[] getListSymbole()
         {
             CoreModule cm = CoreModule.GetInstance(Session);
-            // Offers only document definitions with this type code, sorted by symbol.
-            return cm.DefDokumentow.WgSymbolu.Where(dd => (int)dd.Typ == 1201).OrderBy(dd => dd.Symbol).Select(dd => dd.Symbol).ToArray();
+            // Offers only the sales ledger document definitions, sorted by symbol.
+            return cm.DefDokumentow.WgSymbolu.Where(dd => dd.Typ == TypDokumentu.SprzedażEwidencja).OrderBy(dd => dd.Symbol).Select(dd => dd.Symbol).ToArray();
         }
 
         public string SymbolFvKraj

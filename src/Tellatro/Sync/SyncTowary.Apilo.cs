@@ -185,7 +185,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro.Sync
             using HttpClient httpClient = new HttpClient();
             foreach (Towar towar in towary)
             {
-                foreach (InsertApiloMedia media in InsertApiloMedia.GetByTowar(towar, configAccount).Cast<InsertApiloMedia>())
+                foreach (InsertApiloMedia media in InsertApiloMedia.GetByTowar(towar, configAccount))
                 {
                     counters[SyncCounters.Total]++;
                     if (!string.IsNullOrEmpty(media.ecommerce_id))
