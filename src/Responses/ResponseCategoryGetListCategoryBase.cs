@@ -60,15 +60,15 @@ namespace telverio.EcommerceSync.UI.Models.Responses
         }
 
         //PRIVATE
-        private static List<string> getPath(ResponseCategoryGetListCategoryBase parent, bool idMode = false)
+        private static List<string> getPath(ResponseCategoryGetListCategoryBase category, bool idMode = false)
         {
             // The recursion ends at a category with no parent. A cycle in the parent links would
             // never end.
-            var path = new List<string> { idMode ? parent.category_id : parent.name, };
+            var path = new List<string> { idMode ? category.category_id : category.name, };
 
-            if (parent.parent != null)
+            if (category.parent != null)
             {
-                path.AddRange(getPath(parent.parent, idMode));
+                path.AddRange(getPath(category.parent, idMode));
             }
 
             return path;

@@ -96,9 +96,9 @@ public class InsertApiloOrder : IInsertUpdate
             {
                 tellatro_id = pozycja.ID,
                 ecommerce_id = pozycja.Features.GetString(configAccount.PozycjeDokHanFeatureId),
-                productId = ((TowarRow)pozycja.Towar).Features.GetString(configAccount.TowaryFeatureId),
+                productId = pozycja.Towar.Features.GetString(configAccount.TowaryFeatureId),
                 ean = pozycja.Towar.EAN,
-                sku = ((TowarRow)pozycja.Towar).Features.GetString(configAccount.TowaryFeatureSku),
+                sku = pozycja.Towar.Features.GetString(configAccount.TowaryFeatureSku),
                 originalPriceWithTax = pozycja.CenaBruttoPoRabacie.Value,
                 tax = Math.Round((decimal)pozycja.DefinicjaStawki.Stawka.Procent * 100, 2).ToString().Replace(",", "."),
                 quantity = pozycja.Ilosc.Value,
@@ -153,19 +153,21 @@ public class InsertApiloOrder : IInsertUpdate
         // The customer address is the buyer's data (DaneKontrahenta). The delivery address defaults to
         // the recipient data; when a delivery location exists and the setting prefers it, its address
         // and name replace both, and the parcel point goes with the delivery address.
-        Soneta.Core.Adres adres = (dokument.DaneOdbiorcy as DaneKontrahentaRow)?.Adres;
+        Soneta.Core.Adres adres = dokument.DaneOdbiorcy?.Adres;
         string nazwa = dokument.DaneOdbiorcy?.Nazwa;
         if (configAccount.ZoExportIsFromLokalizacjaFirst)
         {
             if (dokument.OdbiorcaMiejsceDostawy?.Adres != null)
             {
                 adres = dokument.OdbiorcaMiejsceDostawy.Adres;
-                nazwa = ((LokalizacjaRow)dokument.OdbiorcaMiejsceDostawy).Nazwa;
+                nazwa = dokument.OdbiorcaMiejsceDostawy.Nazwa;
             }
         }
 
         // ecommerce_id is always empty at this point because a non-empty value threw above.
-        IInsertUpdate orderToInsert = new InsertApiloOrder
+        // Every item was built by InsertApiloOrderItem.GetByPozycja, so the Cast to that type
+        // cannot fail.
+        return new InsertApiloOrder
         {
             tellatro_id = dokument.ID,
             ecommerce_id = dokument.Features.GetString(configAccount.DokHandloweFeatureId),
@@ -175,12 +177,12 @@ public class InsertApiloOrder : IInsertUpdate
             originalAmountTotalWithTax = dokument.BruttoCy.Value,
             addressCustomer = new InsertApiloOrderAddress
             {
-                city = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.Poczta,
-                country = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.KodKraju,
+                city = dokument.DaneKontrahenta?.Adres.Poczta,
+                country = dokument.DaneKontrahenta?.Adres.KodKraju,
                 name = dokument.DaneKontrahenta?.Nazwa,
-                streetName = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.Ulica,
-                streetNumber = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.NrDomu,
-                zipCode = ((DaneKontrahentaRow)dokument.DaneKontrahenta)?.Adres.KodPocztowyS
+                streetName = dokument.DaneKontrahenta?.Adres.Ulica,
+                streetNumber = dokument.DaneKontrahenta?.Adres.NrDomu,
+                zipCode = dokument.DaneKontrahenta?.Adres.KodPocztowyS
             },
             addressDelivery = new InsertApiloOrderAddress
             {
@@ -198,9 +200,5 @@ public class InsertApiloOrder : IInsertUpdate
             platformId = orderSource?.SourceId,
             orderItems = orderItems.Cast<InsertApiloOrderItem>().ToArray()
         };
-
-        // Every item was built by InsertApiloOrderItem.GetByPozycja, so the Cast to that type
-        // cannot fail.
-        return orderToInsert;
     }
 }

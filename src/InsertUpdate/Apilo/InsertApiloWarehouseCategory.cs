@@ -38,8 +38,8 @@ public class InsertApiloWarehouseCategory : IInsertUpdate
     {
         // The parent id is the parent's own e-commerce id from the same feature, so a parent that
         // was not exported yet gives an empty value and the category goes out without a parent.
-        string ecommerceParentId = ((DictionaryItemRow)kategoria.Parent)?.Features.GetString(configAccount.TowaryCategoryDictItemFeatureId);
-        string ecommerceId = ((DictionaryItemRow)kategoria).Features.GetString(configAccount.TowaryCategoryDictItemFeatureId);
+        string ecommerceParentId = kategoria.Parent?.Features.GetString(configAccount.TowaryCategoryDictItemFeatureId);
+        string ecommerceId = kategoria.Features.GetString(configAccount.TowaryCategoryDictItemFeatureId);
 
         return new InsertApiloWarehouseCategory
         {

@@ -105,8 +105,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                 var definicja = handelModule.Towary.DefinicjeCen[nazwaDefinicji]
                     ?? throw new System.Exception($"Nie znaleziono definicji ceny o nazwie: '{nazwaDefinicji}'.");
                 var ceny = towar.Ceny[definicja];
-                // The null-forgiving Value throws when the chosen gross or net price is null.
-                cenaTowaru = (decimal?)((configAccount.TowaryRodzajCeny == TowaryRodzajCeny.Brutto ? ceny.Brutto : ceny.Netto)!.Value);
+                cenaTowaru = (decimal?)(configAccount.TowaryRodzajCeny == TowaryRodzajCeny.Brutto ? ceny.Brutto : ceny.Netto).Value;
             }
 
             // vatRate (StVat)
@@ -114,7 +113,9 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                 tax = (double)towar.ProcentVAT * 100;
 
             // model do zwrócenia
-            InsertUpdateApiloWarehouseProduct model = new(configAccount, insertMode)
+            // quantity and status have no ShouldSerialize method, so they are always serialized,
+            // with quantity as null when stock export is off.
+            return new InsertUpdateApiloWarehouseProduct(configAccount, insertMode)
             {
                 tellatro_id = towar.ID,
                 id = id,
@@ -129,9 +130,6 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                 weight = !configAccount.TowaryCzySyncExportWeight ? null : (double?)towar.Features.GetDouble(configAccount.TowaryFeatureWeight),
                 description = configAccount.TowaryCzySyncExportDescription ? towar.Features.GetString(configAccount.TowaryFeatureDescription) : null
             };
-            // quantity and status have no ShouldSerialize method, so they are always serialized,
-            // with quantity as null when stock export is off.
-            return model;
         }
     }
 }

@@ -23,15 +23,15 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
 
             foreach (var extraFieldSync in configAccount.ConfigExtraFieldFeatureSyncs)
             {
-                var wariantAttribute = allAttributes.Where(a => a.id == extraFieldSync.ExtraFieldId).FirstOrDefault();
+                var attribute = allAttributes.Where(a => a.id == extraFieldSync.ExtraFieldId).FirstOrDefault();
 
                 // Configured fields missing from the store's attribute list are skipped silently.
-                if (wariantAttribute != null)
+                if (attribute != null)
                 {
                     var featureValue = towar.Features.GetString(extraFieldSync.FeatureExport);
                     // When the feature text matches a predefined value of the attribute, that
                     // value's id is sent; otherwise the raw text is sent as a free value.
-                    var attributeFeatureParams = wariantAttribute.attributeFeatures
+                    var attributeFeatureParams = attribute.attributeFeatures
                             ?.Where(f => f.value == featureValue).FirstOrDefault();
 
                     var attributeFeatureValueId = attributeFeatureParams?.id;
@@ -43,7 +43,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Apilo
                     {
                         id = extraFieldSync.ExtraFieldId,
                         productId = towar.Features.GetString(configAccount.TowaryFeatureId),
-                        type = wariantAttribute.type,
+                        type = attribute.type,
                         values = new UpdateApiloWarehouseProductAttributesAttributeValue[]
                         {
                             new UpdateApiloWarehouseProductAttributesAttributeValue()

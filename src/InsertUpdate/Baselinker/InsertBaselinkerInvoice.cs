@@ -31,15 +31,13 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Baselinker
             var useTemplateSerieId = !string.IsNullOrEmpty(exportTemplate?.EcommerceSerieId) && configAccount.ZoEksportFvCzyRozpoznajSerieNum;
             var serieId = useTemplateSerieId ? exportTemplate.EcommerceSerieId : baselinkerSerieId;
 
-            var item = new InsertBaselinkerInvoice
+            return new InsertBaselinkerInvoice
             {
                 tellatro_id = dokument.ID,
                 ecommerce_id = dokument.Features.GetString(configAccount.ZoEksportFvFeatureId),
                 order_id = dokument.Features.GetString(configAccount.DokHandloweFeatureId),
                 series_id = serieId
             };
-
-            return item;
         }
     }
 }

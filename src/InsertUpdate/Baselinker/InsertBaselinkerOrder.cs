@@ -236,7 +236,6 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Baselinker
                     // one wins.
                     if (UpdateBaselinkerOrderExtraFields.NativeIds.Contains(config.ExtraFieldId))
                     {
-                        // will be set in custom extra fields
                         customNotes1 = config.ExtraFieldId == "1" ?
                             dokument.Features.GetString(config.FeatureExport) : customNotes1;
                         customNotes2 = config.ExtraFieldId == "2" ?
@@ -275,7 +274,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Baselinker
                 phone = string.IsNullOrEmpty(phone) ? dokument.DaneOdbiorcy?.Adres.Telefon : phone;
             }
 
-            IInsertUpdate insertUpdate = new InsertBaselinkerOrder
+            return new InsertBaselinkerOrder
             {
                 // for baselinker sync:
                 tellatro_id = dokument.ID,
@@ -311,8 +310,6 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Baselinker
                 extra_field_1 = customNotes1,
                 extra_field_2 = customNotes2,
             };
-
-            return insertUpdate;
         }
     }
 }

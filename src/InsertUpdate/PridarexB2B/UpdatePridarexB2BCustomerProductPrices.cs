@@ -32,12 +32,9 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.PridarexB2B
                 new List<UpdatePridarexB2BCustomerProductPricesProductGroup>();
 
             var handelModule = HandelModule.GetInstance(kontrahent.Session);
-            var crmModule = CRMModule.GetInstance(kontrahent.Session);
 
-            var cenyIndywidualneDlaKontrahenta = ((Soneta.Towary.TowaryModule.CenaIndywidualnaTable)handelModule.Towary
-                .CenyIndywidualne).WgKontrahent[kontrahent];
-            var cenyGrupoweDlaKontrahenta = ((Soneta.Towary.TowaryModule.CenaGrupowaTable)handelModule.Towary.CenyGrupowe)
-                .WgKontrahent[kontrahent];
+            var cenyIndywidualneDlaKontrahenta = handelModule.Towary.CenyIndywidualne.WgKontrahent[kontrahent];
+            var cenyGrupoweDlaKontrahenta = handelModule.Towary.CenyGrupowe.WgKontrahent[kontrahent];
 
             // A product qualifies only if it is not blocked, has the sync feature set to true and
             // has a non-null e-commerce id feature.
@@ -45,8 +42,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.PridarexB2B
                                new FieldCondition.Equal($"Features.{configAccount.TowaryFeatureSynchrWarKon}", true) &
                                new FieldCondition.Null($"Features.{configAccount.TowaryFeatureId}", false);
 
-            var towarTable = (Soneta.Towary.TowaryModule.TowarTable)handelModule.Towary.Towary;
-            var towaryIds = ((Key<Soneta.Towary.Towar>)towarTable.WgKodu)[rowCondition].Select(t => t.ID)
+            var towaryIds = handelModule.Towary.Towary.WgKodu[rowCondition].Select(t => t.ID)
                 .ToArray();
 
             // Individual prices for products outside the qualifying set are dropped.
@@ -98,15 +94,13 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.PridarexB2B
                 });
             }
 
-            IInsertUpdate item = new UpdatePridarexB2BCustomerProductPrices
+            return new UpdatePridarexB2BCustomerProductPrices
             {
                 tellatro_id = kontrahent.ID,
                 products_prices = listOfProducts,
                 product_groups_prices = listOfCategories,
                 ecommerce_id = kontrahent.Features.GetString(configAccount.KontrahenciFeatureId)
             };
-
-            return item;
         }
     }
 

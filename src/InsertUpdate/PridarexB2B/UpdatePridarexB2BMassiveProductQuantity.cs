@@ -25,7 +25,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.PridarexB2B
             if (configAccount.TowaryCzyExportWszystkieMagazyny)
             {
                 var handelModule = HandelModule.GetInstance(configAccount.Session);
-                var magazyn = ((MagazynyModule.MagazynTable)handelModule.Magazyny.Magazyny).WgSymbol;
+                var magazyn = handelModule.Magazyny.Magazyny.WgSymbol;
                 // Warehouses are read once and reused for every product.
                 var magazynList = magazyn.ToList();
 

@@ -24,12 +24,12 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.PridarexB2B
         /// </summary>
         public static IInsertUpdate GetByTowar(Towar towar, ConfigAccount configAccount)
         {
-            string woocommerce_id = towar.Features.GetString(configAccount.TowaryFeatureId);
+            string ecommerceId = towar.Features.GetString(configAccount.TowaryFeatureId);
             double ilosc = towar.Features.GetDouble(configAccount.TowaryFeatureIloscExport);
             
             return new UpdatePridarexB2BProductQuantity
             {
-                ecommerce_id = woocommerce_id,
+                ecommerce_id = ecommerceId,
                 tellatro_id = towar.ID,
                 warehouse_availability = ilosc
             };

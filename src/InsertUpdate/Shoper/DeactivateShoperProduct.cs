@@ -28,14 +28,12 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
                 {configAccount.LanguageLocaleId, deactivateShoperProductTranslation }
             };
         
-            IInsertUpdate body = new DeactivateShoperProduct()
+            return new DeactivateShoperProduct()
             {
                 ecommerce_id = productId,
                 translations = translations
 
             };
-
-            return body;
         }
     }
 

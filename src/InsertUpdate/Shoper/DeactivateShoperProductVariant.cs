@@ -23,13 +23,11 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
         /// </summary>
         public static IInsertUpdate GetBody(string productId, ConfigAccount configAccount)
         {
-            var body = new DeactivateShoperProductVariant()
+            return new DeactivateShoperProductVariant()
             {
                 ecommerce_id = productId,
                 active = false
             };
-
-            return body;
         }
     }
 }

@@ -39,7 +39,7 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
                 { configAccount.LanguageLocaleId , insertUpdateShoperCategoryTranslation}
             };
 
-            IInsertUpdate body = new InsertUpdateShoperCategory()
+            return new InsertUpdateShoperCategory()
             {
                 tellatro_id = kategoria.ID,
                 parent_id = parent_id,
@@ -47,8 +47,6 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
                 translations = translations,
                 ecommerce_id = ecommerce_id
         };
-
-            return body;
         }
     }
 

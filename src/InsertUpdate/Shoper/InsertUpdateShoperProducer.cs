@@ -25,14 +25,12 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.Shoper
             // is.
             string ecommerce_id = producent.Features.GetString(configAccount.TowaryProducerDictItemFeatureId);
 
-            IInsertUpdate body = new InsertUpdateShoperProducer()
+            return new InsertUpdateShoperProducer()
             {
                 tellatro_id = producent.ID,
                 name = producent.Value,
                 ecommerce_id = ecommerce_id
             };
-
-            return body;
         }
     }
 }

@@ -91,12 +91,10 @@ public class InsertUpdateTrisoShopProductsImport
             }
         }
 
-        InsertUpdateTrisoShopProductsImport products = new()
+        return new()
         {
             products = _products
         };
-
-        return products;
     }
 }
 

@@ -46,12 +46,10 @@ namespace telverio.EcommerceSync.UI.Models.InsertUpdate.TrisoShop
                 }
             }
 
-            var body = new UpdateTrisoShopProductsBasic()
+            return new UpdateTrisoShopProductsBasic()
             {
                 products = products
             };
-
-            return body;
         }
     }
 

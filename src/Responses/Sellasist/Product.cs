@@ -143,8 +143,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Sellasist
         {
             int page = 0;
             var products = ApiRequestSenderSellasist.ProductGetList(configAccount, $"offset={page * Limit}&limit={Limit}");
-            var allProducts = getAllProductsRecursion(configAccount, products, page);
-            return allProducts;
+            return getAllProductsRecursion(configAccount, products, page);
         }
         private static List<ResponseSellasistProductGetList> getAllProductsRecursion(ConfigAccount configAccount, List<ResponseSellasistProductGetList> products, int page)
         {

@@ -30,8 +30,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.Sellasist
         {
             int page = 0;
             var items = ApiRequestSenderSellasist.ProductFieldGetList(configAccount, $"offset={page * Limit}&limit={Limit}");
-            var allItems = ResponseSellasistProductFieldGetList.getAllRecursion(configAccount, items, page);
-            return allItems;
+            return ResponseSellasistProductFieldGetList.getAllRecursion(configAccount, items, page);
         }
         private static List<ResponseSellasistProductFieldGetList> getAllRecursion(ConfigAccount configAccount, List<ResponseSellasistProductFieldGetList> list, int page)
         {

@@ -58,7 +58,7 @@ public class ResponseSellasistInvoiceGet
         {
             // i is incremented after the division, so the bar reaches 100% on the last invoice; an
             // empty list skips the loop, so no division by zero.
-            Percent pc = new Percent((decimal)i++ / (decimal)invoices.Count);
+            Percent pc = new Percent((decimal)i++ / invoices.Count);
             TraceInfo.SetProgressBar(pc);
             // i has already advanced, so i - 1 is the 1-based position, for example 3/40.
             TraceInfo.WriteProgress($"{configAccount.Name}: Pobieranie faktury - {i - 1}/{invoices.Count}: '{invoice.id}'...");

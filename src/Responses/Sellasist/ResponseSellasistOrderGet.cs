@@ -66,7 +66,7 @@ public class ResponseSellasistOrderGet
         {
             // Increment after the division moves the bar from 1/n up to n/n; with no orders the
             // loop body never runs.
-            Percent pc = new Percent((decimal)i++ / (decimal)orders.Count);
+            Percent pc = new Percent((decimal)i++ / orders.Count);
             TraceInfo.SetProgressBar(pc);
             TraceInfo.WriteProgress($"{configAccount.Name}: Pobieranie zamówienia - {i-1}/{orders.Count}: '{order.id}'...");
             // Requests run in sequence, one per order, in list order.

@@ -37,9 +37,7 @@ namespace telverio.EcommerceSync.UI.Models.Responses.WooCommerce
         {
             var page = 1;
             var categories = ApiRequestSenderWooCommerce.CategoryGetList(configAccount, $"per_page={Limit}&page={page}");
-            var allCategories = getAllCategoriesRecursion(configAccount, categories, page);
-
-            return allCategories;
+            return getAllCategoriesRecursion(configAccount, categories, page);
         }
 
         private static List<ResponseWooCommerceCategoryGetList> getAllCategoriesRecursion(ConfigAccount configAccount, List<ResponseWooCommerceCategoryGetList> categories, int page)
