@@ -41,7 +41,7 @@ public static class CodeFilesTools
         }
         // Only public static methods declared on this class itself; inherited ones are excluded.
         // Returns an empty array when the class is missing.
-        return type?.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Static).ToArray() ?? [];
+        return type?.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Static) ?? [];
     }
 
     private static MethodInfo getMethod(Session session, int codeFileId, string methodName, bool isThrowException)

@@ -134,7 +134,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                         string towarySyncExportZmienioneDniWstecz = XmlTools.GetNodeText(node, "TowarySyncExportZmienioneDniWstecz");
                         // An empty value means 0 days back. As with the other int.Parse calls,
                         // non-numeric text throws and aborts the whole load.
-                        int strTowarySyncExportZmienioneDniWstecz = int.Parse(String.IsNullOrEmpty(towarySyncExportZmienioneDniWstecz) ? "0" : towarySyncExportZmienioneDniWstecz);
+                        int towarySyncExportZmienioneDniWsteczValue = int.Parse(String.IsNullOrEmpty(towarySyncExportZmienioneDniWstecz) ? "0" : towarySyncExportZmienioneDniWstecz);
                         string towarySyncExportGuidNadrzednego = XmlTools.GetNodeText(node, "TowarySyncExportGuidNadrzednego");
                         string towarySyncExportUslugiJakoZestawy = XmlTools.GetNodeText(node, "TowarySyncExportUslugiJakoZestawy");
                         string towaryExportFeatures = XmlTools.GetNodeText(node, "TowaryExportFeatures");
@@ -205,28 +205,28 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                         string towaryCzyExportDefaultPriceGroup = XmlTools.GetNodeText(node, "TowaryCzyExportDefaultPriceGroup");
                         // An empty value turns on export of the default price group.
                         string _towaryCzyExportDefaultPriceGroup = String.IsNullOrEmpty(towaryCzyExportDefaultPriceGroup) ? "1" : towaryCzyExportDefaultPriceGroup;
-                        string towaryPhotosMode = XmlTools.GetNodeText(node, "TowaryPhotosMode");
+                        string towaryPhotosModeText = XmlTools.GetNodeText(node, "TowaryPhotosMode");
                         // An empty value makes Url the photos mode. The Base64 sub-mode read below
                         // is parsed independently of this value.
-                        TowaryPhotosMode towaryPhotos64Mode = TowaryPhotosMode.Url;
-                        if (!String.IsNullOrEmpty(towaryPhotosMode))
+                        TowaryPhotosMode towaryPhotosMode = TowaryPhotosMode.Url;
+                        if (!String.IsNullOrEmpty(towaryPhotosModeText))
                         {
-                            Enum.TryParse<TowaryPhotosMode>(towaryPhotosMode, out towaryPhotos64Mode);
+                            Enum.TryParse<TowaryPhotosMode>(towaryPhotosModeText, out towaryPhotosMode);
                         }
-                        string towaryPhotosBase64Mode = XmlTools.GetNodeText(node, "TowaryPhotosBase64Mode");
-                        TowaryPhotosBase64Mode towaryPhotosBase64Mode2 = TowaryPhotosBase64Mode.Attachments;
-                        if (!String.IsNullOrEmpty(towaryPhotosBase64Mode))
+                        string towaryPhotosBase64ModeText = XmlTools.GetNodeText(node, "TowaryPhotosBase64Mode");
+                        TowaryPhotosBase64Mode towaryPhotosBase64Mode = TowaryPhotosBase64Mode.Attachments;
+                        if (!String.IsNullOrEmpty(towaryPhotosBase64ModeText))
                         {
-                            Enum.TryParse<TowaryPhotosBase64Mode>(towaryPhotosBase64Mode, out towaryPhotosBase64Mode2);
+                            Enum.TryParse<TowaryPhotosBase64Mode>(towaryPhotosBase64ModeText, out towaryPhotosBase64Mode);
                         }
                         string towaryPhotosBasePrefixName = XmlTools.GetNodeText(node, "TowaryPhotosBasePrefixName");
-                        string towaryPhotosBaseSubType = XmlTools.GetNodeText(node, "TowaryPhotosBaseSubType");
+                        string towaryPhotosBaseSubTypeText = XmlTools.GetNodeText(node, "TowaryPhotosBaseSubType");
                         // There is no explicit fallback here. An empty value leaves the zero value
                         // of SubTypeType.
-                        Soneta.Business.Db.SubTypeType towaryPhotosBaseSubType2 = default(Soneta.Business.Db.SubTypeType);
-                        if (!String.IsNullOrEmpty(towaryPhotosBaseSubType))
+                        Soneta.Business.Db.SubTypeType towaryPhotosBaseSubType = default(Soneta.Business.Db.SubTypeType);
+                        if (!String.IsNullOrEmpty(towaryPhotosBaseSubTypeText))
                         {
-                            Enum.TryParse<Soneta.Business.Db.SubTypeType>(towaryPhotosBaseSubType, out towaryPhotosBaseSubType2);
+                            Enum.TryParse<Soneta.Business.Db.SubTypeType>(towaryPhotosBaseSubTypeText, out towaryPhotosBaseSubType);
                         }
                         string towaryPhotosFeatureId = XmlTools.GetNodeText(node, "TowaryPhotosFeatureId");
                         string towaryFeatureDescription = XmlTools.GetNodeText(node, "TowaryFeatureDescription");
@@ -369,12 +369,12 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                         string dokHandloweFeatureNr = XmlTools.GetNodeText(node, "DokHandloweFeatureNr");
                         string dokHandloweDostawaKod = XmlTools.GetNodeText(node, "DokHandloweDostawaKod");
 
-                        string dokHandloweSposoberDodawaniaTowarowText = XmlTools.GetNodeText(node, "DokHandloweSposobDodawaniaTowarow");
+                        string dokHandloweSposobDodawaniaTowarowText = XmlTools.GetNodeText(node, "DokHandloweSposobDodawaniaTowarow");
                         // An empty value means products are not added (NieDodawaj).
-                        SposobDodawaniaTowarow dokHandloweSposoberDodawaniaTowarow = SposobDodawaniaTowarow.NieDodawaj;
-                        if (!String.IsNullOrEmpty(dokHandloweSposoberDodawaniaTowarowText))
+                        SposobDodawaniaTowarow dokHandloweSposobDodawaniaTowarow = SposobDodawaniaTowarow.NieDodawaj;
+                        if (!String.IsNullOrEmpty(dokHandloweSposobDodawaniaTowarowText))
                         {
-                            Enum.TryParse<SposobDodawaniaTowarow>(dokHandloweSposoberDodawaniaTowarowText, out dokHandloweSposoberDodawaniaTowarow);
+                            Enum.TryParse<SposobDodawaniaTowarow>(dokHandloweSposobDodawaniaTowarowText, out dokHandloweSposobDodawaniaTowarow);
                         }
                         string dokHandloweSposobParowaniaTowarowText = XmlTools.GetNodeText(node, "DokHandloweSposobParowaniaTowarow");
                         SposobParowaniaTowarow dokHandloweSposobParowaniaTowarow = SposobParowaniaTowarow.ID;
@@ -387,8 +387,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                         string dokHandloweCzyHistoriaPlatnosci = XmlTools.GetNodeText(node, "DokHandloweCzyHistoriaPlatnosci");
                         string dokHandloweFeatureHistoriaPlatnosci = XmlTools.GetNodeText(node, "DokHandloweFeatureHistoriaPlatnosci");
                         string dokHandloweFeatureTelefon = XmlTools.GetNodeText(node, "DokHandloweFeatureTelefon");
-                        string dokEwidencjaFeatureTelefon = XmlTools.GetNodeText(node, "DokEwidencjaFeatureHistoriaPlatnosci");
-                        string platnoscFeatureTelefon = XmlTools.GetNodeText(node, "PlatnoscFeatureExternalId");
+                        string dokEwidencjaFeatureHistoriaPlatnosci = XmlTools.GetNodeText(node, "DokEwidencjaFeatureHistoriaPlatnosci");
+                        string platnoscFeatureExternalId = XmlTools.GetNodeText(node, "PlatnoscFeatureExternalId");
                         string pozycjeDokHanFeatureId = XmlTools.GetNodeText(node, "PozycjeDokHanFeatureId");
                         string pozycjeDokHanFeatureProductId = XmlTools.GetNodeText(node, "PozycjeDokHanFeatureProductId");
                         string pozycjeDokHanFeatureVariantId = XmlTools.GetNodeText(node, "PozycjeDokHanFeatureVariantId");
@@ -796,7 +796,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                             TowaryCzySyncExportZaznaczone = _towaryCzyExportZaznaczone == "1" ? true : false,
                             TowaryCzySyncExportZmienione = towaryCzyExportZmienione == "1" ? true : false,
                             TowarySyncExportZmienioneSymbole = towarySyncExportZmienioneSymbole,
-                            TowarySyncExportZmienioneDniWstecz = strTowarySyncExportZmienioneDniWstecz,
+                            TowarySyncExportZmienioneDniWstecz = towarySyncExportZmienioneDniWsteczValue,
                             TowarySyncExportGuidNadrzednego = towarySyncExportGuidNadrzednego,
                             TowarySyncExportUslugiJakoZestawy = towarySyncExportUslugiJakoZestawy == "1" ? true : false,
                             TowaryExportFeatures = towaryExportFeatures,
@@ -841,10 +841,10 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                             TowaryRodzajCeny = towaryRodzajCeny,
                             TowaryRodzajCenyZakupu = towaryRodzajCenyZakupu,
                             TowaryCzyExportDefaultPriceGroup = _towaryCzyExportDefaultPriceGroup == "1" ? true : false,
-                            TowaryPhotosMode = towaryPhotos64Mode,
-                            TowaryPhotosBase64Mode = towaryPhotosBase64Mode2,
+                            TowaryPhotosMode = towaryPhotosMode,
+                            TowaryPhotosBase64Mode = towaryPhotosBase64Mode,
                             TowaryPhotosBasePrefixName = towaryPhotosBasePrefixName,
-                            TowaryPhotosBaseSubType = towaryPhotosBaseSubType2,
+                            TowaryPhotosBaseSubType = towaryPhotosBaseSubType,
                             TowaryPhotosFeatureId = towaryPhotosFeatureId,
                             TowaryFeatureDescription = towaryFeatureDescription,
                             TowaryFeatureIsActive = towaryFeatureIsActive,
@@ -937,15 +937,15 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                             DokHandloweFeatureId = dokHandloweFeatureId,
                             DokHandloweFeatureNr = dokHandloweFeatureNr,
                             DokHandloweDostawaKod = dokHandloweDostawaKod,
-                            DokHandloweSposobDodawaniaTowarow = dokHandloweSposoberDodawaniaTowarow,
+                            DokHandloweSposobDodawaniaTowarow = dokHandloweSposobDodawaniaTowarow,
                             DokHandloweSposobParowaniaTowarow = dokHandloweSposobParowaniaTowarow,
                             DokHandloweCzyJednostkaPoKodzie = dokHandloweCzyJednostkaPoKodzie == "1" ? true : false,
                             DokHandloweBrakTowaruKod = dokHandloweBrakTowaruKod,
                             DokHandloweCzyHistoriaPlatnosci = dokHandloweCzyHistoriaPlatnosci == "1" ? true : false,
                             DokHandloweFeatureHistoriaPlatnosci = dokHandloweFeatureHistoriaPlatnosci,
                             DokHandloweFeatureTelefon = dokHandloweFeatureTelefon,
-                            DokEwidencjaFeatureHistoriaPlatnosci = dokEwidencjaFeatureTelefon,
-                            PlatnoscFeatureExternalId = platnoscFeatureTelefon,
+                            DokEwidencjaFeatureHistoriaPlatnosci = dokEwidencjaFeatureHistoriaPlatnosci,
+                            PlatnoscFeatureExternalId = platnoscFeatureExternalId,
                             PozycjeDokHanFeatureId = pozycjeDokHanFeatureId,
                             PozycjeDokHanFeatureProductId = pozycjeDokHanFeatureProductId,
                             PozycjeDokHanFeatureVariantId = pozycjeDokHanFeatureVariantId,
@@ -1211,8 +1211,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                     {
                         status.ConfigAccount = item;
                     }
-                    // These lists come from the Cast<T>() calls in the initializer. Iterating them
-                    // fails if any element is not of the target type.
+                    // These lists come from the Cast<T>() calls in the initializer.
                     foreach (var status in item.ConfigBaselinkerImportOrderStatusesFv)
                     {
                         status.ConfigAccount = item;

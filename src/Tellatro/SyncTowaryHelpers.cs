@@ -95,17 +95,17 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
                 {
                     // These are the IDs of every good that is attached to some other good as a
                     // variant. Distinct removes goods attached under several parents.
-                    string[] allWarianyIds = hm.Towary.WariantyTowaru.WgWariant.Select(wt => wt.Wariant.ID.ToString()).Distinct().ToArray();
+                    string[] allWariantyIds = hm.Towary.WariantyTowaru.WgWariant.Select(wt => wt.Wariant.ID.ToString()).Distinct().ToArray();
                     if (isWariant)
                     {
-                        rcWariant = new FieldCondition.In("ID", allWarianyIds);
+                        rcWariant = new FieldCondition.In("ID", allWariantyIds);
                     }
                     else
                     {
                         // Regular goods here are those marked Wariantowy plus every good that is
                         // never used as a variant. A main good that is also some other good's
                         // variant therefore counts as regular only through its Wariantowy flag.
-                        rcWariant = new FieldCondition.Equal("Wariantowy", true) | new RowCondition.Not(new FieldCondition.In("ID", allWarianyIds));
+                        rcWariant = new FieldCondition.Equal("Wariantowy", true) | new RowCondition.Not(new FieldCondition.In("ID", allWariantyIds));
                     }
                 }
                 else
@@ -127,9 +127,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             }
 
             // Goods come back ordered by code, because the WgKodu index is used.
-            List<Towar> towaryWFeature = hm.Towary.Towary.WgKodu[rc & rcWariant].ToList();
-
-            return towaryWFeature;
+            return hm.Towary.Towary.WgKodu[rc & rcWariant].ToList();
         }
 
         #endregion GetTowaryOrWariantyFromTellatro
@@ -146,7 +144,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             string featureName = wariantMode ? configAccount.WariantyFeatureId : configAccount.TowaryFeatureId;
             HandelModule hm = HandelModule.GetInstance(configAccount.Session);
             string[] tellatroIds = hm.Towary.Towary.WgNazwy[new FieldCondition.In("Features." + featureName, productIds.ToArray())]
-                .Select(t => t.Features.GetString(featureName)).Distinct().ToList().ToArray();
+                .Select(t => t.Features.GetString(featureName)).Distinct().ToArray();
             List<string> productIdsToDeactivate = new();
             foreach (string productId in productIds)
             {
@@ -269,8 +267,8 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             {
                 // A second lookup by the same feature. It only confirms that the ID exists before
                 // GetTowarByFeatureId repeats the search with the imported-as-variant filter.
-                string featureIdValueWithoutVariant = GetExistingTowaryOrWariantyIds(configAccount, new string[] { featureIdValue }, isWariant).FirstOrDefault();
-                if (!string.IsNullOrEmpty(featureIdValueWithoutVariant))
+                string existingFeatureIdValue = GetExistingTowaryOrWariantyIds(configAccount, new string[] { featureIdValue }, isWariant).FirstOrDefault();
+                if (!string.IsNullOrEmpty(existingFeatureIdValue))
                 {
                     towar = GetTowarByFeatureId(configAccount, hm, featureIdName, featureIdValue, isWariant);
                 }
@@ -383,8 +381,7 @@ namespace telverio.EcommerceSync.UI.Models.Tellatro
             string featureName = isWariant ? configAccount.WariantyFeatureId : configAccount.TowaryFeatureId;
             // Only the IDs actually found are returned, one each, in no particular order. An empty
             // input gives an empty list.
-            string[] towaryTellatro = hm.Towary.Towary.WgKodu[new FieldCondition.In("Features." + featureName, productsOrVariantsIds)].Select(t => t.Features.GetString(featureName)).Distinct().ToArray();
-            return towaryTellatro.ToList();
+            return hm.Towary.Towary.WgKodu[new FieldCondition.In("Features." + featureName, productsOrVariantsIds)].Select(t => t.Features.GetString(featureName)).Distinct().ToList();
         }
 
         /// <summary>
