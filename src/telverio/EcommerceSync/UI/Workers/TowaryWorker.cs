@@ -413,18 +413,18 @@ namespace telverio.EcommerceSync.UI.Workers
                         // The product is loaded again by ID inside the writable session. The
                         // context's Towary belong to the action's read-only session, so they
                         // cannot be edited directly.
-                        Towar towarB = inst.Towary.Towary[towar.ID];
+                        Towar editableTowar = inst.Towary.Towary[towar.ID];
 
                         // Turning the export flag on is refused for any product that does not
                         // already have this account's shop flag set. Such products are skipped
                         // silently. Clearing the flag, or setting the shop or active flag, is
                         // always applied.
-                        if(flag && featureName == configAccount.TowaryFeatureSynchrWarDost && !towarB.Features.GetBool(configAccount.TowaryFeatureSynchrWarKon))
+                        if(flag && featureName == configAccount.TowaryFeatureSynchrWarDost && !editableTowar.Features.GetBool(configAccount.TowaryFeatureSynchrWarKon))
                         {
                             continue;
                         }
 
-                        towarB.Features[featureName] = flag;
+                        editableTowar.Features[featureName] = flag;
 
                         t.Commit();
                     }
@@ -660,14 +660,14 @@ namespace telverio.EcommerceSync.UI.Workers
 
                     using (ITransaction t = newSession.Logout(true))
                     {
-                        Towar towarB = inst.Towary.Towary[towar.ID];
-                        towarB.Features[configAccount.TowaryFeatureId] = string.Empty;
+                        Towar editableTowar = inst.Towary.Towary[towar.ID];
+                        editableTowar.Features[configAccount.TowaryFeatureId] = string.Empty;
 
                         // The variant ID feature is optional per account; the product ID feature
                         // is always cleared.
                         if (!string.IsNullOrEmpty(configAccount.WariantyFeatureId))
                         {
-                            towarB.Features[configAccount.WariantyFeatureId] = string.Empty;
+                            editableTowar.Features[configAccount.WariantyFeatureId] = string.Empty;
                         }
 
                         // How photo links are stored depends on the account's photo mode. In
@@ -676,11 +676,11 @@ namespace telverio.EcommerceSync.UI.Workers
                         // part is skipped when the feature name it needs is empty.
                         if(configAccount.TowaryPhotosMode == TowaryPhotosMode.Base64 && !string.IsNullOrEmpty(configAccount.TowaryPhotosFeatureId))
                         {
-                            if(towarB.Attachments.Count > 0)
+                            if(editableTowar.Attachments.Count > 0)
                             {
                                 // Only attachments picked out by the account's photo name prefix
                                 // are cleared; other attachments keep their features.
-                                Attachment[] attachments = TowaryTools.GetZdjeciaAttachments(towarB, configAccount.TowaryPhotosBasePrefixName);
+                                Attachment[] attachments = TowaryTools.GetZdjeciaAttachments(editableTowar, configAccount.TowaryPhotosBasePrefixName);
 
                                 foreach (Attachment attachment in attachments)
                                 {
@@ -688,15 +688,15 @@ namespace telverio.EcommerceSync.UI.Workers
                                 }
                             }
                         }
-                        else if(configAccount.TowaryPhotosMode == TowaryPhotosMode.Url && !string.IsNullOrEmpty(configAccount.TowaryFeaturePhotosUrls) && !string.IsNullOrEmpty(towarB.Features.GetString(configAccount.TowaryFeaturePhotosUrls)))
+                        else if(configAccount.TowaryPhotosMode == TowaryPhotosMode.Url && !string.IsNullOrEmpty(configAccount.TowaryFeaturePhotosUrls) && !string.IsNullOrEmpty(editableTowar.Features.GetString(configAccount.TowaryFeaturePhotosUrls)))
                         {
-                            List<ZdjeciaTowaruUrl> zdjeciaTowaruUrls = ZdjeciaTowaruUrl.GetFromXmlFile(towarB, configAccount);
+                            List<ZdjeciaTowaruUrl> zdjeciaTowaruUrls = ZdjeciaTowaruUrl.GetFromXmlFile(editableTowar, configAccount);
                             // The stored URL list is saved back only when it has entries, and it
                             // is saved with false as the last argument. An empty list leaves the
                             // feature as it was.
                             if(zdjeciaTowaruUrls.Count > 0)
                             {
-                                ZdjeciaTowaruUrl.SaveToXmlFile(towarB, configAccount, zdjeciaTowaruUrls, false);
+                                ZdjeciaTowaruUrl.SaveToXmlFile(editableTowar, configAccount, zdjeciaTowaruUrls, false);
                             }
 
                         }
