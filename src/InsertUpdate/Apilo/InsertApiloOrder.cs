@@ -165,8 +165,6 @@ public class InsertApiloOrder : IInsertUpdate
         }
 
         // ecommerce_id is always empty at this point because a non-empty value threw above.
-        // Every item was built by InsertApiloOrderItem.GetByPozycja, so the Cast to that type
-        // cannot fail.
         return new InsertApiloOrder
         {
             tellatro_id = dokument.ID,
@@ -198,6 +196,8 @@ public class InsertApiloOrder : IInsertUpdate
             carrierAccount = dokument.Features.GetString(configAccount.ZoFeatureDeliveryMethod),
             orderedAt = dokument.Data,
             platformId = orderSource?.SourceId,
+            // Every item was built by InsertApiloOrderItem.GetByPozycja, so the Cast to that type
+            // cannot fail.
             orderItems = orderItems.Cast<InsertApiloOrderItem>().ToArray()
         };
     }
